@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace GalneVan.Tools.PrinoVextrip
+{
+    public class PrinoVextrip : ToolStrip
+    {
+        public PrinoVextrip() { }
+    }
+}

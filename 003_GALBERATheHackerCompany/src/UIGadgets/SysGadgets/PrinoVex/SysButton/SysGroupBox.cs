@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace GalneVan.Tools.SysButton
+{
+    public class SysGroupBox : GroupBox
+    {
+        public SysGroupBox() { }
+    }
+}

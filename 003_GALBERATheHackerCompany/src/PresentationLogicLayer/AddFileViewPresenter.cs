@@ -2,7 +2,8 @@ namespace TORTEZA.FileSystemUIComponent
 {
     #region USING
 
-    using Common;
+    using static Common;
+    using Message = Common.Message;
     using System;
     using System.Collections.Generic;
     using System.IO;
@@ -471,7 +472,7 @@ namespace TORTEZA.FileSystemUIComponent
                 }
                 else
                 {
-                    PrinoVex.Gadgets.Util.ShowAlert(AppSettings.Company, AppSettings.Product + " " + AppSettings.Version, "Please select input type : File/Folder.", PrinoVex.Gadgets.Choice.Ok, PrinoVex.Gadgets.IconType.Error);
+                    SysUtil.ShowAlert(AppSettings.Company, AppSettings.Product + " " + AppSettings.Version, "Please select input type : File/Folder.", Choice.Ok, IconType.Error);
                 }
             }
             catch (Exception objExc)
@@ -501,7 +502,7 @@ namespace TORTEZA.FileSystemUIComponent
                 if (!File.Exists(p_strPath))
                 {
                     //Selected file does not exists.
-                    PrinoVex.Gadgets.Util.ShowAlert(AppSettings.Company, AppSettings.Product + " " + AppSettings.Version, "Selected file does not exists.", PrinoVex.Gadgets.Choice.Ok, PrinoVex.Gadgets.IconType.Error);
+                    SysUtil.ShowAlert(AppSettings.Company, AppSettings.Product + " " + AppSettings.Version, "Selected file does not exists.", Choice.Ok, IconType.Error);
                 }
                 else
                 {

@@ -5,7 +5,7 @@ namespace TORTEZA.FileSystemUIComponent
 {
     #region USING
 
-    using Common;
+    using static Common;
     using System;
     using System.Windows.Forms;
     using TORTEZA.FileSystemItems;

@@ -5,7 +5,8 @@ using System.Windows.Forms;
 using System.Data;
 
 using TORTEZA.FileSystemItems;
-using Common;
+using static TORTEZA.FileSystemUIComponent.Common;
+using Message = TORTEZA.FileSystemUIComponent.Common.Message;
 using GalneVan.Tools;
 using GalneVan.Tools.SysDataGridView;
 using TORTEZA.SysMessaging;

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
-using Common;
+using static TORTEZA.FileSystemUIComponent.Common;
 using GalneVan.Tools;
 
 
@@ -132,8 +132,8 @@ namespace TORTEZA.FileSystemUIComponent.View
             InitializeComponent();
 
             m_objPresenter = ExportProgressViewPresenter.GetPresenterInstance();
-            m_objPresenter.ReadFormLabelsFromResourceFile(GetType().Namespace + ".FileSystemUIComponent", typeof(FileSystemUIComponent).Assembly);  
             m_objPresenter.m_objExprtPrgrsView = this;
+            m_objPresenter.ReadFormLabelsFromResourceFile(typeof(FileSystemUIComponent).Namespace + ".FileSystemUIComponent", typeof(FileSystemUIComponent).Assembly);  
             m_StopClick = false;
         }
         #endregion

@@ -1,7 +1,7 @@
 using TORTEZA.FileSystemItems;
 using TORTEZA.Storage;
 using TORTEZA.StorageReaderManager;
-using Common;
+using static TORTEZA.FileSystemUIComponent.Common;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -1007,15 +1007,15 @@ namespace TORTEZA.FileSystemUIComponent
 
         internal void ReadAppSettings()
         {
-            AppSettings.Company = SysFrame.Tools.OutlookComponent.Settings.GetSettingValue("Company");
-            AppSettings.Product = SysFrame.Tools.OutlookComponent.Settings.GetSettingValue("Product");
-            AppSettings.Version = SysFrame.Tools.OutlookComponent.Settings.GetSettingValue("Version");
-            AppSettings.VersionSequence = SysFrame.Tools.OutlookComponent.Settings.GetSettingValue("VersionSequence");
-            AppSettings.ProductWebsite = SysFrame.Tools.OutlookComponent.Settings.GetSettingValue("ProductWebsite");
-            AppSettings.BuyWebsite = SysFrame.Tools.OutlookComponent.Settings.GetSettingValue("BuyWebsite");
-            AppSettings.ReaderName = SysFrame.Tools.OutlookComponent.Settings.GetSettingValue("ReaderName");
-            AppSettings.SupportWebsite = SysFrame.Tools.OutlookComponent.Settings.GetSettingValue("SupportWebsite");
-            AppSettings.ScanFileExt = SysFrame.Tools.OutlookComponent.Settings.GetSettingValue("ScanFileExt");
+            AppSettings.Company = PrinoVex.UIFramework.Settings.GetSettingValue("Company");
+            AppSettings.Product = PrinoVex.UIFramework.Settings.GetSettingValue("Product");
+            AppSettings.Version = PrinoVex.UIFramework.Settings.GetSettingValue("Version");
+            AppSettings.VersionSequence = PrinoVex.UIFramework.Settings.GetSettingValue("VersionSequence");
+            AppSettings.ProductWebsite = PrinoVex.UIFramework.Settings.GetSettingValue("ProductWebsite");
+            AppSettings.BuyWebsite = PrinoVex.UIFramework.Settings.GetSettingValue("BuyWebsite");
+            AppSettings.ReaderName = PrinoVex.UIFramework.Settings.GetSettingValue("ReaderName");
+            AppSettings.SupportWebsite = PrinoVex.UIFramework.Settings.GetSettingValue("SupportWebsite");
+            AppSettings.ScanFileExt = PrinoVex.UIFramework.Settings.GetSettingValue("ScanFileExt");
         }
 
         internal void InitializeResourceIcons()

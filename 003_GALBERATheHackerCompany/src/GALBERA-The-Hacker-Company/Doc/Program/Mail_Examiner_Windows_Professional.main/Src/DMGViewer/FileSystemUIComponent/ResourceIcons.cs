@@ -162,6 +162,14 @@ namespace TORTEZA.FileSystemUIComponent
 
             internal static string SupportWebsite = "";
 
+            /// <summary>
+            /// The column of the file grid that marks a file as deleted.
+            /// </summary>
+            internal class DeletedField
+            {
+                internal static string Name = "Deleted";
+            }
+
         }
 
         #region Icon Keys

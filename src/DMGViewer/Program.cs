@@ -1,6 +1,9 @@
 using System;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using TORTEZA.FileSystemUIComponent.View;
+
+[assembly: InternalsVisibleTo("Tests")]
 
 namespace TORTEZA.FileSystemUIComponent
 {

@@ -9,6 +9,7 @@ using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace SevenZip
@@ -71,7 +72,7 @@ namespace SevenZip
 
         private readonly string m_strArchive;
         private readonly List<ArchiveFileInfo> m_lstEntries = new List<ArchiveFileInfo>();
-        private string m_strType;
+        private readonly string m_strType;
 
         #endregion
 
@@ -84,11 +85,15 @@ namespace SevenZip
         public SevenZipExtractor(string p_strArchiveFullName)
         {
             m_strArchive = Path.GetFullPath(p_strArchiveFullName);
-            MemoryStream objOut = new MemoryStream();
-            Run("l -slt " + Quote(m_strArchive), objOut);
+            // 7zz also opens an archive nested in a single entry (the HFS+ volume of a .dmg); list
+            // again with the outer type forced so that only the archive's own entries are seen
+            m_strType = List(string.Empty).Split('\n').Where(strLine => strLine.StartsWith("Type = "))
+                .Select(strLine => strLine.Substring(7).TrimEnd('\r')).FirstOrDefault();
+            if (null == m_strType)
+                throw new IOException("7-Zip cannot open " + m_strArchive);
             bool blEntries = false;
             ArchiveFileInfo objEntry = null;
-            foreach (string strLine in Encoding.UTF8.GetString(objOut.ToArray()).Split('\n'))
+            foreach (string strLine in List("-t" + m_strType).Split('\n'))
             {
                 string strTrimmed = strLine.TrimEnd('\r');
                 if (strTrimmed.StartsWith("----------"))
@@ -100,11 +105,7 @@ namespace SevenZip
                 string strKey = intEq > 0 ? strTrimmed.Substring(0, intEq) : strTrimmed.TrimEnd(' ', '=');
                 string strValue = intEq > 0 ? strTrimmed.Substring(intEq + 3) : string.Empty;
                 if (!blEntries)
-                {
-                    if (strKey == "Type")
-                        m_strType = strValue;
                     continue;
-                }
                 if (strKey == "Path")
                 {
                     objEntry = new ArchiveFileInfo();
@@ -125,8 +126,6 @@ namespace SevenZip
                 else if (strKey == "Accessed")
                     objEntry.LastAccessTime = ParseTime(strValue);
             }
-            if (null == m_strType)
-                throw new IOException("7-Zip cannot open " + m_strArchive);
         }
 
         #endregion
@@ -175,7 +174,7 @@ namespace SevenZip
             try
             {
                 File.WriteAllLines(strList, p_arrFileNames, new UTF8Encoding(false));
-                Run("x -y -spd -scsUTF-8 -o" + Quote(p_strDirectory) + " " + Quote(m_strArchive) + " " + Quote("@" + strList), Stream.Null);
+                Run("x -t" + m_strType + " -y -spd -scsUTF-8 -o" + Quote(p_strDirectory) + " " + Quote(m_strArchive) + " " + Quote("@" + strList), Stream.Null);
             }
             finally
             {
@@ -197,7 +196,7 @@ namespace SevenZip
         public void ExtractFile(int p_intIndex, Stream p_objStream)
         {
             ArchiveFileInfo objEntry = m_lstEntries[p_intIndex];
-            Run("e -so -spd " + Quote(m_strArchive) + " " + Quote(objEntry.FileName), p_objStream);
+            Run("e -t" + m_strType + " -so -spd " + Quote(m_strArchive) + " " + Quote(objEntry.FileName), p_objStream);
             OnExtracted(objEntry);
         }
 
@@ -209,6 +208,13 @@ namespace SevenZip
         {
             if (null != FileExtractionFinished)
                 FileExtractionFinished(this, new FileInfoEventArgs(p_objEntry));
+        }
+
+        private string List(string p_strTypeSwitch)
+        {
+            MemoryStream objOut = new MemoryStream();
+            Run("l -slt " + p_strTypeSwitch + " " + Quote(m_strArchive), objOut);
+            return Encoding.UTF8.GetString(objOut.ToArray());
         }
 
         private static DateTime ParseTime(string p_strValue)

@@ -71,7 +71,6 @@ namespace Tests.Reader
 
             int intTotal = intNext + 1;
             byte[] btVolume = new byte[intTotal * Block];
-            var objOut = new MemoryStream(btVolume);
             // allocation bitmap: every block but the free gaps of fragmented files
             byte[] btBitmap = new byte[Block];
             for (int i = 0; i < CatalogBlock + CatalogNodes; i++) SetBit(btBitmap, i);
@@ -89,9 +88,9 @@ namespace Tests.Reader
             var objHead = new BigEndian();
             objHead.U16(1).U32(1).U32((uint)lstRecords.Count).U32(1).U32(1).U16(Block).U16(516)
                 .U32(CatalogNodes).U32(CatalogNodes - 2).U16(0).U32(CatalogNodes * Block).U8(0).U8(0).U32(6).Zero(64);
-            byte[] btMap = new byte[Block - 256 - 14 - 8 + 8];
+            byte[] btMap = new byte[Block - 14 - 106 - 128 - 8];
             btMap[0] = 0xC0;
-            Put(btVolume, CatalogBlock * Block, Node(1, 0, objHead.ToArray(), new byte[128], btMap.Take(Block - 14 - 106 - 128 - 8).ToArray()));
+            Put(btVolume, CatalogBlock * Block, Node(1, 0, objHead.ToArray(), new byte[128], btMap));
             Put(btVolume, (CatalogBlock + 1) * Block, btLeaf);
             // volume header and its alternate copy 1024 bytes before the end
             var objVH = new BigEndian();

@@ -167,7 +167,7 @@ namespace TORTEZA.FileSystemReaderManager
 			{
 
 				f_strPath = Assembly.GetExecutingAssembly().Location;
-				f_strPath = f_strPath.Remove(f_strPath.LastIndexOf(@"\") + 1);
+				f_strPath = f_strPath.Remove(f_strPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 				f_strPath += f_strDllName;
 				readerAssembly = Assembly.LoadFile(f_strPath);
 			}

@@ -145,7 +145,7 @@ namespace DMGReader
                     p_intParentID = (int)objParent.ParentFolderID;
 
                 }
-                if (!string.IsNullOrEmpty(p_strName) && p_strName.Contains(@"\"))
+                if (!string.IsNullOrEmpty(p_strName) && p_strName.Contains(Path.DirectorySeparatorChar))
                     lRetVal = true;
             }
             catch (Exception ex)
@@ -328,6 +328,21 @@ namespace DMGReader
         public void GetRootDirectoryFiles()
         {
             List<SysFile> lstFiles = null;
+            FolderID objRootID = new FolderID();
+            try
+            {
+                //An HFS+ volume's root directory is its top folder ("Volume/File"); an archive's root files have no folder
+                int intDepth = (RawRead || !string.IsNullOrEmpty(HFSFilePath)) ? 1 : 0;
+                lstFiles = IDToObjMap.Values.OfType<SysFile>().Where(objFile => objFile.FilePath[0].Split(Path.DirectorySeparatorChar).Length - 1 == intDepth).ToList();
+                objRootID.FolderNodeNumber = -1;
+                IDToSubObjsMap[objRootID.FolderNodeNumber] = lstFiles.Cast<object>().ToList();
+                GetFolderFiles(objRootID);
+            }
+            catch (Exception ex)
+            {
+                m_objLogFile.Error(ex.Message);
+                m_objLogFile.Error(ex.StackTrace);
+            }
         }
 
         public List<SysFolder> GetSubFolders(FolderID p_objFolderID)
@@ -831,7 +846,7 @@ namespace DMGReader
                             else if (1 == btType)
                             {
                                 if (null != objFolder && !string.IsNullOrEmpty(objFolder.FolderPath)
-                                    && !objFolder.FolderPath.Contains(@"\"))
+                                    && !objFolder.FolderPath.Contains(Path.DirectorySeparatorChar))
                                 {
                                     p_objReader.BaseStream.Position += 76;
                                     lngPos = p_objReader.BaseStream.Position;
@@ -908,7 +923,7 @@ namespace DMGReader
                             else if (1 == btType)
                             {
                                 if (null != objFolder && !string.IsNullOrEmpty(objFolder.FolderPath)
-                                    && !objFolder.FolderPath.Contains(@"\"))
+                                    && !objFolder.FolderPath.Contains(Path.DirectorySeparatorChar))
                                 {
                                     p_objReader.BaseStream.Position += 76;
                                     lngPos = p_objReader.BaseStream.Position;
@@ -958,8 +973,9 @@ namespace DMGReader
                 objFile.FileID.ParentFolderID = objParent;
                 objFile.Created = this.FromUnixTime(ReadUInt32(p_objReader));
                 objFile.Modified = this.FromUnixTime(ReadUInt32(p_objReader));
+                p_objReader.BaseStream.Position += 4;
                 objFile.LastAccess = this.FromUnixTime(ReadUInt32(p_objReader));
-                p_objReader.BaseStream.Position += 68;
+                p_objReader.BaseStream.Position += 64;
                 objFile.ActualSize = ReadUInt32(p_objReader);
                 p_objReader.BaseStream.Position += 5;
                 objFile.SizeOnDisk = ReadUInt32(p_objReader);
@@ -1124,7 +1140,9 @@ namespace DMGReader
                 objFolder.FolderID.FolderNodeNumber = ReadUInt32(p_objReader);
                 objFolder.Created = this.FromUnixTime(ReadUInt32(p_objReader));
                 objFolder.Modified = this.FromUnixTime(ReadUInt32(p_objReader));
+                p_objReader.BaseStream.Position += 4;
                 objFolder.LastAccess = this.FromUnixTime(ReadUInt32(p_objReader));
+                p_objReader.BaseStream.Position -= 4;
                 GetParentName((int)objFolder.ParentFolderID, ref lstrFPath);
                 objFolder.FolderPath = lstrFPath;
                 if (!IDToSubObjsMap.ContainsKey(objFolder.FolderID.FolderNodeNumber))
@@ -1183,7 +1201,7 @@ namespace DMGReader
             hexNumber = hexNumber.Replace("x", string.Empty);
             long value = 0;
             Int64.TryParse(hexNumber, System.Globalization.NumberStyles.HexNumber, null, out value);
-            value -= 2082801600;
+            value -= 2082844800;
             return value;
         }
 
@@ -1427,13 +1445,13 @@ namespace DMGReader
                 objFile.LastAccess = p_objFileInfo.LastAccessTime;
                 objFile.Modified = p_objFileInfo.LastWriteTime;
                 //temp file name for display
-                if (!string.IsNullOrEmpty(p_objFileInfo.FileName) && p_objFileInfo.FileName.Contains(@"\"))
+                if (!string.IsNullOrEmpty(p_objFileInfo.FileName) && p_objFileInfo.FileName.Contains(Path.DirectorySeparatorChar))
                     objFile.Name = p_objFileInfo.FileName.Substring(
-                                                 p_objFileInfo.FileName.LastIndexOf('\\') + 1);
+                                                 p_objFileInfo.FileName.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 else
                     objFile.Name = p_objFileInfo.FileName;
                 objFile.Name = RemoveInvalidCharsFromFileName(objFile.Name);
-                if (!string.IsNullOrEmpty(p_objFileInfo.FileName) && p_objFileInfo.FileName.Contains(@"\"))
+                if (!string.IsNullOrEmpty(p_objFileInfo.FileName) && p_objFileInfo.FileName.Contains(Path.DirectorySeparatorChar))
                     lstrTmp = p_objFileInfo.FileName.Substring(0, p_objFileInfo.FileName.LastIndexOf(Path.DirectorySeparatorChar));
                 else
                     lstrTmp = p_objFileInfo.FileName;
@@ -1478,13 +1496,13 @@ namespace DMGReader
                 objFolder.FolderPath = p_objFileInfo.FileName;
                 objFolder.LastAccess = p_objFileInfo.LastAccessTime;
                 objFolder.Modified = p_objFileInfo.LastWriteTime;
-                if (p_objFileInfo.FileName.Contains(@"\"))
+                if (p_objFileInfo.FileName.Contains(Path.DirectorySeparatorChar))
                     lstrTmp = p_objFileInfo.FileName.Substring(0, p_objFileInfo.FileName.LastIndexOf(Path.DirectorySeparatorChar));
                 else
                     lstrTmp = p_objFileInfo.FileName;
-                if (p_objFileInfo.FileName.Contains(@"\"))
+                if (p_objFileInfo.FileName.Contains(Path.DirectorySeparatorChar))
                     objFolder.Name = p_objFileInfo.FileName.Substring(
-                                                 p_objFileInfo.FileName.LastIndexOf('\\') + 1);
+                                                 p_objFileInfo.FileName.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 else
                     objFolder.Name = p_objFileInfo.FileName;
                 objFolder.Name = RemoveInvalidCharsFromFileName(objFolder.Name);
@@ -1553,11 +1571,11 @@ namespace DMGReader
                                 objFile = (SysFile)obj;
                                 if (!p_objSearchParams.FilterType.ToString().ToLower().Equals("none"))
                                 {
-                                    if (p_objSearchParams.FilterType.ToString().ToLower().Equals("created"))
+                                    if (p_objSearchParams.FilterType.ToString().ToLower().Equals("bycreated"))
                                         dtProp = objFile.Created;
-                                    else if (p_objSearchParams.FilterType.ToString().ToLower().Equals("modified"))
+                                    else if (p_objSearchParams.FilterType.ToString().ToLower().Equals("bylastmodified"))
                                         dtProp = objFile.Modified;
-                                    else if (p_objSearchParams.FilterType.ToString().ToLower().Equals("lastaccess"))
+                                    else if (p_objSearchParams.FilterType.ToString().ToLower().Equals("bylastaccesseddate"))
                                         dtProp = objFile.LastAccess;
 
                                     if (dtProp >= p_objSearchParams.From && dtProp <= p_objSearchParams.To)
@@ -1589,11 +1607,11 @@ namespace DMGReader
                                 objEdbFile = (EDBFile)obj;
                                 if (!p_objSearchParams.FilterType.ToString().ToLower().Equals("none"))
                                 {
-                                    if (p_objSearchParams.FilterType.ToString().ToLower().Equals("created"))
+                                    if (p_objSearchParams.FilterType.ToString().ToLower().Equals("bycreated"))
                                         dtProp = objEdbFile.Created;
-                                    else if (p_objSearchParams.FilterType.ToString().ToLower().Equals("modified"))
+                                    else if (p_objSearchParams.FilterType.ToString().ToLower().Equals("bylastmodified"))
                                         dtProp = objEdbFile.Modified;
-                                    else if (p_objSearchParams.FilterType.ToString().ToLower().Equals("lastaccess"))
+                                    else if (p_objSearchParams.FilterType.ToString().ToLower().Equals("bylastaccesseddate"))
                                         dtProp = objEdbFile.LastAccess;
 
                                     if (dtProp >= p_objSearchParams.From && dtProp <= p_objSearchParams.To)

@@ -58,7 +58,10 @@ namespace Tests.Support
 
         private static IEnumerable<string> AllTexts(Control p_objParent)
         {
-            return AllControls(p_objParent).Where(c => !(c is Button) && !string.IsNullOrEmpty(c.Text)).Select(c => c.Text);
+            // Mono's MessageBox draws its message itself: read it from the form's own string fields.
+            IEnumerable<string> l_lstDrawn = p_objParent.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly)
+                .Where(f => f.FieldType == typeof(string) && p_objParent.GetType().DeclaringType == typeof(MessageBox)).Select(f => (string)f.GetValue(p_objParent));
+            return l_lstDrawn.Concat(AllControls(p_objParent).Where(c => !(c is Button) && !string.IsNullOrEmpty(c.Text)).Select(c => c.Text));
         }
 
         public void Dispose()

@@ -1459,7 +1459,7 @@ namespace TORTEZA.FileSystemUIComponent
         {
             try
             {
-                string path1 = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().CodeBase);
+                string path1 = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
                 string Path2 = System.IO.Path.Combine(path1, "Previews");
 
                 Uri uri1 = new Uri(Path2);
@@ -1483,7 +1483,7 @@ namespace TORTEZA.FileSystemUIComponent
         {
             try
             {
-                string path1 = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().CodeBase);
+                string path1 = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
                 string Path2 = System.IO.Path.Combine(path1, "Previews");
 
                 Uri uri1 = new Uri(Path2);

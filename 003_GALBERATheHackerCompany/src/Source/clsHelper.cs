@@ -985,7 +985,7 @@ namespace TORTEZA.FileSystemUIComponent
                         }
                         else
                         {
-                            string strExePath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().CodeBase);
+                            string strExePath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
                             string strDamagePath = Path.Combine(strExePath, "Images");
                             Uri _uri = new Uri(strDamagePath);
                             strDamagePath = _uri.LocalPath;
@@ -1002,7 +1002,7 @@ namespace TORTEZA.FileSystemUIComponent
                     }
                     else
                     {
-                        string strExePath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().CodeBase);
+                        string strExePath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
                         string strDamagePath = Path.Combine(strExePath, "Images");
                         Uri _uri = new Uri(strDamagePath);
                         strDamagePath = _uri.LocalPath;

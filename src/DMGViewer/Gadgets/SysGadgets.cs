@@ -133,6 +133,27 @@ namespace GalneVan.Tools.SysDataGridView
                 e.CellStyle.Font = new Font(Font, FontStyle.Bold);
         }
 
+        /// <summary>
+        /// Mono's image cell cannot paint icons: an icon column keeps plain image cells, and its icons are handed over as bitmaps.
+        /// </summary>
+        protected override void OnColumnAdded(DataGridViewColumnEventArgs e)
+        {
+            base.OnColumnAdded(e);
+            DataGridViewImageColumn l_objColumn = e.Column as DataGridViewImageColumn;
+            if (null != l_objColumn && l_objColumn.ValuesAreIcons)
+            {
+                l_objColumn.CellTemplate = new DataGridViewImageCell();
+                l_objColumn.ValueType = typeof(Image);
+            }
+        }
+
+        protected override void OnCellValueNeeded(DataGridViewCellValueEventArgs e)
+        {
+            base.OnCellValueNeeded(e);
+            if (e.Value is Icon)
+                e.Value = ((Icon)e.Value).ToBitmap();
+        }
+
         private bool IsFlagSet(System.Data.DataRow p_objRow, string p_strColumn)
         {
             return !string.IsNullOrEmpty(p_strColumn) && p_objRow.Table.Columns.Contains(p_strColumn) && p_objRow[p_strColumn] is bool && (bool)p_objRow[p_strColumn];

@@ -233,7 +233,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.picbxImage.Visible = false;
             //Initialize Mail Control
             InitializeMailCntrl();
-            string processName = Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase);
+            string processName = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             string appDesitationPath = Path.Combine(processName, "Previews");
             Uri appDestFolderPath = new Uri(appDesitationPath);
             appDesitationPath = appDestFolderPath.LocalPath;

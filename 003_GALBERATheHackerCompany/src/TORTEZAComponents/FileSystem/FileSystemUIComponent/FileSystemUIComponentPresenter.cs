@@ -866,7 +866,10 @@ namespace TORTEZA.FileSystemUIComponent
         internal void ShowPartitionItems(string p_strReaderID)
         {
             if (null != objViewModelManager)
+            {
+                objViewModelManager.m_SaveFile = false;
                 objViewModelManager.GetRootDirectoryItems( p_strReaderID);
+            }
         }
 
         /// <summary>
@@ -960,6 +963,8 @@ namespace TORTEZA.FileSystemUIComponent
                     }
                     objViewModelManager.SaveFolder(p_strPath, folderID);
                 }                
+
+                objViewModelManager.m_SaveFile = false;
             }
 
             l_blRetVal = true;

@@ -131,6 +131,12 @@ namespace TORTEZA.FileSystemUIComponent
             //adding check box
             m_objHelper.addCheckBox(ref m_objChkBox, ref dataGridView);
 
+            //adding the mail file view beside the grid
+            m_objFileDataView = new MailFileDataView();
+            nonFlickerSplitContainer.Panel2.Controls.Add(m_objFileDataView);
+            m_objFileDataView.Dock = DockStyle.Fill;
+            m_objFileDataView.Visible = false;
+
             //any UI settings that are configurable through 
             //config files will be configured here
             m_objHelper.DataBindingComplete(ref dataGridView);
@@ -484,6 +490,7 @@ namespace TORTEZA.FileSystemUIComponent
                         
 
                     // loading background image
+                    m_objFileDataView.Visible = false;
                     ShowImage(strParentPath);
                 }
                 // Performing refresh function on ExploreUserControl to clear 

@@ -944,7 +944,7 @@ namespace TORTEZA.FileSystemUIComponent
                 if (!Directory.Exists(strFolderPath))
                     Directory.CreateDirectory(strFolderPath);
 
-                if (p_strFilePath.Contains(@"\"))
+                if (p_strFilePath.Contains(Path.DirectorySeparatorChar.ToString()))
                     p_strFilePath = p_strFilePath.Substring(0, p_strFilePath.LastIndexOf(Path.DirectorySeparatorChar));
                 else return strFolderPath;
                 arrSplits = p_strFilePath.Split(Path.DirectorySeparatorChar);

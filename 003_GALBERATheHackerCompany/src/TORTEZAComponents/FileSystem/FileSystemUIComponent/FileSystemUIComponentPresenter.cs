@@ -866,10 +866,7 @@ namespace TORTEZA.FileSystemUIComponent
         internal void ShowPartitionItems(string p_strReaderID)
         {
             if (null != objViewModelManager)
-            {
-                objViewModelManager.m_SaveFile = false;
                 objViewModelManager.GetRootDirectoryItems( p_strReaderID);
-            }
         }
 
         /// <summary>
@@ -942,6 +939,7 @@ namespace TORTEZA.FileSystemUIComponent
                     if (m_StopExtract)
                     {
                         m_StopExtract = false;
+                        objViewModelManager.m_SaveFile = false;
                         return l_blRetVal;
                     }
                     objViewModelManager.SaveFile(p_strPath, l_objFileID);
@@ -959,6 +957,7 @@ namespace TORTEZA.FileSystemUIComponent
                     if (m_StopExtract)
                     {
                         m_StopExtract = false;
+                        objViewModelManager.m_SaveFile = false;
                         return l_blRetVal;
                     }
                     objViewModelManager.SaveFolder(p_strPath, folderID);

@@ -879,7 +879,7 @@ namespace TORTEZA.FileSystemUIComponent
                     objFileSystemCompPresenter.ShowFileProgress(0);
                 }
 
-                string strModuleLocation = Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase);
+                string strModuleLocation = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 string filePath = Path.Combine(strModuleLocation, "Out");
                 Uri uri = new Uri(filePath);
                 string localPath = uri.LocalPath;

@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using TORTEZA.FileSystemUIComponent;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Program
+{
+    /// <summary>The Search panel: checked folders, a text; its results and its alerts.</summary>
+    public class SearchTests
+    {
+        /// <summary>Opens the Search panel, checks the Docs folder (and so Sub), runs the action, unchecks it again.</summary>
+        private static void InSearch(System.Action<FileSystemUIComponent, SearchUsrCntrl, TreeNode> p_objAction)
+        {
+            string l_strImage = Dmg.Image();
+            Dmg.InWindow(l_objWindow =>
+            {
+                Dmg.Scan(l_objWindow, l_strImage);
+                ModalAnswerer.AllControls(l_objWindow).OfType<Button>().Single(b => b.Tag is Control && ((Control)b.Tag).Name == "exNavigationPanelSearch").PerformClick();
+                Application.DoEvents();
+                SearchUsrCntrl l_objSearch = Dmg.Field<SearchUsrCntrl>(l_objWindow, "m_objSrchUsrCntrl");
+                Dmg.Call(l_objSearch, "txtBxSearch_Click", null, System.EventArgs.Empty);
+                TreeNode l_objDocs = Dmg.Node(l_objWindow, true, "x", "Vol", "Docs");
+                try { p_objAction(l_objWindow, l_objSearch, l_objDocs); }
+                finally { l_objDocs.Checked = false; }
+            });
+        }
+
+        private static List<string> Search(SearchUsrCntrl p_objSearch, string p_strText)
+        {
+            List<string> l_lstAlerts = new List<string>();
+            Dmg.Field<TextBox>(p_objSearch, "txtBxSearch").Text = p_strText;
+            using (Dmg.Answer(l_lstAlerts))
+                Dmg.Field<Button>(p_objSearch, "btnSearch").PerformClick();
+            return l_lstAlerts;
+        }
+
+        [Fact]
+        public void SearchOfTheCheckedFoldersFillsTheResults()
+        {
+            InSearch((l_objWindow, l_objSearch, l_objDocs) =>
+            {
+                l_objDocs.Checked = true;
+                Assert.Empty(Search(l_objSearch, "txt"));
+                Assert.Equal(new[] { "c.txt", "d.txt" }, l_objSearch.getDataSource().Rows.Cast<DataRow>().Select(r => (string)r["Name"]).OrderBy(n => n));
+            });
+        }
+
+        [Fact]
+        public void SearchAlertsNoFolderEmptyCriteriaAndNoResult()
+        {
+            InSearch((l_objWindow, l_objSearch, l_objDocs) =>
+            {
+                Assert.Equal(new[] { Common.Message.FOLDERS_NOT_SELECTED }, Search(l_objSearch, "txt"));
+                l_objDocs.Checked = true;
+                Assert.Equal(new[] { Common.Message.SEARCH_CRIETERIA_EMPTY }, Search(l_objSearch, ""));
+                Assert.Equal(new[] { Common.Message.SEARCH_RESULT_EMPTY }, Search(l_objSearch, "zzz"));
+            });
+        }
+    }
+}

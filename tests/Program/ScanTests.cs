@@ -92,6 +92,7 @@ namespace Tests.Program
         internal static void InWindow(Action<FileSystemUIComponent> p_objAction)
         {
             FileSystemUIComponent l_objWindow;
+            Compiled.EnsureEntryAssembly();
             using (ModalAnswerer.Click("OK"))
             {
                 l_objWindow = new FileSystemUIComponent();
@@ -111,8 +112,6 @@ namespace Tests.Program
         internal static List<string> Scan(FileSystemUIComponent p_objWindow, Action<AddFileView> p_objOnDialog)
         {
             AddFileViewPresenter l_objPresenter = AddFileViewPresenter.GetPresenterInstance();
-            if (null != l_objPresenter.objAddFileView && l_objPresenter.objAddFileView.IsDisposed)
-                l_objPresenter.objAddFileView = null; // another test class disposed every open form
             List<string> l_lstAlerts = new List<string>();
             using (ModalAnswerer l_objAnswerer = Answer(l_lstAlerts, p_objOnDialog))
             {
@@ -250,6 +249,36 @@ namespace Tests.Program
                 Assert.Equal(new[] { Common.Message.SCAN_SUCCESS }, Dmg.Scan(l_objWindow, l_strImage));
                 Assert.Equal("x.dmg", Dmg.Node(l_objWindow, false).Text);
             });
+        }
+
+        [Fact]
+        public void AReaderInputOtherThanFileOrFolderAsksForTheScanFiltersOnly()
+        {
+            string l_strXml = Path.Combine(Path.GetDirectoryName(typeof(ViewModelManager).Assembly.Location), "XML", "StorageInput.xml");
+            string l_strSaved = File.ReadAllText(l_strXml);
+            AddFileViewWithoutBrowseOptionPresenter l_objPresenter = AddFileViewWithoutBrowseOptionPresenter.GetPresenterInstance();
+            try
+            {
+                File.WriteAllText(l_strXml, l_strSaved.Replace("InputType=\"File\"", "InputType=\"Drive\""));
+                ViewModelManager.GetManagerInstance().ReadAppSettings();
+                using (new ModalAnswerer(f =>
+                {
+                    if (!(f is AddFileViewWithoutBrowseOption)) return false;
+                    DataGridView l_objFilters = Dmg.Field<DataGridView>(f, "sysDataGridViewFilters");
+                    Assert.Equal(new[] { "ALL", "EDB", "PST", "OST", "MBOX" }, l_objFilters.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value));
+                    l_objFilters.Rows[1].Cells[0].Value = false;
+                    Dmg.Field<Button>(f, "sysButtonOK").PerformClick();
+                    return true;
+                }))
+                    Assert.Null(ViewModelManager.GetManagerInstance().Start());
+                Assert.True(l_objPresenter.objScanFilter.ALL);
+                Assert.False(l_objPresenter.objScanFilter.EDB);
+                Assert.True(l_objPresenter.objScanFilter.MBOX);
+            }
+            finally
+            {
+                File.WriteAllText(l_strXml, l_strSaved);
+            }
         }
     }
 }

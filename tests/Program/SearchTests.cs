@@ -57,6 +57,30 @@ namespace Tests.Program
                 l_objDocs.Checked = true;
                 Assert.Equal(new[] { Common.Message.SEARCH_CRIETERIA_EMPTY }, Search(l_objSearch, ""));
                 Assert.Equal(new[] { Common.Message.SEARCH_RESULT_EMPTY }, Search(l_objSearch, "zzz"));
+                Filter(l_objSearch, "Modified", new System.DateTime(2019, 5, 2), new System.DateTime(2019, 4, 30));
+                Assert.Equal(new[] { Common.Message.SEARCHUSRCNTRL_PROPER_DATE }, Search(l_objSearch, ""));
+            });
+        }
+
+        private static void Filter(SearchUsrCntrl p_objSearch, string p_strFilter, System.DateTime p_dtFrom, System.DateTime p_dtTo)
+        {
+            ComboBox l_objFilter = Dmg.Field<ComboBox>(p_objSearch, "comboBxFilterType");
+            l_objFilter.SelectedIndex = l_objFilter.Items.IndexOf(p_strFilter);
+            Dmg.Field<DateTimePicker>(p_objSearch, "dateTimePickerFrom").Value = p_dtFrom;
+            Dmg.Field<DateTimePicker>(p_objSearch, "dateTimePickerTo").Value = p_dtTo;
+        }
+
+        [Fact]
+        public void SearchByADateFilterFindsTheFilesOfThatDate()
+        {
+            InSearch((l_objWindow, l_objSearch, l_objDocs) =>
+            {
+                l_objDocs.Checked = true;
+                Filter(l_objSearch, "Modified", new System.DateTime(2019, 4, 30), new System.DateTime(2019, 5, 2));
+                Assert.Empty(Search(l_objSearch, ""));
+                Assert.Equal(new[] { "b.eml", "c.txt", "d.txt" }, l_objSearch.getDataSource().Rows.Cast<DataRow>().Select(r => (string)r["Name"]).OrderBy(n => n));
+                Filter(l_objSearch, "Created", new System.DateTime(2020, 1, 1), new System.DateTime(2020, 1, 2));
+                Assert.Equal(new[] { Common.Message.SEARCH_RESULT_EMPTY }, Search(l_objSearch, ""));
             });
         }
     }

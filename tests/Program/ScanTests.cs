@@ -73,8 +73,7 @@ namespace Tests.Program
                 }
                 Button l_objOK = ModalAnswerer.AllControls(f).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "OK");
                 if (null == l_objOK) return false;
-                FieldInfo l_objText = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                p_lstAlerts.Add(null == l_objText ? f.Text : (string)l_objText.GetValue(f));
+                p_lstAlerts.Add(ModalAnswerer.AlertText(f));
                 l_objOK.PerformClick();
                 return true;
             });

@@ -56,12 +56,16 @@ namespace Tests.Support
             }
         }
 
-        private static IEnumerable<string> AllTexts(Control p_objParent)
+        /// <summary>The message of an alert: Mono's MessageBox draws it itself and keeps it in its field msgbox_text.</summary>
+        internal static string AlertText(Form p_objForm)
         {
-            // Mono's MessageBox draws its message itself: read it from the form's own string fields.
-            IEnumerable<string> l_lstDrawn = p_objParent.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly)
-                .Where(f => f.FieldType == typeof(string) && p_objParent.GetType().DeclaringType == typeof(MessageBox)).Select(f => (string)f.GetValue(p_objParent));
-            return l_lstDrawn.Concat(AllControls(p_objParent).Where(c => !(c is Button) && !string.IsNullOrEmpty(c.Text)).Select(c => c.Text));
+            System.Reflection.FieldInfo l_objText = p_objForm.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            return null == l_objText ? p_objForm.Text : (string)l_objText.GetValue(p_objForm);
+        }
+
+        private static IEnumerable<string> AllTexts(Form p_objForm)
+        {
+            return new[] { AlertText(p_objForm) }.Concat(AllControls(p_objForm).Where(c => !(c is Button) && !string.IsNullOrEmpty(c.Text)).Select(c => c.Text));
         }
 
         public void Dispose()

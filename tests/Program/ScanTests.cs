@@ -15,16 +15,15 @@ namespace Tests.Program
 {
     /// <summary>
     /// Drives the program as a user does: the main window, the Add File dialog and the alerts, on a raw
-    /// .dmg (Apple partition map and HFS+) written by HfsImageWriter under a new lower-case temp folder
-    /// (AddFileViewPresenter lower-cases the chosen paths). The presenters and ViewModelManager are
-    /// singletons: every test scans its own image in its own window.
+    /// .dmg (Apple partition map and HFS+) written by HfsImageWriter under a new temp folder whose name has
+    /// capitals. The presenters and ViewModelManager are singletons: every test scans its own image in its own window.
     /// </summary>
     internal static class Dmg
     {
         internal static readonly byte[] Big = Enumerable.Range(0, 6000).Select(i => (byte)(i * 7)).ToArray();
 
-        /// <summary>Writes x.dmg: Vol/a.txt, Vol/Docs/b.eml, Vol/Docs/d.txt, Vol/Docs/Sub/c.txt (two extents).</summary>
-        internal static string Image()
+        /// <summary>Writes x.dmg: Vol/a.txt, Vol/Docs/b.eml, Vol/Docs/d.txt, Vol/Docs/Sub/c.txt (two extents)[, Vol/Docs/e.mbox].</summary>
+        internal static string Image(bool p_blMbox = false)
         {
             DateTime l_dtWhen = new DateTime(2019, 5, 1);
             Func<string, byte[], HfsImageWriter.Item> l_objItem = (p, d) => new HfsImageWriter.Item { Path = p, Data = d, Created = l_dtWhen, Modified = l_dtWhen, Accessed = l_dtWhen };
@@ -34,14 +33,27 @@ namespace Tests.Program
                 l_objItem("Docs/b.eml", Encoding.ASCII.GetBytes("From: x")), l_objItem("Docs/d.txt", Encoding.ASCII.GetBytes("dee")), l_objItem("Docs/Sub/c.txt", Big),
             };
             l_lstItems.Last().Fragmented = true;
+            if (p_blMbox)
+                l_lstItems.Add(l_objItem("Docs/e.mbox", Encoding.ASCII.GetBytes("From x")));
             string l_strDir = NewDir();
             File.WriteAllBytes(Path.Combine(l_strDir, "x.dmg"), HfsImageWriter.RawImage(HfsImageWriter.Volume("Vol", l_lstItems)));
             return Path.Combine(l_strDir, "x.dmg");
         }
 
+        /// <summary>Writes an ISO-format x.dmg (genisoimage) of top.txt and docs/inner.txt.</summary>
+        internal static string Iso()
+        {
+            string l_strDir = NewDir(), l_strTree = Path.Combine(l_strDir, "tree");
+            Directory.CreateDirectory(Path.Combine(l_strTree, "docs"));
+            File.WriteAllText(Path.Combine(l_strTree, "top.txt"), "top bytes");
+            File.WriteAllText(Path.Combine(l_strTree, "docs", "inner.txt"), "inner");
+            System.Diagnostics.Process.Start("genisoimage", "-quiet -R -o " + Path.Combine(l_strDir, "x.dmg") + " " + l_strTree).WaitForExit();
+            return Path.Combine(l_strDir, "x.dmg");
+        }
+
         internal static string NewDir()
         {
-            string l_strDir = Path.Combine(Path.GetTempPath(), "dmgvm" + Guid.NewGuid().ToString("N"));
+            string l_strDir = Path.Combine(Path.GetTempPath(), "DmgVm" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(l_strDir);
             return l_strDir;
         }
@@ -230,12 +242,42 @@ namespace Tests.Program
         }
 
         [Fact]
+        public void AddFileDialogShowsItsFiltersOnceOnEveryOpeningAndScansOnlyTheCheckedOnes()
+        {
+            string l_strImage = Dmg.Image(true);
+            List<string> l_lstGrids = new List<string>();
+            Action<AddFileView> l_objRecord = v => l_lstGrids.Add(v.sysDataGridViewFilters.Columns.Count + ":" + string.Join(",", v.sysDataGridViewFilters.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value)));
+            Dmg.InWindow(l_objWindow =>
+            {
+                Dmg.Scan(l_objWindow, l_objRecord);
+                AddFileView l_objView = AddFileViewPresenter.GetPresenterInstance().objAddFileView;
+                try
+                {
+                    Assert.Equal(new[] { Common.Message.SCAN_SUCCESS }, Dmg.Scan(l_objWindow, v =>
+                    {
+                        l_objRecord(v);
+                        Dmg.Field<RadioButton>(v, "sysRadioButtonSelected").Checked = true;
+                        v.sysDataGridViewFilters.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[1].Value == "MBOX").Cells[0].Value = true;
+                        Dmg.Choose(v, false, l_strImage);
+                        Dmg.Field<Button>(v, "sysButtonOK").PerformClick();
+                    }));
+                }
+                finally { Dmg.Field<RadioButton>(l_objView, "sysRadioButtonAll").Checked = true; }
+                Dmg.Click(l_objWindow, Dmg.Node(l_objWindow, false, "x", "Vol", "Docs"));
+                Assert.Equal(new[] { "e.mbox" }, ExploreTests.Rows(l_objWindow));
+            });
+            Assert.Equal(new[] { "3:ALL,EDB,PST,OST,MBOX", "3:ALL,EDB,PST,OST,MBOX" }, l_lstGrids);
+        }
+
+        [Fact]
         public void CloseOfTheImageNodeLetsTheSameImageBeScannedAgain()
         {
             string l_strImage = Dmg.Image();
             Dmg.InWindow(l_objWindow =>
             {
                 Assert.Equal(new[] { Common.Message.SCAN_SUCCESS }, Dmg.Scan(l_objWindow, l_strImage));
+                // chosen again while open
+                Assert.Equal(new[] { Common.Message.FILE_ALREADY_SELECTED }, Dmg.Scan(l_objWindow, l_strImage));
                 // right-click on the image node, then its menu's Close
                 TreeNode l_objNode = Dmg.Node(l_objWindow, false);
                 Application.DoEvents();
@@ -245,7 +287,12 @@ namespace Tests.Program
                 Assert.Empty(Dmg.Tree(l_objWindow).Nodes);
                 Assert.Empty(Dmg.Tree(l_objWindow, true).Nodes);
 
-                Assert.Equal(new[] { Common.Message.SCAN_SUCCESS }, Dmg.Scan(l_objWindow, l_strImage));
+                // then from Folder mode: the folder's image keeps its path as chosen
+                Assert.Equal(new[] { Common.Message.SCAN_SUCCESS }, Dmg.Scan(l_objWindow, v =>
+                {
+                    Dmg.Choose(v, true, Path.GetDirectoryName(l_strImage));
+                    Dmg.Field<Button>(v, "sysButtonOK").PerformClick();
+                }));
                 Assert.Equal("x.dmg", Dmg.Node(l_objWindow, false).Text);
             });
         }

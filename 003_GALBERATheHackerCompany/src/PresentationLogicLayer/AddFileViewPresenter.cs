@@ -171,7 +171,7 @@ namespace TORTEZA.FileSystemUIComponent
                 {
                     // Scanning File
                     // Check if file already added?
-                    if (this.objAddFileView.ScannedFilesPath.Contains(this.objAddFileView.sysTextBoxPath.Text.ToLower().Trim()))
+                    if (this.objAddFileView.ScannedFilesPath.Contains(this.objAddFileView.sysTextBoxPath.Text.Trim()))
                     {
                         // File already selected, please select another file.
                         SysUtil.ShowAlert(AppSettings.Company + " " + AppSettings.Product, Message.FILE_ALREADY_SELECTED, Choice.Ok, IconType.Error);
@@ -180,8 +180,8 @@ namespace TORTEZA.FileSystemUIComponent
                         return bIsValidate;
                     }
 
-                    this.objAddFileView.SelectedFilesPath.Add(this.objAddFileView.sysTextBoxPath.Text.ToLower());
-                    this.objAddFileView.ScannedFilesPath.Add(this.objAddFileView.sysTextBoxPath.Text.ToLower());
+                    this.objAddFileView.SelectedFilesPath.Add(this.objAddFileView.sysTextBoxPath.Text);
+                    this.objAddFileView.ScannedFilesPath.Add(this.objAddFileView.sysTextBoxPath.Text);
                 }
 
                 if (this.objAddFileView.sysRadioButtonFolder.Checked)
@@ -301,7 +301,7 @@ namespace TORTEZA.FileSystemUIComponent
                     {
                         strFile = strArray[intCount];
                         if (!string.IsNullOrEmpty(strFile) && strFile.ToLower().EndsWith(AppSettings.ScanFileExt.ToLower()))
-                            SelectedFiles.Add(strFile.ToLower());
+                            SelectedFiles.Add(strFile);
                     }
                     catch(Exception objinex)
                     {
@@ -395,7 +395,7 @@ namespace TORTEZA.FileSystemUIComponent
                 {
                     strFilePath = p_objSelected[iCount];
                     if (!string.IsNullOrEmpty(strFilePath))
-                        p_objScanned.Add(strFilePath.ToLower());
+                        p_objScanned.Add(strFilePath);
                 }
             }
             catch (Exception objExc)

@@ -335,6 +335,8 @@ namespace DMGReader
                 int intDepth = (RawRead || !string.IsNullOrEmpty(HFSFilePath)) ? 1 : 0;
                 lstFiles = IDToObjMap.Values.OfType<SysFile>().Where(objFile => objFile.FilePath[0].Split(Path.DirectorySeparatorChar).Length - 1 == intDepth).ToList();
                 objRootID.FolderNodeNumber = -1;
+                objRootID.ReaderID = ReaderID;
+                lstFiles.Where(objFile => null == objFile.FileID.ParentFolderID).ToList().ForEach(objFile => objFile.FileID.ParentFolderID = objRootID);
                 IDToSubObjsMap[objRootID.FolderNodeNumber] = lstFiles.Cast<object>().ToList();
                 GetFolderFiles(objRootID);
             }

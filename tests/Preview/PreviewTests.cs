@@ -175,7 +175,7 @@ namespace Tests.Preview
             }
         }
 
-        private static bool Close(Form p_objForm)
+        internal static bool Close(Form p_objForm)
         {
             p_objForm.Close();
             return true;

@@ -18,12 +18,6 @@ namespace Tests.Program
             return l_objTable.Rows.Cast<DataRow>().Select(r => (string)r["Name"]).OrderBy(n => n).ToArray();
         }
 
-        private static bool Close(Form p_objForm)
-        {
-            p_objForm.Close();
-            return true;
-        }
-
         [Fact]
         public void ClickingAFolderListsItsFiles()
         {
@@ -53,7 +47,7 @@ namespace Tests.Program
                 string l_strPreview = Path.Combine(Path.GetDirectoryName(typeof(FileSystemUIComponent).Assembly.Location), "Previews", "top.txt");
                 File.Delete(l_strPreview);
                 DataGridView l_objGrid = ModalAnswerer.AllControls(Dmg.Field<ExploreUsrCntrl>(l_objWindow, "m_objExploreUsrCntrl")).OfType<DataGridView>().First();
-                using (new ModalAnswerer(f => f is TORTEZA.FileSystemUIComponent.Preview && Close(f)))
+                using (new ModalAnswerer(f => f is TORTEZA.FileSystemUIComponent.Preview && Tests.Preview.PreviewTests.Close(f)))
                     typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(l_objGrid, new object[] { new DataGridViewCellEventArgs(8, 0) });
                 Assert.Equal("top bytes", File.ReadAllText(l_strPreview));
             });

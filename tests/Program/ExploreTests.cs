@@ -1,4 +1,5 @@
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -51,6 +52,18 @@ namespace Tests.Program
                     typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(l_objGrid, new object[] { new DataGridViewCellEventArgs(8, 0) });
                 Assert.Equal("top bytes", File.ReadAllText(l_strPreview));
             });
+        }
+
+        [Fact]
+        public void ARunningMboxViewerIsFound()
+        {
+            string l_strViewer = Path.Combine(Dmg.NewDir(), "MBOXViewer");
+            File.Copy("/bin/sleep", l_strViewer);
+            using (Process l_objViewer = Process.Start(new ProcessStartInfo(l_strViewer, "60") { UseShellExecute = false }))
+            {
+                try { Assert.True((bool)typeof(ExploreUsrCntrl).GetMethod("CheckIfAppRunning", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null)); }
+                finally { l_objViewer.Kill(); l_objViewer.WaitForExit(); }
+            }
         }
     }
 }

@@ -11,8 +11,8 @@ namespace Tests.Program
     /// <summary>The Search panel: checked folders, a text; its results and its alerts.</summary>
     public class SearchTests
     {
-        /// <summary>Opens the Search panel, checks the Docs folder (and so Sub), runs the action, unchecks it again.</summary>
-        private static void InSearch(System.Action<FileSystemUIComponent, SearchUsrCntrl, TreeNode> p_objAction)
+        /// <summary>Opens the Search panel, clicks the search box (or not), checks the Docs folder (and so Sub), runs the action, unchecks it again.</summary>
+        private static void InSearch(System.Action<FileSystemUIComponent, SearchUsrCntrl, TreeNode> p_objAction, bool p_blClickBox = true)
         {
             string l_strImage = Dmg.Image();
             Dmg.InWindow(l_objWindow =>
@@ -21,7 +21,8 @@ namespace Tests.Program
                 ModalAnswerer.AllControls(l_objWindow).OfType<Button>().Single(b => b.Tag is Control && ((Control)b.Tag).Name == "exNavigationPanelSearch").PerformClick();
                 Application.DoEvents();
                 SearchUsrCntrl l_objSearch = Dmg.Field<SearchUsrCntrl>(l_objWindow, "m_objSrchUsrCntrl");
-                Dmg.Call(l_objSearch, "txtBxSearch_Click", null, System.EventArgs.Empty);
+                if (p_blClickBox)
+                    Dmg.Call(l_objSearch, "txtBxSearch_Click", null, System.EventArgs.Empty);
                 TreeNode l_objDocs = Dmg.Node(l_objWindow, true, "x", "Vol", "Docs");
                 try { p_objAction(l_objWindow, l_objSearch, l_objDocs); }
                 finally { l_objDocs.Checked = false; }
@@ -46,6 +47,18 @@ namespace Tests.Program
                 Assert.Empty(Search(l_objSearch, "txt"));
                 Assert.Equal(new[] { "c.txt", "d.txt" }, l_objSearch.getDataSource().Rows.Cast<DataRow>().Select(r => (string)r["Name"]).OrderBy(n => n));
             });
+        }
+
+        [Fact]
+        public void TextTypedAfterTabbingIntoTheBoxIsSearched()
+        {
+            InSearch((l_objWindow, l_objSearch, l_objDocs) =>
+            {
+                l_objDocs.Checked = true;
+                Dmg.Field<TextBox>(l_objSearch, "txtBxSearch").Select();
+                Assert.Empty(Search(l_objSearch, "c.t"));
+                Assert.Equal(new[] { "c.txt" }, l_objSearch.getDataSource().Rows.Cast<DataRow>().Select(r => (string)r["Name"]));
+            }, false);
         }
 
         [Fact]

@@ -232,8 +232,8 @@ namespace TORTEZA.FileSystemUIComponent
             bool flag = false;
             try
             {
-                string processName = "MBOXViewer.exe";
-                if (Process.GetProcessesByName(processName).Length > 1)
+                string processName = "MBOXViewer";
+                if (Process.GetProcessesByName(processName).Length > 0)
                 {
                     return true;
                 }
@@ -605,6 +605,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.txtBxSearch.Size = new System.Drawing.Size(0x1e5, 0x16);
             this.txtBxSearch.TabIndex = 0;
             this.txtBxSearch.Click += new System.EventHandler(this.txtBxSearch_Click);
+            this.txtBxSearch.Enter += new System.EventHandler(this.txtBxSearch_Click);
             this.sysPanelSearchBtn.Controls.Add(this.btnSearch);
             this.sysPanelSearchBtn.Dock = DockStyle.Fill;
             this.sysPanelSearchBtn.DoubleBuffer = false;

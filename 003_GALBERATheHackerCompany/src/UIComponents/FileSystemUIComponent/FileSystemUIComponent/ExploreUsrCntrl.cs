@@ -557,11 +557,11 @@ namespace TORTEZA.FileSystemUIComponent
 
             try
             {
-                string strModName = "MBOXViewer.exe";
+                string strModName = "MBOXViewer";
                 Process[] lst = Process.GetProcessesByName(strModName);
 
-                // This happens when number of MBOXViewer applications are already running.
-                if (lst.Length > 1)
+                // This happens when an MBOXViewer application is already running.
+                if (lst.Length > 0)
                     blFound = true;
             }
             catch (Exception)

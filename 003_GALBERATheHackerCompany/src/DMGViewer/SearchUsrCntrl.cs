@@ -700,7 +700,7 @@ namespace TORTEZA.FileSystemUIComponent
         {
             try
             {
-                TimeSpan span = new TimeSpan(p_dtToRound.Hour, p_dtToRound.Minute, p_dtToRound.Second);
+                TimeSpan span = p_dtToRound.TimeOfDay;
                 p_dtToRound = p_dtToRound.Subtract(span);
             }
             catch (System.Exception)
@@ -841,7 +841,10 @@ namespace TORTEZA.FileSystemUIComponent
         internal void ShowImage(string p_strPath)
         {
             this.m_objFileDataView.Visible = false;
+            System.Drawing.Image l_objOldImage = this.nonFlickerSplitContainer.Panel2.BackgroundImage;
             this.nonFlickerSplitContainer.Panel2.BackgroundImage = System.Drawing.Image.FromFile(p_strPath);
+            if (null != l_objOldImage)
+                l_objOldImage.Dispose();
         }
 
         private void ShowProperties(DataGridViewRow Row)
@@ -995,7 +998,10 @@ namespace TORTEZA.FileSystemUIComponent
         {
             if (e.Button == System.Windows.Forms.MouseButtons.Right)
             {
+                if (null != this.m_objContextMenu)
+                    this.m_objContextMenu.Dispose();
                 ContextMenuStrip lContextMenu = new ContextMenuStrip();
+                this.m_objContextMenu = lContextMenu;
                 ToolStripMenuItem lToolStrpMnuItm = new ToolStripMenuItem("Save");
                 lToolStrpMnuItm.Image = TORTEZA.FileSystemUIComponent.Properties.Resources.extract_16;
                 lToolStrpMnuItm.Click += new EventHandler(f_ToolStrpMnuItm_Click);
@@ -1109,6 +1115,8 @@ namespace TORTEZA.FileSystemUIComponent
         private FileSystemUIComponentPresenter m_objFSUIComponentPresenter;
 
         private MailFileDataView m_objFileDataView;
+
+        private ContextMenuStrip m_objContextMenu;
 
         internal DataTable m_filesData;
 

@@ -180,8 +180,8 @@ namespace TORTEZA.FileSystemUIComponent
                         return bIsValidate;
                     }
 
-                    this.objAddFileView.SelectedFilesPath.Add(this.objAddFileView.sysTextBoxPath.Text);
-                    this.objAddFileView.ScannedFilesPath.Add(this.objAddFileView.sysTextBoxPath.Text);
+                    this.objAddFileView.SelectedFilesPath.Add(this.objAddFileView.sysTextBoxPath.Text.Trim());
+                    this.objAddFileView.ScannedFilesPath.Add(this.objAddFileView.sysTextBoxPath.Text.Trim());
                 }
 
                 if (this.objAddFileView.sysRadioButtonFolder.Checked)
@@ -292,8 +292,8 @@ namespace TORTEZA.FileSystemUIComponent
 
             try
             {
-                strArray = Directory.GetFiles(p_strDirectoryPath);
                 SelectedFiles = new List<string>();
+                strArray = Directory.GetFiles(p_strDirectoryPath);
 
                 for (int intCount = 0; intCount < strArray.Length; intCount++)
                 {

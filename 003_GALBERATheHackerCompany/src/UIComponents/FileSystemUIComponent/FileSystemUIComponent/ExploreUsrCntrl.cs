@@ -51,6 +51,11 @@ namespace TORTEZA.FileSystemUIComponent
         private MailFileDataView m_objFileDataView;
 
         /// <summary>
+        /// The grid's right-click menu last shown, disposed when the next one is made
+        /// </summary>
+        private ContextMenuStrip m_objContextMenu;
+
+        /// <summary>
         /// Reader ID, if set, will be used to open 
         /// read only MSOutlook on double click of row
         /// </summary>
@@ -358,7 +363,10 @@ namespace TORTEZA.FileSystemUIComponent
         /// <param name="p_strPath">Path of the image (non-linked) to retrieve</param>
         internal void ShowImage(string p_strPath)
         {
+            Image objOldImage = this.nonFlickerSplitContainer.Panel2.BackgroundImage;
             this.nonFlickerSplitContainer.Panel2.BackgroundImage = Image.FromFile(p_strPath);
+            if (null != objOldImage)
+                objOldImage.Dispose();
         }
        
         /// <summary>
@@ -742,7 +750,10 @@ namespace TORTEZA.FileSystemUIComponent
         {
             if (e.Button == MouseButtons.Right)
             {
+                if (null != m_objContextMenu)
+                    m_objContextMenu.Dispose();
                 ContextMenuStrip items = new ContextMenuStrip();
+                m_objContextMenu = items;
                 ToolStripMenuItem save = new ToolStripMenuItem("Save");
                 save.Image = TORTEZA.FileSystemUIComponent.Properties.Resources.extract_16;
                 save.Click += new EventHandler(f_ToolStrpMnuItm_Click);

@@ -4,6 +4,8 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.Text;
 using System.Windows.Forms;
 using GalneVan.Widgets.SysMessagingPreviewList.TabControls;
@@ -66,6 +68,28 @@ namespace Tests.Preview
             public event FileFound eFileFound { add { } remove { } }
             public event FolderFound eFolderFound { add { } remove { } }
             public event UpdateProgress eUpdatePercent { add { } remove { } }
+        }
+
+        /// <summary>
+        /// Stands in for the engine of a WebBrowser and keeps the pages handed to it: Mono's WebBrowser writes
+        /// DocumentText through WebHost.Document.DocumentElement.OuterHTML.
+        /// </summary>
+        private sealed class WebHostRecorder : RealProxy
+        {
+            private readonly List<string> m_lstHtml;
+
+            internal WebHostRecorder(Type p_objType, List<string> p_lstHtml) : base(p_objType) { m_lstHtml = p_lstHtml; }
+
+            public override IMessage Invoke(IMessage p_objMessage)
+            {
+                IMethodCallMessage l_objCall = (IMethodCallMessage)p_objMessage;
+                Type l_objType = ((MethodInfo)l_objCall.MethodBase).ReturnType;
+                if (l_objCall.MethodName == "set_OuterHTML")
+                    m_lstHtml.Add((string)l_objCall.Args[0]);
+                object l_objValue = l_objType.IsInterface ? new WebHostRecorder(l_objType, m_lstHtml).GetTransparentProxy()
+                    : l_objType.IsValueType && l_objType != typeof(void) ? Activator.CreateInstance(l_objType) : null;
+                return new ReturnMessage(l_objValue, null, 0, l_objCall.LogicalCallContext, l_objCall);
+            }
         }
 
         private static byte[] Png(int p_intWidth, int p_intHeight)
@@ -179,6 +203,39 @@ namespace Tests.Preview
         {
             p_objForm.Close();
             return true;
+        }
+
+        [Fact]
+        public void ShowPreviewHandsTextToTheBrowserAsTextAndHidesAnEarlierImage()
+        {
+            string strFolder = Path.Combine(Path.GetTempPath(), "PreviewTests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(strFolder);
+            try
+            {
+                string strImage = Path.Combine(strFolder, "photo.png"), strText = Path.Combine(strFolder, "notes.txt");
+                File.WriteAllBytes(strImage, Png(7, 5));
+                File.WriteAllText(strText, "Total <b>42</b> & rising\nsecond line");
+                List<string> l_lstHtml = new List<string>();
+                using (TORTEZA.FileSystemUIComponent.Preview l_objPreview = new TORTEZA.FileSystemUIComponent.Preview())
+                {
+                    l_objPreview.Show();
+                    WebBrowser l_objBrowser = Find<WebBrowser>(l_objPreview);
+                    FieldInfo l_objHost = typeof(WebBrowserBase).GetField("webHost", BindingFlags.NonPublic | BindingFlags.Instance);
+                    l_objHost.SetValue(l_objBrowser, new WebHostRecorder(l_objHost.FieldType, l_lstHtml).GetTransparentProxy());
+                    l_objPreview.ShowPreview(strImage);
+                    l_objPreview.ShowPreview(strText);
+                    Assert.False(Find<PictureBox>(l_objPreview, "picbxImage").Visible);
+                    Assert.True(l_objBrowser.Visible);
+                    l_objPreview.Close();
+                }
+                string strHtml = Assert.Single(l_lstHtml);
+                Assert.DoesNotContain("<b>", strHtml);
+                Assert.Contains("Total &lt;b&gt;42&lt;/b&gt; &amp; rising\nsecond line", strHtml);
+            }
+            finally
+            {
+                Directory.Delete(strFolder, true);
+            }
         }
 
         [Fact]

@@ -41,8 +41,10 @@ namespace TORTEZA.FileSystemUIComponent
                 m_objPreview.PreviewLabel = objResourceManager.GetString("PREVIEW_LBL_TITLE", Common.AppSettings.AppLanguage);
                 m_objPreview.CloseBtn = objResourceManager.GetString("PREVIEW_BTN_CLOSE", Common.AppSettings.AppLanguage);
             }
-            catch (Exception)
+            catch (Exception excep)
             {
+                Common.LogFile.Error(excep.Message);
+                Common.LogFile.Error(excep.StackTrace);
             }
         }
 

@@ -248,6 +248,7 @@ namespace TORTEZA.FileSystemUIComponent
 
         private void InitializeMailCntrl()
         {
+            tbcntrlMailTabCntrl.OnRequestItem -= new SysPreviewTabControl.RequestItem(tbcntrlMailTabCntrl_OnRequestItem);
             tbcntrlMailTabCntrl.OnRequestItem += new SysPreviewTabControl.RequestItem(tbcntrlMailTabCntrl_OnRequestItem);
             m_objTabs = new SysPreviewTabControl.TabsVisibilityDetails();
             m_objTabs.AttachmentPropertiesView = true;
@@ -348,6 +349,8 @@ namespace TORTEZA.FileSystemUIComponent
                     return;
 
                 tbcntrlMailTabCntrl.Visible = false;
+                picbxImage.Visible = false;
+                m_objBrowser.Visible = false;
 
                 if (p_strPath.EndsWith(".jpg", System.StringComparison.CurrentCultureIgnoreCase)
                     || p_strPath.EndsWith(".gif", System.StringComparison.CurrentCultureIgnoreCase)
@@ -357,7 +360,10 @@ namespace TORTEZA.FileSystemUIComponent
                     || p_strPath.EndsWith(".png", System.StringComparison.CurrentCultureIgnoreCase))
                 {
                     picbxImage.Visible = true;
+                    System.Drawing.Image l_objOldImage = picbxImage.Image;
                     picbxImage.Image = System.Drawing.Image.FromFile(p_strPath);
+                    if (null != l_objOldImage)
+                        l_objOldImage.Dispose();
                     picbxImage.SizeMode = PictureBoxSizeMode.StretchImage;
                 }
                 else if (p_strPath.EndsWith(".xml", System.StringComparison.CurrentCultureIgnoreCase))
@@ -368,7 +374,7 @@ namespace TORTEZA.FileSystemUIComponent
                 else
                 {
                     m_objBrowser.Visible = true;
-                    m_objBrowser.DocumentText = System.IO.File.ReadAllText(p_strPath);
+                    m_objBrowser.DocumentText = "<pre>" + System.Net.WebUtility.HtmlEncode(System.IO.File.ReadAllText(p_strPath)) + "</pre>";
                 }
             }
             catch (System.Exception excep)
@@ -400,6 +406,8 @@ namespace TORTEZA.FileSystemUIComponent
         private void btnClose_Click(object sender, EventArgs e)
         {
             pnlMiddle.Controls.Remove(tbcntrlMailTabCntrl);
+            if (null != picbxImage.Image)
+                picbxImage.Image.Dispose();
             Close();
         }
     }

@@ -166,6 +166,12 @@ namespace Tests.Preview
                         l_dictViews["attachments"] = string.Join("|", l_objAttachments.Items.Cast<ListViewItem>().Select(i => i.Text));
                         strSaved = l_objMail.SaveAttachment((AttachmentID)l_objAttachments.Items[0].Tag);
                         l_arrSaved = strSaved == null ? null : File.ReadAllBytes(strSaved);
+                        WebBrowser l_objHtml = Find<WebBrowser>(l_objMail, "wbHTML");
+                        l_dictViews["html"] = l_objHtml.ScriptErrorsSuppressed + "|" + l_objHtml.AllowNavigation;
+                        // the next mail shown releases the views of this one
+                        TabPage l_objFirstPage = Find<TabControl>(l_objMail).TabPages[0];
+                        ((TORTEZA.FileSystemUIComponent.Preview)f).ShowMail(new Mail { Subject = "Next mail" });
+                        l_dictViews["released"] = l_objFirstPage.IsDisposed + "|" + Find<TextBox>(l_objMail, "txtNormalMail").Text.Contains("Next mail");
                         return true;
                     }));
                     Assert.Equal("Mail|Message Header|HTML|RTF|Hex|Mail Properties|Attachments|Attachment Properties", l_dictViews["pages"]);
@@ -177,6 +183,8 @@ namespace Tests.Preview
                     Assert.Equal("data.bin", l_dictViews["attachments"]);
                     Assert.Equal(ATTACHMENT, l_arrSaved);
                     Assert.Equal(strPreviews, Path.GetDirectoryName(strSaved));
+                    Assert.Equal("True|False", l_dictViews["html"]);
+                    Assert.Equal("True|True", l_dictViews["released"]);
 
                     // a file without preview support gets the no-preview image
                     Size l_objNoPreview = Image.FromFile(Path.Combine(Path.GetDirectoryName(typeof(FileSystemUIComponent).Assembly.Location), "Images", "NoPreviewAvailable.gif")).Size;

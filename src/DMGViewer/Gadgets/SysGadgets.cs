@@ -119,6 +119,8 @@ namespace GalneVan.Tools.SysDataGridView
         /// </summary>
         public string ReadDTColumnName { get; set; }
 
+        private Font m_objBoldFont;
+
         public SysPropertyGridView() { }
 
         protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
@@ -130,7 +132,7 @@ namespace GalneVan.Tools.SysDataGridView
             if (IsMainTainDeletedProperty && IsFlagSet(l_objRow, DeletedDTColumnName))
                 e.CellStyle.ForeColor = Color.Red;
             if (IsMainTainUnReadProperty && !string.IsNullOrEmpty(ReadDTColumnName) && m_dtCacheSource.Columns.Contains(ReadDTColumnName) && !IsFlagSet(l_objRow, ReadDTColumnName))
-                e.CellStyle.Font = new Font(Font, FontStyle.Bold);
+                e.CellStyle.Font = m_objBoldFont ?? (m_objBoldFont = new Font(Font, FontStyle.Bold));
         }
 
         /// <summary>

@@ -107,6 +107,8 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabControls
 
             try
             {
+                while (m_objTabs.TabPages.Count > 0)
+                    m_objTabs.TabPages[0].Dispose();
                 m_objTabs.TabPages.Clear();
                 if (null == l_objMail)
                     return;
@@ -128,6 +130,8 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabControls
                 {
                     WebBrowser l_objBrowser = new WebBrowser();
                     l_objBrowser.Name = "wbHTML";
+                    l_objBrowser.AllowNavigation = false;
+                    l_objBrowser.ScriptErrorsSuppressed = true;
                     AddPage("HTML", l_objBrowser);
                     l_objBrowser.DocumentText = l_objMail.HtmlBody ?? string.Empty;
                 }
@@ -159,7 +163,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabControls
                     m_lstAttachments = CreateListView("lvAttachments", "Name", "Size");
                     foreach (Attachment l_objAttachment in l_objMail.Attachments)
                     {
-                        ListViewItem l_objItem = new ListViewItem(new string[] { l_objAttachment.FileName, l_objAttachment.AsArray.Length.ToString() });
+                        ListViewItem l_objItem = new ListViewItem(new string[] { l_objAttachment.FileName, null == l_objAttachment.AsArray ? "0" : l_objAttachment.AsArray.Length.ToString() });
                         l_objItem.Tag = l_objAttachment.Attachment_ID;
                         m_lstAttachments.Items.Add(l_objItem);
                     }
@@ -202,6 +206,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabControls
             catch (Exception l_objException)
             {
                 MainUserControl.LogError(CLASS_NAME, "SaveAttachment", l_objException);
+                strPath = null;
             }
             return strPath;
         }
@@ -244,7 +249,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabControls
                     return;
                 m_lstAttachmentProperties.Items.Add(new ListViewItem(new string[] { "File Name", l_objAttachment.FileName }));
                 m_lstAttachmentProperties.Items.Add(new ListViewItem(new string[] { "Content Type", l_objAttachment.ContentType }));
-                m_lstAttachmentProperties.Items.Add(new ListViewItem(new string[] { "Size", l_objAttachment.AsArray.Length.ToString() }));
+                m_lstAttachmentProperties.Items.Add(new ListViewItem(new string[] { "Size", null == l_objAttachment.AsArray ? "0" : l_objAttachment.AsArray.Length.ToString() }));
             }
             catch (Exception l_objException)
             {

@@ -29,10 +29,8 @@ namespace Tests.Preview
                 "Received: from mail.example.org (mail.example.org [192.0.2.10])\r\n\tby relay.example.net with SMTP; Mon, 01 Jan 2024 10:00:02 +0000\r\n" +
                 "Received: from client (client [198.51.100.7]) by mail.example.org with SMTP; Mon, 01 Jan 2024 10:00:01 +0000\r\n" +
                 "X-Originating-IP: [198.51.100.7]\r\nSubject: hops\r\n"));
-            string[] l_arrOneHop = Hops("Received: from mail.example.org (mail.example.org [192.0.2.10]) by mx.example.com with SMTP; Mon, 01 Jan 2024 10:00:01 +0000\r\nSubject: one hop\r\n");
-            Assert.Single(l_arrOneHop);
-            Assert.StartsWith("192.0.2.10>", l_arrOneHop[0]);
-            Assert.EndsWith("@MON, 01 JAN 2024 10:00:01 +0000", l_arrOneHop[0]);
+            string[] l_arrOneHop = Hops("Received: from mail.example.org (mail.example.org [192.0.2.10]) by mx.hobby.example.com with SMTP; Mon, 01 Jan 2024 10:00:01 +0000\r\nSubject: one hop\r\n");
+            Assert.Equal(new[] { "192.0.2.10>MX.HOBBY.EXAMPLE.COM@MON, 01 JAN 2024 10:00:01 +0000" }, l_arrOneHop);
             Assert.Empty(Hops("From: alice@example.org\r\nSubject: no hop\r\n"));
         }
 

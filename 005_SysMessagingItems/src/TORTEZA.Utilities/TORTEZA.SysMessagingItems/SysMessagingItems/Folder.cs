@@ -99,7 +99,7 @@ namespace TORTEZA.SysMessagingItems
             {
                 Folder p = obj as Folder;
 
-                if (this.m_objFolderID.Equals(p.m_objFolderID))
+                if (null != this.m_objFolderID && this.m_objFolderID.Equals(p.m_objFolderID))
                     return true;
             }
 
@@ -126,6 +126,7 @@ namespace TORTEZA.SysMessagingItems
                 m_objFolderID = p.m_objFolderID;
                 m_FolderType = p.m_FolderType;
                 m_isSystemFolder = p.m_isSystemFolder;
+                m_FolderItemCount = p.m_FolderItemCount;
 
                 return true;
             }

@@ -356,7 +356,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
                                     if (matches.Count > 0)
                                     {
                                         if (string.IsNullOrEmpty(DestinationDomainName))
-                                            DestinationDomainName = matches[0].Value.Replace("by", "");
+                                            DestinationDomainName = matches[0].Value.Substring(3);
                                     }
                                 }
 
@@ -503,7 +503,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
 
             try
             {
-                Regex regEx = new Regex(@"\b[bB]{1}[yY]{1}\s[A-Za-z]+\.[A-Za-z]{2,6}\b");
+                Regex regEx = new Regex(@"\b[bB]{1}[yY]{1}\s([A-Za-z]+\.)+[A-Za-z]{2,6}\b");
 
                 matches = regEx.Matches(data);
             }

@@ -115,5 +115,20 @@ namespace Tests.Program
             }
             Assert.Equal(1, l_intStops);
         }
+
+        [Fact]
+        public void ExportProgressTitlePanelRaisesMouseMoveAndDragsTheDialog()
+        {
+            using (ExportProgressView l_objView = new ExportProgressView())
+            {
+                GalneVan.Tools.SysPanel.SysPanel l_objPanel = Dmg.Field<GalneVan.Tools.SysPanel.SysPanel>(l_objView, "pnlTop");
+                int l_intMoves = 0, l_intLeft = l_objView.Left;
+                l_objPanel.MouseMove += (s, e) => l_intMoves++;
+                Dmg.Call(l_objPanel, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
+                Dmg.Call(l_objPanel, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 12, 2, 0));
+                Assert.Equal(1, l_intMoves);
+                Assert.Equal(l_intLeft + 10, l_objView.Left);
+            }
+        }
     }
 }

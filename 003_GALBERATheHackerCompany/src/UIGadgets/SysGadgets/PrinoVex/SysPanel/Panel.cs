@@ -88,6 +88,7 @@ namespace GalneVan.Tools.SysPanel
 
         protected override void OnMouseMove(MouseEventArgs e)
         {
+            base.OnMouseMove(e);
             if (e.Button == MouseButtons.Left && m_parent != null && m_movable) 
             {
                 m_parent.Left += e.X - PanelMouseDownLocation.X;

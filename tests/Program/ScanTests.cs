@@ -214,6 +214,20 @@ namespace Tests.Program
         }
 
         [Fact]
+        public void TheHelperFindsTheNodesOfTheSecondScannedImage()
+        {
+            string l_strFirst = Dmg.Image(), l_strSecond = Dmg.Image();
+            Dmg.InWindow(l_objWindow =>
+            {
+                Dmg.Scan(l_objWindow, l_strFirst);
+                Dmg.Scan(l_objWindow, l_strSecond);
+                GalneVan.Tools.SysTreeView.SysTreeView l_objTree = (GalneVan.Tools.SysTreeView.SysTreeView)Dmg.Tree(l_objWindow);
+                TreeNodeCollection l_objNodes = Dmg.Field<Helper>(l_objWindow, "m_objHelper").GetNodeCollectionAt(0, 1, ref l_objTree);
+                Assert.Same(Dmg.Node(l_objWindow, false, "x"), l_objNodes.Cast<TreeNode>().Single());
+            });
+        }
+
+        [Fact]
         public void AddFileValidationAlertsEachWrongInput()
         {
             string l_strImage = Dmg.Image(), l_strEmpty = Dmg.NewDir();

@@ -770,6 +770,7 @@ namespace TORTEZA.FileSystemUIComponent
                     if (!String.IsNullOrEmpty(strReaderID))
                         objParams.strReaderID = strReaderID;
                     objParams.blExtractAndPreview = true;
+                    objParams.blIsPartial = p_blIsPartial;
                     RemoveAllFiles();
                     this.eExtractFile(objParams, out strExtractedFilePath);
                     if (IsMBOXFile(strExtractedFilePath))
@@ -1360,8 +1361,11 @@ namespace TORTEZA.FileSystemUIComponent
                         trCollection = oTreeNode.Nodes;
                         break;
                     }
-                    trCollection = oTreeNode.Nodes;
-                    i = -1;
+                    if (oTreeNode.Level < p_iNodeLevel)
+                    {
+                        trCollection = oTreeNode.Nodes;
+                        i = -1;
+                    }
                 }
             }
             catch( Exception e )

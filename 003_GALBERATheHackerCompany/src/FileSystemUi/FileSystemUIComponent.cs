@@ -688,16 +688,18 @@ namespace TORTEZA.FileSystemUIComponent
                 Common.LogFile.Error("End time : " + DateTime.Now.ToString());
                 Common.LogFile.Error("Total time for scanning : " + (endTime - startTime).ToString());
                 Common.LogFile.Error("**********************************************************************************");
-
+            }
+            catch (Exception eX)
+            {
+                LogError(eX);
+            }
+            finally
+            {
                 toolStripBtn_Scan.Enabled = true;
                 scanFileToolStripMenuItem.Enabled = true;
                 this.ExtractToolStripMenuItem.Enabled = true;
                 this.toolStripBtn_Extract.Enabled = true;
                 m_blIsScanning = false;
-            }
-            catch (Exception eX)
-            {
-                LogError(eX);
             }
         }
 
@@ -1004,7 +1006,7 @@ namespace TORTEZA.FileSystemUIComponent
             if (!m_StopClick)
             {
                 m_objExportProgress.Close();
-                GalneVan.Tools.SysUtil.ShowAlert(Common.AppSettings.Company, Common.AppSettings.Product, Common.Message.FILESYSTEMUICOMPONENT_EXPORT_COMPLETE, Choice.OK, IconType.Warning);
+                GalneVan.Tools.SysUtil.ShowAlert(Common.AppSettings.Company, Common.AppSettings.Product, null == e.Error ? Common.Message.FILESYSTEMUICOMPONENT_EXPORT_COMPLETE : e.Error.Message, Choice.OK, null == e.Error ? IconType.Warning : IconType.Error);
             }
             m_StopClick = false;
         }
@@ -1849,6 +1851,7 @@ namespace TORTEZA.FileSystemUIComponent
                 //setting the event handler
                 mnuItmClose.Click += new EventHandler(this.f_ToolStrpMnuItm_Click);
                 menu.Items.Add(mnuItmClose);
+                menu.Closed += (s, a) => this.BeginInvoke(new MethodInvoker(menu.Dispose));
                 menu.Show(Control.MousePosition.X, Control.MousePosition.Y);
             }
             else
@@ -2021,6 +2024,7 @@ namespace TORTEZA.FileSystemUIComponent
                 //setting the event handler
                 mnuItmClose.Click += new EventHandler(this.f_ToolStrpMnuItm_Click);
                 menu.Items.Add(mnuItmClose);
+                menu.Closed += (s, a) => this.BeginInvoke(new MethodInvoker(menu.Dispose));
                 menu.Show(Control.MousePosition.X, Control.MousePosition.Y);
             }
         }

@@ -109,6 +109,16 @@ namespace TORTEZA.FileSystemUIComponent.View
         }
 
         /// <summary>
+        /// Runs the fade timer only while the splash is shown.
+        /// </summary>
+        /// <param name="e"></param>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            m_objTimer.Enabled = this.Visible && (fadeIn || fadeOut);
+        }
+
+        /// <summary>
         /// Dispose
         /// </summary>
         /// <param name="disposing">true to release both managed and unmanaged resources; false to release only unmanaged

@@ -34,7 +34,7 @@ namespace TORTEZA.FileSystemUIComponent
 
         private static FileSystemUIComponentPresenter objFSUICompPresenter = null;        
 
-        private bool m_StopExtract;
+        private volatile bool m_StopExtract;
 
         /// <summary>
         /// Maintain the list of folder which are checked for searching
@@ -463,7 +463,7 @@ namespace TORTEZA.FileSystemUIComponent
                 }
                 else if ((scanerrors != null) && (scanerrors.Count > 0))
                 {
-                    GalneVan.Tools.SysUtil.ShowAlert(Common.AppSettings.Company + " " + Common.AppSettings.Product, Common.Message.SCAN_FAILED, Choice.OK, IconType.Success);
+                    GalneVan.Tools.SysUtil.ShowAlert(Common.AppSettings.Company + " " + Common.AppSettings.Product, Common.Message.SCAN_FAILED, Choice.OK, IconType.Error);
                 }
             }
 
@@ -929,6 +929,7 @@ namespace TORTEZA.FileSystemUIComponent
             bool l_blRetVal = false;
             if (string.IsNullOrEmpty(p_strPath)  || (p_lstFiles == null && null == p_lstFoldrs))
                 return l_blRetVal;
+            m_StopExtract = false;
 
             if (null != p_lstFiles)
             {

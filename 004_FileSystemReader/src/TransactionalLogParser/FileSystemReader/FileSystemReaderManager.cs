@@ -39,17 +39,20 @@ namespace TORTEZA.FileSystemReaderManager
 			{
 				if (IsXmlEncrypted(p_FilePath, out strDecryptedXMLString))
 				{
-					FileStream fileStreamFilePath = new FileStream(p_FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-					RijndaelManaged key = new RijndaelManaged();
-					CryptoStream cryptostreamDecr = new CryptoStream(fileStreamFilePath, key.CreateDecryptor(this.key, this.key), CryptoStreamMode.Read);
-					StreamReader reader = new StreamReader(cryptostreamDecr);
-					strDecryptedXMLString = reader.ReadToEnd();
-					cryptostreamDecr.Close();
-					fileStreamFilePath.Close();
+					using (FileStream fileStreamFilePath = new FileStream(p_FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+					{
+						RijndaelManaged key = new RijndaelManaged();
+						using (CryptoStream cryptostreamDecr = new CryptoStream(fileStreamFilePath, key.CreateDecryptor(this.key, this.key), CryptoStreamMode.Read))
+						{
+							StreamReader reader = new StreamReader(cryptostreamDecr);
+							strDecryptedXMLString = reader.ReadToEnd();
+						}
+					}
 				}
 			}
 			catch (Exception exception)
 			{
+				strDecryptedXMLString = null;
 			    LogFile.Error(exception.Message);
 				LogFile.Error(exception.StackTrace);
 			}
@@ -178,6 +181,8 @@ namespace TORTEZA.FileSystemReaderManager
 				LogFile.Debug(exc.Message);
 				LogFile.Debug(exc.StackTrace);
 			}
+			if (null == readerAssembly)
+				return objFileSystemReader;
 
 			Type[] readertypes = readerAssembly.GetTypes();
 
@@ -279,8 +284,10 @@ namespace TORTEZA.FileSystemReaderManager
 				classInstance = constructorInfo.Invoke(null);
 				returnValue = methodInfo.Invoke(classInstance, parameterForTheMethod);
 			}
-			catch (Exception)
+			catch (Exception exc)
 			{
+				LogFile.Error(exc.Message);
+				LogFile.Error(exc.StackTrace);
 			}
 			finally
 			{

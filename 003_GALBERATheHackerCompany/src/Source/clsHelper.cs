@@ -623,7 +623,7 @@ namespace TORTEZA.FileSystemUIComponent
                 }
                 else
                 {
-                    p_webBrowse.DocumentText = System.IO.File.ReadAllText(ExtractedFilePath);
+                    p_webBrowse.DocumentText = "<pre>" + System.Net.WebUtility.HtmlEncode(System.IO.File.ReadAllText(ExtractedFilePath)) + "</pre>";
                 }
             }
             catch (Exception p_objExc) { LogError(p_objExc); }
@@ -636,7 +636,7 @@ namespace TORTEZA.FileSystemUIComponent
         {
             try
             {
-                p_webBrowse.DocumentText = File.ReadAllText(ExtractedFilePath);
+                p_webBrowse.DocumentText = "<pre>" + System.Net.WebUtility.HtmlEncode(File.ReadAllText(ExtractedFilePath)) + "</pre>";
             }
             catch (Exception p_objExc) { LogError(p_objExc); }
         }

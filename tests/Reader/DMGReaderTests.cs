@@ -179,6 +179,7 @@ namespace Tests.Reader
             objFile = m_lstFiles.Single(f => f.Name == "b.eml");
             objReader.Read(objFile.FileID, out btBuffer, 0, (int)objFile.ActualSize);
             Assert.Equal("From: x", Encoding.ASCII.GetString(btBuffer));
+            Assert.Equal(new[] { objFile }, objReader.GetFiles(new[] { null, objFile.FileID }));
         }
 
         [Theory]
@@ -187,7 +188,7 @@ namespace Tests.Reader
         public void GetFiles_ArchiveImage_ExtractsFileBytes(string p_strImage)
         {
             DmgReader objReader = Scan(p_strImage);
-            SysFile[] arrFiles = objReader.GetFiles(m_lstFiles.Where(f => f.Name == "c.pst" || f.Name == "a.txt").Select(f => f.FileID).ToArray());
+            SysFile[] arrFiles = objReader.GetFiles(m_lstFiles.Where(f => f.Name == "c.pst" || f.Name == "a.txt").Select(f => f.FileID).Concat(new FileID[] { null }).ToArray());
             Assert.Equal(DmgImages.Fragmented, File.ReadAllBytes(((FileStream)arrFiles.Single(f => f.Name == "c.pst").ReaderStream).Name));
             Assert.Equal("hello", File.ReadAllText(((FileStream)arrFiles.Single(f => f.Name == "a.txt").ReaderStream).Name));
         }

@@ -176,7 +176,7 @@ namespace DMGReader
                     objListFiles = new List<SysFile>();
                     foreach (FileID obj in p_objFileIDs)
                     {
-                        if (IDToObjMap.ContainsKey(obj.FileNodeNumber))
+                        if (null != obj && IDToObjMap.ContainsKey(obj.FileNodeNumber))
                         {
                             objListFiles.Add((SysFile)IDToObjMap[obj.FileNodeNumber]);
                         }
@@ -242,7 +242,8 @@ namespace DMGReader
 
                 foreach (FileStream stream in arrStream)
                 {
-                    stream.Close();
+                    if (null != stream)
+                        stream.Close();
                 }
 
                 f_objFiles = lstFiles.ToArray();

@@ -176,6 +176,8 @@ namespace Tests.Reader
             Assert.Equal(DmgImages.Fragmented, btBuffer);
             Assert.Equal(1904, objReader.Read(objFile.FileID, out btBuffer, 4096, 1904));
             Assert.Equal(DmgImages.Fragmented.Skip(4096), btBuffer);
+            Assert.Equal(2000, objReader.Read(objFile.FileID, out btBuffer, 4000, 2000));
+            Assert.Equal(DmgImages.Fragmented.Skip(4000).Take(2000), btBuffer);
             objFile = m_lstFiles.Single(f => f.Name == "b.eml");
             objReader.Read(objFile.FileID, out btBuffer, 0, (int)objFile.ActualSize);
             Assert.Equal("From: x", Encoding.ASCII.GetString(btBuffer));

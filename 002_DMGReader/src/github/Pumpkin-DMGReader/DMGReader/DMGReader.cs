@@ -391,26 +391,27 @@ namespace DMGReader
                         }
                         else
                         {
+                            //lngTmp: where extent i starts in the file; p_lngOffset + intBRead: the next byte to read
                             for (int i = 0; i < objFile.Offsets.Count; i++)
                             {
-                                if (p_lngOffset < objFile.Sizes[i])
+                                if (p_lngOffset + intBRead < lngTmp + objFile.Sizes[i])
                                 {
                                     if (0 == lngTmp)
                                         lngActOff = objFile.Offsets[i] + p_lngOffset;
                                     else
-                                        lngActOff = objFile.Offsets[i] + (p_lngOffset - lngTmp);
-                                    if (p_intSize <= objFile.Sizes[i] && null == tmpBuf)
+                                        lngActOff = objFile.Offsets[i] + (p_lngOffset + intBRead - lngTmp);
+                                    if (p_lngOffset + p_intSize <= lngTmp + objFile.Sizes[i] && null == tmpBuf)
                                     {
                                         fsRead.Seek(lngActOff, SeekOrigin.Begin);
                                         intRead1 = fsRead.Read(p_btBuffer, 0, p_intSize);
                                     }
                                     else
                                     {
-                                        if ((p_intSize - intBRead) >= objFile.Sizes[i])
+                                        if (p_lngOffset + p_intSize >= lngTmp + objFile.Sizes[i])
                                         {
-                                            tmpBuf = new byte[(int)objFile.Sizes[i]];
+                                            tmpBuf = new byte[(int)(lngTmp + objFile.Sizes[i] - p_lngOffset - intBRead)];
                                             fsRead.Seek(lngActOff, SeekOrigin.Begin);
-                                            intRead1 = fsRead.Read(tmpBuf, 0, (int)objFile.Sizes[i]);
+                                            intRead1 = fsRead.Read(tmpBuf, 0, tmpBuf.Length);
                                         }
                                         else
                                         {
@@ -422,17 +423,7 @@ namespace DMGReader
                                         Array.Copy(tmpBuf, 0, p_btBuffer, intBRead, tmpBuf.Length);
                                     }
                                 }
-                                else
-                                {
-                                    if (p_lngOffset < (lngTmp + objFile.Sizes[i]))
-                                    {
-                                        fsRead.Seek(objFile.Offsets[i] + (p_lngOffset - lngTmp), SeekOrigin.Begin);
-                                        intRead1 = fsRead.Read(p_btBuffer, 0, p_intSize);
-
-                                    }
-                                    else
-                                        lngTmp += objFile.Sizes[i];
-                                }
+                                lngTmp += objFile.Sizes[i];
                                 intBRead += intRead1;
                                 intRead = intBRead;
                                 if (intBRead == p_intSize)

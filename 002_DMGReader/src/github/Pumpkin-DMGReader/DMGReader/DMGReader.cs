@@ -240,12 +240,6 @@ namespace DMGReader
                 }
                 while (ExtrctFile.Count > 0) ;
 
-                foreach (FileStream stream in arrStream)
-                {
-                    if (null != stream)
-                        stream.Close();
-                }
-
                 f_objFiles = lstFiles.ToArray();
 
             }
@@ -253,6 +247,15 @@ namespace DMGReader
             {
                 m_objLogFile.Error(ex.Message);
                 m_objLogFile.Error(ex.StackTrace);
+            }
+            finally
+            {
+                if (null != arrStream)
+                    foreach (FileStream stream in arrStream)
+                    {
+                        if (null != stream)
+                            stream.Close();
+                    }
             }
             return f_objFiles;
         }
@@ -477,6 +480,8 @@ namespace DMGReader
             IDToObjMap = new Dictionary<long, object>();
             FileStream = new FileStream(p_objFSReaderParams.DriveFilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
             m_objReader = new BinaryReader(FileStream);
+            //Scan and Read open the image themselves: hold no handle for the reader's life
+            m_objReader.Close();
         }
 
         #endregion
@@ -1693,6 +1698,8 @@ namespace DMGReader
             }
             finally
             {
+                if (null != objReader)
+                    objReader.Close();
                 if (null != PathToIndexMap && PathToIndexMap.Count > 0)
                     PathToIndexMap.Clear();
                 if (null != PendingFiles && PendingFiles.Count > 0)

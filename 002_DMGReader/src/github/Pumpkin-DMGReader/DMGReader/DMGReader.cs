@@ -1355,6 +1355,7 @@ namespace DMGReader
             {
                 m_objLogFile.Error(ex.Message);
                 m_objLogFile.Error(ex.StackTrace);
+                throw;
             }
         }
 
@@ -1387,6 +1388,7 @@ namespace DMGReader
             {
                 m_objLogFile.Error(ex.Message);
                 m_objLogFile.Error(ex.StackTrace);
+                throw;
             }
         }
         private static bool IsInsideFolder(string p_strBase, string p_strEntry)

@@ -176,7 +176,7 @@ namespace DMGReader
                     objListFiles = new List<SysFile>();
                     foreach (FileID obj in p_objFileIDs)
                     {
-                        if (IDToObjMap.ContainsKey(obj.FileNodeNumber))
+                        if (null != obj && IDToObjMap.ContainsKey(obj.FileNodeNumber))
                         {
                             objListFiles.Add((SysFile)IDToObjMap[obj.FileNodeNumber]);
                         }
@@ -240,11 +240,6 @@ namespace DMGReader
                 }
                 while (ExtrctFile.Count > 0) ;
 
-                foreach (FileStream stream in arrStream)
-                {
-                    stream.Close();
-                }
-
                 f_objFiles = lstFiles.ToArray();
 
             }
@@ -252,6 +247,15 @@ namespace DMGReader
             {
                 m_objLogFile.Error(ex.Message);
                 m_objLogFile.Error(ex.StackTrace);
+            }
+            finally
+            {
+                if (null != arrStream)
+                    foreach (FileStream stream in arrStream)
+                    {
+                        if (null != stream)
+                            stream.Close();
+                    }
             }
             return f_objFiles;
         }
@@ -390,26 +394,27 @@ namespace DMGReader
                         }
                         else
                         {
+                            //lngTmp: where extent i starts in the file; p_lngOffset + intBRead: the next byte to read
                             for (int i = 0; i < objFile.Offsets.Count; i++)
                             {
-                                if (p_lngOffset < objFile.Sizes[i])
+                                if (p_lngOffset + intBRead < lngTmp + objFile.Sizes[i])
                                 {
                                     if (0 == lngTmp)
                                         lngActOff = objFile.Offsets[i] + p_lngOffset;
                                     else
-                                        lngActOff = objFile.Offsets[i] + (p_lngOffset - lngTmp);
-                                    if (p_intSize <= objFile.Sizes[i] && null == tmpBuf)
+                                        lngActOff = objFile.Offsets[i] + (p_lngOffset + intBRead - lngTmp);
+                                    if (p_lngOffset + p_intSize <= lngTmp + objFile.Sizes[i] && null == tmpBuf)
                                     {
                                         fsRead.Seek(lngActOff, SeekOrigin.Begin);
                                         intRead1 = fsRead.Read(p_btBuffer, 0, p_intSize);
                                     }
                                     else
                                     {
-                                        if ((p_intSize - intBRead) >= objFile.Sizes[i])
+                                        if (p_lngOffset + p_intSize >= lngTmp + objFile.Sizes[i])
                                         {
-                                            tmpBuf = new byte[(int)objFile.Sizes[i]];
+                                            tmpBuf = new byte[(int)(lngTmp + objFile.Sizes[i] - p_lngOffset - intBRead)];
                                             fsRead.Seek(lngActOff, SeekOrigin.Begin);
-                                            intRead1 = fsRead.Read(tmpBuf, 0, (int)objFile.Sizes[i]);
+                                            intRead1 = fsRead.Read(tmpBuf, 0, tmpBuf.Length);
                                         }
                                         else
                                         {
@@ -421,17 +426,7 @@ namespace DMGReader
                                         Array.Copy(tmpBuf, 0, p_btBuffer, intBRead, tmpBuf.Length);
                                     }
                                 }
-                                else
-                                {
-                                    if (p_lngOffset < (lngTmp + objFile.Sizes[i]))
-                                    {
-                                        fsRead.Seek(objFile.Offsets[i] + (p_lngOffset - lngTmp), SeekOrigin.Begin);
-                                        intRead1 = fsRead.Read(p_btBuffer, 0, p_intSize);
-
-                                    }
-                                    else
-                                        lngTmp += objFile.Sizes[i];
-                                }
+                                lngTmp += objFile.Sizes[i];
                                 intBRead += intRead1;
                                 intRead = intBRead;
                                 if (intBRead == p_intSize)
@@ -485,6 +480,8 @@ namespace DMGReader
             IDToObjMap = new Dictionary<long, object>();
             FileStream = new FileStream(p_objFSReaderParams.DriveFilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
             m_objReader = new BinaryReader(FileStream);
+            //Scan and Read open the image themselves: hold no handle for the reader's life
+            m_objReader.Close();
         }
 
         #endregion
@@ -1358,6 +1355,7 @@ namespace DMGReader
             {
                 m_objLogFile.Error(ex.Message);
                 m_objLogFile.Error(ex.StackTrace);
+                throw;
             }
         }
 
@@ -1390,6 +1388,7 @@ namespace DMGReader
             {
                 m_objLogFile.Error(ex.Message);
                 m_objLogFile.Error(ex.StackTrace);
+                throw;
             }
         }
         private static bool IsInsideFolder(string p_strBase, string p_strEntry)
@@ -1701,6 +1700,8 @@ namespace DMGReader
             }
             finally
             {
+                if (null != objReader)
+                    objReader.Close();
                 if (null != PathToIndexMap && PathToIndexMap.Count > 0)
                     PathToIndexMap.Clear();
                 if (null != PendingFiles && PendingFiles.Count > 0)

@@ -32,6 +32,19 @@ namespace Tests.Program
                 yield return new FileID { FileNodeNumber = long.Parse((string)l_objRow["File_ID"]), ParentFolderID = new FolderID { ReaderID = (string)l_objRow["Reader ID"] } };
         }
 
+        /// <summary>The reader that opened the image of the given reader id.</summary>
+        private static IStorageReader Reader(string p_strReaderID)
+        {
+            return Dmg.Field<Dictionary<string, IStorageReader>>(ViewModelManager.GetManagerInstance(), "m_dictReaderIDToReaderObjMap")[p_strReaderID];
+        }
+
+        /// <summary>Scans the image; the file id of Vol/a.txt, the one file that a click on the image's partition lists.</summary>
+        private static FileID ScanForA(FileSystemUIComponent p_objWindow, string p_strImage)
+        {
+            Dmg.Scan(p_objWindow, p_strImage);
+            return Listed(p_objWindow, Dmg.Node(p_objWindow, false, "x")).Single();
+        }
+
         [Fact]
         public void ExtractOfFilesWritesTheirBytesUnderTheDestinationKeepingSubfolders()
         {
@@ -64,6 +77,55 @@ namespace Tests.Program
         }
 
         [Fact]
+        public void ExtractOfAFileWithoutAPathWritesItUnderTheDestination()
+        {
+            string l_strImage = Dmg.Image(), l_strDest = Dmg.NewDir();
+            Dmg.InWindow(l_objWindow =>
+            {
+                FileID l_objFileID = ScanForA(l_objWindow, l_strImage);
+                Reader(l_objFileID.ParentFolderID.ReaderID).GetFiles(new[] { l_objFileID })[0].FilePath = null;
+                Assert.True(Presenter.Extract(l_strDest, new ArrayList { l_objFileID }, null));
+            });
+            Assert.Equal("hello", File.ReadAllText(Path.Combine(l_strDest, "a.txt")));
+        }
+
+        [Fact]
+        public void ExtractForPreviewOfAFileThatCannotBeReadGivesNoPath()
+        {
+            string l_strImage = Dmg.Image(), l_strWhole = Dmg.NewDir(), l_strPart = Dmg.NewDir();
+            Dmg.InWindow(l_objWindow =>
+            {
+                FileID l_objFileID = ScanForA(l_objWindow, l_strImage);
+                File.Delete(l_strImage);
+                Assert.Null(Presenter.ExtractFileForPreview(l_strWhole, "a.txt", l_objFileID, l_objFileID.ParentFolderID.ReaderID));
+                Assert.Null(Presenter.ExtractFileForPreview(l_strPart, "a.txt", l_objFileID, l_objFileID.ParentFolderID.ReaderID, true));
+            });
+            Assert.Empty(Files(l_strWhole));
+            Assert.Empty(Files(l_strPart));
+        }
+
+        [Fact]
+        public void ExtractOfAFileThatTheImageEndsBeforeEnds()
+        {
+            string l_strImage = Dmg.Image(), l_strPreview = Dmg.NewDir(), l_strDest = Dmg.NewDir();
+            Dmg.InWindow(l_objWindow =>
+            {
+                FileID l_objFileID = ScanForA(l_objWindow, l_strImage);
+                // the image is cut where the file's bytes begin
+                System.Diagnostics.Process.Start("truncate", "-s " + Reader(l_objFileID.ParentFolderID.ReaderID).GetFiles(new[] { l_objFileID })[0].Offsets[0] + " " + l_strImage).WaitForExit();
+                string l_strSaved = "";
+                System.Threading.Thread l_objCopy = new System.Threading.Thread(() =>
+                {
+                    l_strSaved = Presenter.ExtractFileForPreview(l_strPreview, "a.txt", l_objFileID, l_objFileID.ParentFolderID.ReaderID);
+                    Presenter.Extract(l_strDest, new ArrayList { l_objFileID }, null);
+                }) { IsBackground = true };
+                l_objCopy.Start();
+                Assert.True(l_objCopy.Join(10000));
+                Assert.Null(l_strSaved);
+            });
+        }
+
+        [Fact]
         public void StopDuringAnExtractionEndsIt()
         {
             string l_strImage = Dmg.Image(), l_strDest = Dmg.NewDir();
@@ -71,7 +133,7 @@ namespace Tests.Program
             {
                 Dmg.Scan(l_objWindow, l_strImage);
                 TreeNode l_objDocs = Dmg.Node(l_objWindow, false, "x", "Vol", "Docs");
-                IStorageReader l_objReader = Dmg.Field<Dictionary<string, IStorageReader>>(ViewModelManager.GetManagerInstance(), "m_dictReaderIDToReaderObjMap")[Dmg.ReaderID(l_objDocs)];
+                IStorageReader l_objReader = Reader(Dmg.ReaderID(l_objDocs));
                 // the Stop button of the progress dialog, pressed once the first file is written
                 FileFound l_objStop = p_objFile => Presenter.StopExtract();
                 l_objReader.eFileFound += l_objStop;

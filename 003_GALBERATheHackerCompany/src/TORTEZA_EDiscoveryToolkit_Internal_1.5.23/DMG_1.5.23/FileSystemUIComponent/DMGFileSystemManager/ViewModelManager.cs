@@ -227,7 +227,7 @@ namespace TORTEZA.FileSystemUIComponent
             FileStream fsWrite = null;
             byte[] bytData = null;
             int iRead = 0;
-            int iBytesRead = 0;
+            long iBytesRead = 0;
             FileID[] arrFileIDs = null;
             SysFile[] arrFiles = null;
             SysFile objFile = null;
@@ -261,15 +261,23 @@ namespace TORTEZA.FileSystemUIComponent
                         try
                         {
                             if ((objFile.ActualSize - iBytesRead) < iMaxBufferSize)
-                                iMaxBufferSize = (int)objFile.ActualSize - iBytesRead;
+                                iMaxBufferSize = (int)(objFile.ActualSize - iBytesRead);
 
                             iRead = objReader.Read(p_objFileID, out bytData, iBytesRead, iMaxBufferSize);
+                            if (0 == iRead)
+                                throw new EndOfStreamException();
 
                             fsWrite.Write(bytData, 0, bytData.Length);
                             iBytesRead += iRead;
 
                         }
-                        catch { break; }
+                        catch (Exception exc)
+                        {
+                            LogError(exc);
+                            fsWrite.Close();
+                            File.Delete(strFilePath);
+                            return null;
+                        }
                     }
 
 
@@ -293,7 +301,7 @@ namespace TORTEZA.FileSystemUIComponent
             FileStream fsWrite = null;
             byte[] bytData = null;
             int iRead = 0;
-            int iBytesRead = 0;
+            long iBytesRead = 0;
             FileID[] arrFileIDs = null;
             SysFile[] arrFiles = null;
             SysFile objFile = null;
@@ -327,9 +335,11 @@ namespace TORTEZA.FileSystemUIComponent
                         try
                         {
                             if ((objFile.ActualSize - iBytesRead) < iMaxBufferSize)
-                                iMaxBufferSize = (int)objFile.ActualSize - iBytesRead;
+                                iMaxBufferSize = (int)(objFile.ActualSize - iBytesRead);
 
                             iRead = objReader.Read(p_objFileID, out bytData, iBytesRead, iMaxBufferSize);
+                            if (0 == iRead)
+                                throw new EndOfStreamException();
 
                             fsWrite.Write(bytData, 0, bytData.Length);
                             iBytesRead += iRead;
@@ -338,7 +348,13 @@ namespace TORTEZA.FileSystemUIComponent
                                 break;
                             }
                         }
-                        catch { break; }
+                        catch (Exception exc)
+                        {
+                            LogError(exc);
+                            fsWrite.Close();
+                            File.Delete(strFilePath);
+                            return null;
+                        }
                     }
 
 
@@ -883,7 +899,8 @@ namespace TORTEZA.FileSystemUIComponent
                 string filePath = Path.Combine(strModuleLocation, "Out");
                 Uri uri = new Uri(filePath);
                 string localPath = uri.LocalPath;
-                localPath = localPath + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(m_StorageReader.FilePath) + Path.DirectorySeparatorChar + objFile.FilePath[0];
+                if (null != objFile.FilePath && objFile.FilePath.Count > 0)
+                    localPath = localPath + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(m_StorageReader.FilePath) + Path.DirectorySeparatorChar + objFile.FilePath[0];
 
                 if (!File.Exists(localPath))
                 {
@@ -898,6 +915,8 @@ namespace TORTEZA.FileSystemUIComponent
                             iMaxBufferSize = (int)(objFile.ActualSize - iBytesRead);
 
                         iRead = m_StorageReader.Read(objFile.FileID, out bytData, iBytesRead, iMaxBufferSize);
+                        if (0 == iRead)
+                            throw new EndOfStreamException();
                         fsWrite.Write(bytData, 0, bytData.Length);
 
                         iBytesRead += iRead;

@@ -60,13 +60,14 @@ namespace TORTEZA.FileSystemUIComponent
             {
                 if (IsXmlEncrypted(p_FilePath, out xmlString))
                 {
-                    FileStream objEncryptedFile = new FileStream(p_FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                    RijndaelManaged RMCrypto = new RijndaelManaged();
-                    CryptoStream objCryptoStream = new CryptoStream(objEncryptedFile, RMCrypto.CreateDecryptor(key, key), CryptoStreamMode.Read);
-                    StreamReader objSr = new StreamReader(objCryptoStream);
-                    xmlString = objSr.ReadToEnd();
-                    objCryptoStream.Close();
-                    objEncryptedFile.Close();
+                    using (FileStream objEncryptedFile = new FileStream(p_FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                    {
+                        RijndaelManaged RMCrypto = new RijndaelManaged();
+                        CryptoStream objCryptoStream = new CryptoStream(objEncryptedFile, RMCrypto.CreateDecryptor(key, key), CryptoStreamMode.Read);
+                        StreamReader objSr = new StreamReader(objCryptoStream);
+                        xmlString = objSr.ReadToEnd();
+                        objCryptoStream.Close();
+                    }
                 }
             }
             catch (Exception exception) { LogError(exception); }
@@ -548,6 +549,7 @@ namespace TORTEZA.FileSystemUIComponent
                 BinaryReader brRead = new BinaryReader(fsRead);
                 bytesMailData = brRead.ReadBytes(15);
             }
+            Array.Resize(ref bytesMailData, 15);
             int iIndex = 0;
             return IsMBOXMarkerFound(ref bytesMailData, ref iIndex);
         }
@@ -939,12 +941,15 @@ namespace TORTEZA.FileSystemUIComponent
                 {
                     File.Copy(localPath, p_strPath);
                     objFileSystemCompPresenter.ShowFileProgress(100);
+                    blStatus = true;
                 }
 
             }
             catch (Exception exc)
             {
                 LogError(exc);
+                if (null != fsWrite)
+                    fsWrite.Close();
             }
 
 
@@ -1003,7 +1008,7 @@ namespace TORTEZA.FileSystemUIComponent
                 if (null != objStorageReader)
                 {
                     m_StorageReader = objStorageReader;
-                    objStorageReader.GetFolderFiles(p_objFoldrId);
+                    blStatus = objStorageReader.GetFolderFiles(p_objFoldrId);
                 }
 
 
@@ -1080,7 +1085,7 @@ namespace TORTEZA.FileSystemUIComponent
                 objStorageReader = objStorageReaderMgr.GetStorageReader(objStorageReaderParams);
 
                 objScanParams = new FSReaderScanParams();
-                objStorageReader.Scan(objScanParams);
+                blStatus = objStorageReader.Scan(objScanParams);
             }
             catch (Exception exc)
             {

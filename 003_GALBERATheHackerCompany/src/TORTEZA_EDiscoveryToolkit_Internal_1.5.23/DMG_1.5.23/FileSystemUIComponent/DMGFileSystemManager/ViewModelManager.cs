@@ -60,13 +60,14 @@ namespace TORTEZA.FileSystemUIComponent
             {
                 if (IsXmlEncrypted(p_FilePath, out xmlString))
                 {
-                    FileStream objEncryptedFile = new FileStream(p_FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                    RijndaelManaged RMCrypto = new RijndaelManaged();
-                    CryptoStream objCryptoStream = new CryptoStream(objEncryptedFile, RMCrypto.CreateDecryptor(key, key), CryptoStreamMode.Read);
-                    StreamReader objSr = new StreamReader(objCryptoStream);
-                    xmlString = objSr.ReadToEnd();
-                    objCryptoStream.Close();
-                    objEncryptedFile.Close();
+                    using (FileStream objEncryptedFile = new FileStream(p_FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                    {
+                        RijndaelManaged RMCrypto = new RijndaelManaged();
+                        CryptoStream objCryptoStream = new CryptoStream(objEncryptedFile, RMCrypto.CreateDecryptor(key, key), CryptoStreamMode.Read);
+                        StreamReader objSr = new StreamReader(objCryptoStream);
+                        xmlString = objSr.ReadToEnd();
+                        objCryptoStream.Close();
+                    }
                 }
             }
             catch (Exception exception) { LogError(exception); }
@@ -227,7 +228,7 @@ namespace TORTEZA.FileSystemUIComponent
             FileStream fsWrite = null;
             byte[] bytData = null;
             int iRead = 0;
-            int iBytesRead = 0;
+            long iBytesRead = 0;
             FileID[] arrFileIDs = null;
             SysFile[] arrFiles = null;
             SysFile objFile = null;
@@ -261,15 +262,23 @@ namespace TORTEZA.FileSystemUIComponent
                         try
                         {
                             if ((objFile.ActualSize - iBytesRead) < iMaxBufferSize)
-                                iMaxBufferSize = (int)objFile.ActualSize - iBytesRead;
+                                iMaxBufferSize = (int)(objFile.ActualSize - iBytesRead);
 
                             iRead = objReader.Read(p_objFileID, out bytData, iBytesRead, iMaxBufferSize);
+                            if (0 == iRead)
+                                throw new EndOfStreamException();
 
                             fsWrite.Write(bytData, 0, bytData.Length);
                             iBytesRead += iRead;
 
                         }
-                        catch { break; }
+                        catch (Exception exc)
+                        {
+                            LogError(exc);
+                            fsWrite.Close();
+                            File.Delete(strFilePath);
+                            return null;
+                        }
                     }
 
 
@@ -293,7 +302,7 @@ namespace TORTEZA.FileSystemUIComponent
             FileStream fsWrite = null;
             byte[] bytData = null;
             int iRead = 0;
-            int iBytesRead = 0;
+            long iBytesRead = 0;
             FileID[] arrFileIDs = null;
             SysFile[] arrFiles = null;
             SysFile objFile = null;
@@ -327,9 +336,11 @@ namespace TORTEZA.FileSystemUIComponent
                         try
                         {
                             if ((objFile.ActualSize - iBytesRead) < iMaxBufferSize)
-                                iMaxBufferSize = (int)objFile.ActualSize - iBytesRead;
+                                iMaxBufferSize = (int)(objFile.ActualSize - iBytesRead);
 
                             iRead = objReader.Read(p_objFileID, out bytData, iBytesRead, iMaxBufferSize);
+                            if (0 == iRead)
+                                throw new EndOfStreamException();
 
                             fsWrite.Write(bytData, 0, bytData.Length);
                             iBytesRead += iRead;
@@ -338,7 +349,13 @@ namespace TORTEZA.FileSystemUIComponent
                                 break;
                             }
                         }
-                        catch { break; }
+                        catch (Exception exc)
+                        {
+                            LogError(exc);
+                            fsWrite.Close();
+                            File.Delete(strFilePath);
+                            return null;
+                        }
                     }
 
 
@@ -532,6 +549,7 @@ namespace TORTEZA.FileSystemUIComponent
                 BinaryReader brRead = new BinaryReader(fsRead);
                 bytesMailData = brRead.ReadBytes(15);
             }
+            Array.Resize(ref bytesMailData, 15);
             int iIndex = 0;
             return IsMBOXMarkerFound(ref bytesMailData, ref iIndex);
         }
@@ -883,7 +901,8 @@ namespace TORTEZA.FileSystemUIComponent
                 string filePath = Path.Combine(strModuleLocation, "Out");
                 Uri uri = new Uri(filePath);
                 string localPath = uri.LocalPath;
-                localPath = localPath + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(m_StorageReader.FilePath) + Path.DirectorySeparatorChar + objFile.FilePath[0];
+                if (null != objFile.FilePath && objFile.FilePath.Count > 0)
+                    localPath = localPath + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(m_StorageReader.FilePath) + Path.DirectorySeparatorChar + objFile.FilePath[0];
 
                 if (!File.Exists(localPath))
                 {
@@ -898,6 +917,8 @@ namespace TORTEZA.FileSystemUIComponent
                             iMaxBufferSize = (int)(objFile.ActualSize - iBytesRead);
 
                         iRead = m_StorageReader.Read(objFile.FileID, out bytData, iBytesRead, iMaxBufferSize);
+                        if (0 == iRead)
+                            throw new EndOfStreamException();
                         fsWrite.Write(bytData, 0, bytData.Length);
 
                         iBytesRead += iRead;
@@ -920,12 +941,15 @@ namespace TORTEZA.FileSystemUIComponent
                 {
                     File.Copy(localPath, p_strPath);
                     objFileSystemCompPresenter.ShowFileProgress(100);
+                    blStatus = true;
                 }
 
             }
             catch (Exception exc)
             {
                 LogError(exc);
+                if (null != fsWrite)
+                    fsWrite.Close();
             }
 
 
@@ -984,7 +1008,7 @@ namespace TORTEZA.FileSystemUIComponent
                 if (null != objStorageReader)
                 {
                     m_StorageReader = objStorageReader;
-                    objStorageReader.GetFolderFiles(p_objFoldrId);
+                    blStatus = objStorageReader.GetFolderFiles(p_objFoldrId);
                 }
 
 
@@ -1061,7 +1085,7 @@ namespace TORTEZA.FileSystemUIComponent
                 objStorageReader = objStorageReaderMgr.GetStorageReader(objStorageReaderParams);
 
                 objScanParams = new FSReaderScanParams();
-                objStorageReader.Scan(objScanParams);
+                blStatus = objStorageReader.Scan(objScanParams);
             }
             catch (Exception exc)
             {

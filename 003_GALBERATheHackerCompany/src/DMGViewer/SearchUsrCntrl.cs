@@ -998,14 +998,12 @@ namespace TORTEZA.FileSystemUIComponent
         {
             if (e.Button == System.Windows.Forms.MouseButtons.Right)
             {
-                if (null != this.m_objContextMenu)
-                    this.m_objContextMenu.Dispose();
                 ContextMenuStrip lContextMenu = new ContextMenuStrip();
-                this.m_objContextMenu = lContextMenu;
                 ToolStripMenuItem lToolStrpMnuItm = new ToolStripMenuItem("Save");
                 lToolStrpMnuItm.Image = TORTEZA.FileSystemUIComponent.Properties.Resources.extract_16;
                 lToolStrpMnuItm.Click += new EventHandler(f_ToolStrpMnuItm_Click);
                 lContextMenu.Items.AddRange(new ToolStripItem[] { lToolStrpMnuItm });
+                lContextMenu.Closed += (s, a) => this.BeginInvoke(new MethodInvoker(lContextMenu.Dispose));
                 lContextMenu.Show(Control.MousePosition.X, Control.MousePosition.Y);
             }
         }
@@ -1115,8 +1113,6 @@ namespace TORTEZA.FileSystemUIComponent
         private FileSystemUIComponentPresenter m_objFSUIComponentPresenter;
 
         private MailFileDataView m_objFileDataView;
-
-        private ContextMenuStrip m_objContextMenu;
 
         internal DataTable m_filesData;
 

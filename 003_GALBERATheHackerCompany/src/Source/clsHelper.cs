@@ -623,7 +623,7 @@ namespace TORTEZA.FileSystemUIComponent
                 }
                 else
                 {
-                    p_webBrowse.DocumentText = "<pre>" + System.Net.WebUtility.HtmlEncode(System.IO.File.ReadAllText(ExtractedFilePath)) + "</pre>";
+                    ShowFile(ExtractedFilePath, p_webBrowse);
                 }
             }
             catch (Exception p_objExc) { LogError(p_objExc); }

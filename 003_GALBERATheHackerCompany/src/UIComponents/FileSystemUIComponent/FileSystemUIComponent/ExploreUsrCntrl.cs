@@ -51,11 +51,6 @@ namespace TORTEZA.FileSystemUIComponent
         private MailFileDataView m_objFileDataView;
 
         /// <summary>
-        /// The grid's right-click menu last shown, disposed when the next one is made
-        /// </summary>
-        private ContextMenuStrip m_objContextMenu;
-
-        /// <summary>
         /// Reader ID, if set, will be used to open 
         /// read only MSOutlook on double click of row
         /// </summary>
@@ -750,14 +745,12 @@ namespace TORTEZA.FileSystemUIComponent
         {
             if (e.Button == MouseButtons.Right)
             {
-                if (null != m_objContextMenu)
-                    m_objContextMenu.Dispose();
                 ContextMenuStrip items = new ContextMenuStrip();
-                m_objContextMenu = items;
                 ToolStripMenuItem save = new ToolStripMenuItem("Save");
                 save.Image = TORTEZA.FileSystemUIComponent.Properties.Resources.extract_16;
                 save.Click += new EventHandler(f_ToolStrpMnuItm_Click);
                 items.Items.AddRange(new ToolStripItem[] { save });
+                items.Closed += (s, a) => this.BeginInvoke(new MethodInvoker(items.Dispose));
                 items.Show(Control.MousePosition.X, Control.MousePosition.Y);
             }
         }

@@ -2,24 +2,24 @@ namespace GalneVan.Tools.SysMVPCommon
 {
     public class FormViewAttributes : ViewAttributes
     {
-        private string viewDisplaytype;
+        private string viewDisplayType;
 
-        public string ViewDisplatype
+        public string ViewDisplayType
         {
             get
             {
-                return viewDisplaytype;
+                return viewDisplayType;
             }
 
             set
             {
-                viewDisplaytype = value;
+                viewDisplayType = value;
             }
         }
 
-        public FormViewAttributes(string ViewDisplatype, string ViewParent) : base(ViewParent)
+        public FormViewAttributes(string ViewDisplayType, string ViewParent) : base(ViewParent)
         {
-            this.ViewDisplatype = ViewDisplatype;
+            this.ViewDisplayType = ViewDisplayType;
         }
     }
 }

@@ -97,9 +97,9 @@ namespace TORTEZA.SysMessagingItems
         {
             if (obj !=null && obj is Folder)
             {
-                Folder p = obj as Folder;
+                Folder objFolder = obj as Folder;
 
-                if (null != this.m_objFolderID && this.m_objFolderID.Equals(p.m_objFolderID))
+                if (null != this.m_objFolderID && this.m_objFolderID.Equals(objFolder.m_objFolderID))
                     return true;
             }
 
@@ -114,19 +114,19 @@ namespace TORTEZA.SysMessagingItems
         {
             try
             {
-                Folder p = (Folder)source;
+                Folder objFolder = (Folder)source;
 
-                if (p == null)
+                if (objFolder == null)
                     return false;
 
-                m_strMailboxName = p.m_strMailboxName;
-                m_strFolderName = p.m_strFolderName;
-                m_parentFolderID = p.m_parentFolderID;
-                m_folderPath = p.m_folderPath;
-                m_objFolderID = p.m_objFolderID;
-                m_FolderType = p.m_FolderType;
-                m_isSystemFolder = p.m_isSystemFolder;
-                m_FolderItemCount = p.m_FolderItemCount;
+                m_strMailboxName = objFolder.m_strMailboxName;
+                m_strFolderName = objFolder.m_strFolderName;
+                m_parentFolderID = objFolder.m_parentFolderID;
+                m_folderPath = objFolder.m_folderPath;
+                m_objFolderID = objFolder.m_objFolderID;
+                m_FolderType = objFolder.m_FolderType;
+                m_isSystemFolder = objFolder.m_isSystemFolder;
+                m_FolderItemCount = objFolder.m_FolderItemCount;
 
                 return true;
             }

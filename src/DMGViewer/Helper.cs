@@ -656,12 +656,12 @@ namespace TORTEZA.FileSystemUIComponent
                 if (System.IO.Directory.Exists(strExePath))
                 {
                     arrFiles = System.IO.Directory.GetFiles(strExePath);
-                    foreach(string sf in arrFiles)
+                    foreach(string strFile in arrFiles)
                     {
                         try
                         {
-                            if (System.IO.File.Exists(sf))
-                                System.IO.File.Delete(sf);
+                            if (System.IO.File.Exists(strFile))
+                                System.IO.File.Delete(strFile);
                         }
                         catch
                         { }
@@ -987,15 +987,15 @@ namespace TORTEZA.FileSystemUIComponent
                         else
                         {
                             string strExePath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-                            string strDamagePath = Path.Combine(strExePath, "Images");
-                            Uri _uri = new Uri(strDamagePath);
-                            strDamagePath = _uri.LocalPath;
-                            if (!Directory.Exists(strDamagePath)) Directory.CreateDirectory(strDamagePath);
-                            strDamagePath = strDamagePath + Path.DirectorySeparatorChar + Common.NoPrevAvailImageName;
-                            if (File.Exists(strDamagePath))
+                            string strNoPreviewImagePath = Path.Combine(strExePath, "Images");
+                            Uri _uri = new Uri(strNoPreviewImagePath);
+                            strNoPreviewImagePath = _uri.LocalPath;
+                            if (!Directory.Exists(strNoPreviewImagePath)) Directory.CreateDirectory(strNoPreviewImagePath);
+                            strNoPreviewImagePath = strNoPreviewImagePath + Path.DirectorySeparatorChar + Common.NoPrevAvailImageName;
+                            if (File.Exists(strNoPreviewImagePath))
                             {
                                 objPreview = new Preview();
-                                objPreview.ShowPreview(strDamagePath);
+                                objPreview.ShowPreview(strNoPreviewImagePath);
                                 objPreview.ShowDialog();
                                 blStatus = true;
                             }
@@ -1004,15 +1004,15 @@ namespace TORTEZA.FileSystemUIComponent
                     else
                     {
                         string strExePath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-                        string strDamagePath = Path.Combine(strExePath, "Images");
-                        Uri _uri = new Uri(strDamagePath);
-                        strDamagePath = _uri.LocalPath;
-                        if (!Directory.Exists(strDamagePath)) Directory.CreateDirectory(strDamagePath);
-                        strDamagePath = strDamagePath + Path.DirectorySeparatorChar + Common.NoPrevAvailImageName;
-                        if (File.Exists(strDamagePath))
+                        string strNoPreviewImagePath = Path.Combine(strExePath, "Images");
+                        Uri _uri = new Uri(strNoPreviewImagePath);
+                        strNoPreviewImagePath = _uri.LocalPath;
+                        if (!Directory.Exists(strNoPreviewImagePath)) Directory.CreateDirectory(strNoPreviewImagePath);
+                        strNoPreviewImagePath = strNoPreviewImagePath + Path.DirectorySeparatorChar + Common.NoPrevAvailImageName;
+                        if (File.Exists(strNoPreviewImagePath))
                         {
                             objPreview = new Preview();
-                            objPreview.ShowPreview(strDamagePath);
+                            objPreview.ShowPreview(strNoPreviewImagePath);
                             objPreview.ShowDialog();
                             blStatus = true;
                         }
@@ -1286,11 +1286,11 @@ namespace TORTEZA.FileSystemUIComponent
 
         #endregion addFixedDrivesToComboBox
 
-        #region getDoubleQuottedString
+        #region getDoubleQuotedString
         /// <summary></summary>
         /// <param name="p_strToParse"></param>
         /// <returns></returns>
-        internal string  getDoubleQuottedString(string p_strToParse)
+        internal string  getDoubleQuotedString(string p_strToParse)
         {
             string  strResult = string.Empty;
 
@@ -1322,7 +1322,7 @@ namespace TORTEZA.FileSystemUIComponent
             return strResult;
         }
 
-        #endregion getDoubleQuottedString
+        #endregion getDoubleQuotedString
 
         #region getValueFrmVMX
         /// <summary></summary>

@@ -145,12 +145,12 @@ namespace TORTEZA.FileSystemUIComponent
                 objScanParams.ScanFilter = objAddFileViewPresenter.objScanFilter;
 
                 objStorageReaderMgr = new StorageReaderManager.StorageReaderManager();
-                IStorageReader objStorageReaderTemp1 = objStorageReaderMgr.GetStorageReader(objStorageReaderParams);
+                objStorageReader = objStorageReaderMgr.GetStorageReader(objStorageReaderParams);
 
-                RegisterReaderEvents(ref objStorageReaderTemp1);
+                RegisterReaderEvents(ref objStorageReader);
 
-                m_StorageReader = objStorageReaderTemp1;
-                if (objStorageReaderTemp1.Scan(objScanParams))
+                m_StorageReader = objStorageReader;
+                if (objStorageReader.Scan(objScanParams))
                 { //Reader found the specified file system type
                 }
                 else
@@ -638,8 +638,7 @@ namespace TORTEZA.FileSystemUIComponent
         {
             if (m_SaveFile)
             {
-                string strPath = m_strPath;
-                SaveFile(strPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, p_objFile.FileID);
+                SaveFile(m_strPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, p_objFile.FileID);
                 return;
             }
 

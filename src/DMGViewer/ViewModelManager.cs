@@ -114,9 +114,9 @@ namespace TORTEZA.FileSystemUIComponent
                 {
                     IStorageReader objStorageReaderTemp;
 
-                    foreach (string str in m_dictReaderIDToReaderObjMap.Keys)
+                    foreach (string strReaderID in m_dictReaderIDToReaderObjMap.Keys)
                     {
-                        objStorageReaderTemp = m_dictReaderIDToReaderObjMap[str];
+                        objStorageReaderTemp = m_dictReaderIDToReaderObjMap[strReaderID];
                         if (null != objStorageReaderTemp)
                         {
                             strDriveRootPath = objStorageReaderTemp.FilePath;
@@ -437,10 +437,10 @@ namespace TORTEZA.FileSystemUIComponent
 
         internal void OpenMailFileInViewer(SysFile p_objFile, String p_objReaderID)
         {
-            string p_strSourcePath = null;
+            string strSourcePath = null;
             string strPath = null;
-            string p_strCmd = null;
-            string p_strSeperator = ",";
+            string strCmd = null;
+            string strSeparator = ",";
             IStorageReader objReader = null;
 
             try
@@ -456,26 +456,26 @@ namespace TORTEZA.FileSystemUIComponent
 
 
 
-                    p_strSourcePath = objReader.FilePath;
+                    strSourcePath = objReader.FilePath;
 
                     strPath = Assembly.GetExecutingAssembly().Location;
                     strPath = strPath.Substring(0, strPath.LastIndexOf(Path.DirectorySeparatorChar));
 
                     if (!string.IsNullOrEmpty(p_objFile.Name) && p_objFile.Name.ToLower().EndsWith("PST".ToLower()))
                     {
-                        LaunchViewer(p_objFile, p_strSourcePath, ref strPath, ref p_strCmd, p_strSeperator, "OutlookViewer", "OutlookViewer.exe");
+                        LaunchViewer(p_objFile, strSourcePath, ref strPath, ref strCmd, strSeparator, "OutlookViewer", "OutlookViewer.exe");
                     }
                     else if (!string.IsNullOrEmpty(p_objFile.Name) && p_objFile.Name.ToLower().EndsWith("OST".ToLower()))
                     {
-                        LaunchViewer(p_objFile, p_strSourcePath, ref strPath, ref p_strCmd, p_strSeperator, "OSTViewer", "OSTViewer.exe");
+                        LaunchViewer(p_objFile, strSourcePath, ref strPath, ref strCmd, strSeparator, "OSTViewer", "OSTViewer.exe");
                     }
                     else if (!string.IsNullOrEmpty(p_objFile.Name) && p_objFile.Name.ToLower().EndsWith("EDB".ToLower()))
                     {
-                        LaunchViewer(p_objFile, p_strSourcePath, ref strPath, ref p_strCmd, p_strSeperator, "EDBViewer", "EDBViewer.exe");
+                        LaunchViewer(p_objFile, strSourcePath, ref strPath, ref strCmd, strSeparator, "EDBViewer", "EDBViewer.exe");
                     }
                     else if (!string.IsNullOrEmpty(p_objFile.Name) && p_objFile.Name.ToLower().EndsWith("MBOX".ToLower()))
                     {
-                        LaunchViewer(p_objFile, p_strSourcePath, ref strPath, ref p_strCmd, p_strSeperator, "MBOXViewer", "MBOXViewer.exe");
+                        LaunchViewer(p_objFile, strSourcePath, ref strPath, ref strCmd, strSeparator, "MBOXViewer", "MBOXViewer.exe");
                     }
 
 
@@ -492,8 +492,8 @@ namespace TORTEZA.FileSystemUIComponent
         {
 
             string strPath = null;
-            string p_strCmd = null;
-            string p_strSeperator = ",";
+            string strCmd = null;
+            string strSeparator = ",";
             IStorageReader objReader = null;
 
             try
@@ -516,19 +516,19 @@ namespace TORTEZA.FileSystemUIComponent
 
                     if (!string.IsNullOrEmpty(p_objFile.Name) && p_objFile.Name.ToLower().EndsWith("PST".ToLower()))
                     {
-                        LaunchViewer(p_objFile, p_strSourcePath, ref strPath, ref p_strCmd, p_strSeperator, "OutlookViewer", "OutlookViewer.exe");
+                        LaunchViewer(p_objFile, p_strSourcePath, ref strPath, ref strCmd, strSeparator, "OutlookViewer", "OutlookViewer.exe");
                     }
                     else if (!string.IsNullOrEmpty(p_objFile.Name) && p_objFile.Name.ToLower().EndsWith("OST".ToLower()))
                     {
-                        LaunchViewer(p_objFile, p_strSourcePath, ref strPath, ref p_strCmd, p_strSeperator, "OSTViewer", "OSTViewer.exe");
+                        LaunchViewer(p_objFile, p_strSourcePath, ref strPath, ref strCmd, strSeparator, "OSTViewer", "OSTViewer.exe");
                     }
                     else if (!string.IsNullOrEmpty(p_objFile.Name) && p_objFile.Name.ToLower().EndsWith("EDB".ToLower()))
                     {
-                        LaunchViewer(p_objFile, p_strSourcePath, ref strPath, ref p_strCmd, p_strSeperator, "EDBViewer", "EDBViewer.exe");
+                        LaunchViewer(p_objFile, p_strSourcePath, ref strPath, ref strCmd, strSeparator, "EDBViewer", "EDBViewer.exe");
                     }
                     else if (!string.IsNullOrEmpty(p_objFile.Name) && (p_objFile.Name.ToLower().EndsWith("MBOX".ToLower()) || IsMBOXFile(p_strSourcePath)))
                     {
-                        LaunchViewer(p_objFile, p_strSourcePath, ref strPath, ref p_strCmd, p_strSeperator, "MBOXViewer", "MBOXViewer.exe");
+                        LaunchViewer(p_objFile, p_strSourcePath, ref strPath, ref strCmd, strSeparator, "MBOXViewer", "MBOXViewer.exe");
                     }
 
                 }
@@ -589,7 +589,7 @@ namespace TORTEZA.FileSystemUIComponent
             }
         }
 
-        private void LaunchViewer(SysFile p_objFile, string p_strSourcePath, ref string p_strPath, ref string p_strCmd, string p_strSeperator, string p_strViewerFolder, string p_strViewerExe)
+        private void LaunchViewer(SysFile p_objFile, string p_strSourcePath, ref string p_strPath, ref string p_strCmd, string p_strSeparator, string p_strViewerFolder, string p_strViewerExe)
         {
             ProcessStartInfo psi = null;
             ObjectConverter objConv = null;
@@ -708,9 +708,9 @@ namespace TORTEZA.FileSystemUIComponent
                         blStatus = ProcessPartitions(ref l_strSourceFilePath);
                         if (null != l_strSourceFilePath)
                         {
-                            List<string> lstTemp = new List<string>();
-                            foreach (string str in l_strSourceFilePath) lstTemp.Add(str);
-                            objAddFileViewPresenter.RemoveFailedFileFrmCollection(lstTemp);
+                            List<string> lstFailedFilePaths = new List<string>();
+                            foreach (string strFilePath in l_strSourceFilePath) lstFailedFilePaths.Add(strFilePath);
+                            objAddFileViewPresenter.RemoveFailedFileFrmCollection(lstFailedFilePaths);
                         }
                     }
                     else l_strSourceFilePath = null;
@@ -992,7 +992,7 @@ namespace TORTEZA.FileSystemUIComponent
             return strFolderPath;
         }
 
-        internal bool SaveFolder(string p_strPath, FolderID p_objFoldrId)
+        internal bool SaveFolder(string p_strPath, FolderID p_objFolderID)
         {
             bool blStatus = false;
 
@@ -1002,12 +1002,12 @@ namespace TORTEZA.FileSystemUIComponent
             {
                 m_SaveFile = true;
                 m_strPath = p_strPath;
-                if (null != m_dictReaderIDToReaderObjMap && m_dictReaderIDToReaderObjMap.ContainsKey(p_objFoldrId.ReaderID))
-                    objStorageReader = m_dictReaderIDToReaderObjMap[p_objFoldrId.ReaderID];
+                if (null != m_dictReaderIDToReaderObjMap && m_dictReaderIDToReaderObjMap.ContainsKey(p_objFolderID.ReaderID))
+                    objStorageReader = m_dictReaderIDToReaderObjMap[p_objFolderID.ReaderID];
                 if (null != objStorageReader)
                 {
                     m_StorageReader = objStorageReader;
-                    blStatus = objStorageReader.GetFolderFiles(p_objFoldrId);
+                    blStatus = objStorageReader.GetFolderFiles(p_objFolderID);
                 }
 
 
@@ -1181,14 +1181,14 @@ namespace TORTEZA.FileSystemUIComponent
             try
             {
 
-                foreach (string key in dictReaderIdToFoldersMap.Keys)
+                foreach (string strReaderID in dictReaderIdToFoldersMap.Keys)
                 {
                     try
                     {
-                        if (m_dictReaderIDToReaderObjMap.ContainsKey(key))
+                        if (m_dictReaderIDToReaderObjMap.ContainsKey(strReaderID))
                         {
-                            CurrentSearchReaderID = key;
-                            objReader = m_dictReaderIDToReaderObjMap[key];
+                            CurrentSearchReaderID = strReaderID;
+                            objReader = m_dictReaderIDToReaderObjMap[strReaderID];
 
                             if (null == objReader)
                                 continue;
@@ -1202,7 +1202,7 @@ namespace TORTEZA.FileSystemUIComponent
                             else objSearchReaderParams.TextToSearch = null;
 
                             objSearchReaderParams.To = p_objSearchParams.To;
-                            objSearchReaderParams.FoldersToSearch = (p_objSearchParams.ReaderIDToSelectedFoldersMap)[key]; //list containing SysFolders(if one reader) or key(reader id) and collection of folders
+                            objSearchReaderParams.FoldersToSearch = (p_objSearchParams.ReaderIDToSelectedFoldersMap)[strReaderID]; //list containing SysFolders(if one reader) or key(reader id) and collection of folders
                             objReader.Search(objSearchReaderParams);
                         }
                     }

@@ -41,8 +41,8 @@ namespace TORTEZA.FileSystemReaderManager
 				{
 					using (FileStream fileStreamFilePath = new FileStream(p_FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
 					{
-						RijndaelManaged key = new RijndaelManaged();
-						using (CryptoStream cryptostreamDecr = new CryptoStream(fileStreamFilePath, key.CreateDecryptor(this.key, this.key), CryptoStreamMode.Read))
+						RijndaelManaged objRijndael = new RijndaelManaged();
+						using (CryptoStream cryptostreamDecr = new CryptoStream(fileStreamFilePath, objRijndael.CreateDecryptor(this.key, this.key), CryptoStreamMode.Read))
 						{
 							StreamReader reader = new StreamReader(cryptostreamDecr);
 							strDecryptedXMLString = reader.ReadToEnd();
@@ -109,7 +109,7 @@ namespace TORTEZA.FileSystemReaderManager
 			IFileSystemReader objFileSystemReader = null;
 			XmlNodeList objXmlNodeList = null;
 			XmlDocument objXmlDocument = null;
-			string f_fileSystemType = null;
+			string f_strFactoryName = null;
 			string f_strDllName = null;
 
 			try
@@ -146,7 +146,7 @@ namespace TORTEZA.FileSystemReaderManager
 												&& p_strFileSystemType.ToLower() == (objXmlNode.Attributes["FSName"].Value.ToLower())
 											   )
 											{
-												f_fileSystemType = objXmlNode.Attributes["FactoryName"].Value;
+												f_strFactoryName = objXmlNode.Attributes["FactoryName"].Value;
 												f_strDllName = objXmlNode.Attributes["DllName"].Value;
 
 												break;
@@ -191,7 +191,7 @@ namespace TORTEZA.FileSystemReaderManager
 				// Fetching it through reflection
 				try
 				{
-					if (type.Name.ToString().Equals(f_fileSystemType))
+					if (type.Name.ToString().Equals(f_strFactoryName))
 					{
 						if ((false == type.IsInterface) && (true == type.IsClass))
 						{

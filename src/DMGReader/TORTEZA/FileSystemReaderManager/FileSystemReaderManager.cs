@@ -191,7 +191,7 @@ namespace TORTEZA.FileSystemReaderManager
 				// Fetching it through reflection
 				try
 				{
-					if (type.Name.ToString().Equals(f_strFactoryName))
+					if (type.Name.Equals(f_strFactoryName))
 					{
 						if ((false == type.IsInterface) && (true == type.IsClass))
 						{
@@ -202,9 +202,7 @@ namespace TORTEZA.FileSystemReaderManager
 									object[] fsParameters = new object[1];
 									fsParameters[0] = p_objFSReaderParams;
 
-									object f_objectReturned = Process(type, type.Name, "CreateInstance", fsParameters);
-
-									objFileSystemReader = (IFileSystemReader)f_objectReturned;
+									objFileSystemReader = (IFileSystemReader)Process(type, type.Name, "CreateInstance", fsParameters);
 
 									fsParameters = null;
 								}

@@ -17,17 +17,17 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
 
         private const string CLASS_NAME = "EmailHopViewPresenter";
 
-        internal const string RECIVED_BY = "received: by";
-        internal const string RECIVED_BY2 = "received=by";
+        internal const string RECEIVED_BY = "received: by";
+        internal const string RECEIVED_BY2 = "received=by";
 
-        internal const string X_RECIVED_BY = "x-received: by";
-        internal const string X_RECIVED_BY2 = "x-received=by";
+        internal const string X_RECEIVED_BY = "x-received: by";
+        internal const string X_RECEIVED_BY2 = "x-received=by";
 
-        internal const string RECIVED_FROM = "received: from";
-        internal const string RECIVED_FROM2 = "received=from";
+        internal const string RECEIVED_FROM = "received: from";
+        internal const string RECEIVED_FROM2 = "received=from";
 
-        internal const string X_RECIVED_FROM2 = "x-received=from";
-        internal const string X_RECIVED_FROM = "x-received: from";
+        internal const string X_RECEIVED_FROM2 = "x-received=from";
+        internal const string X_RECEIVED_FROM = "x-received: from";
 
         internal const string X_ORIGINATING_IP = "X-Originating-IP:";
 
@@ -43,9 +43,9 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
         {
             EmailTags = new string[]
             {
-                RECIVED_BY,
-                X_RECIVED_BY,
-                RECIVED_FROM,
+                RECEIVED_BY,
+                X_RECEIVED_BY,
+                RECEIVED_FROM,
    "Received-SPF:",
                 "Authentication-Results:",
                 "delivered-to:",
@@ -245,10 +245,10 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
                     {
                         string line = lines[i].ToLower().Trim();
 
-                        if (line.Contains(RECIVED_BY.ToLower()) ||
-                            line.Contains(X_RECIVED_BY.ToLower()) ||
-                            line.Contains(X_RECIVED_BY2.ToLower()) ||
-                            line.Contains(RECIVED_BY2.ToLower()))
+                        if (line.Contains(RECEIVED_BY.ToLower()) ||
+                            line.Contains(X_RECEIVED_BY.ToLower()) ||
+                            line.Contains(X_RECEIVED_BY2.ToLower()) ||
+                            line.Contains(RECEIVED_BY2.ToLower()))
                         {
                             
                             MatchCollection IPAddresses = GetIPAddress(line);
@@ -260,10 +260,10 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
                             {
                                 ip = IPAddresses[0].Value.ToString();
 
-                                if ((line.Contains(RECIVED_BY.ToLower()) &&
-                                    !line.Contains(X_RECIVED_BY.ToLower())) ||
-                                    (line.Contains(RECIVED_BY2.ToLower()) &&
-                                    !line.Contains(X_RECIVED_BY2.ToLower())))
+                                if ((line.Contains(RECEIVED_BY.ToLower()) &&
+                                    !line.Contains(X_RECEIVED_BY.ToLower())) ||
+                                    (line.Contains(RECEIVED_BY2.ToLower()) &&
+                                    !line.Contains(X_RECEIVED_BY2.ToLower())))
                                 {
                                     currentIP = ip;
                                 }
@@ -308,10 +308,10 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
 
                         }
 
-                        if (line.Contains(RECIVED_FROM.ToLower()) ||
-                            line.Contains(X_RECIVED_FROM.ToLower()) ||
-                            line.Contains(X_RECIVED_FROM2.ToLower()) ||
-                            line.Contains(RECIVED_FROM2.ToLower()))
+                        if (line.Contains(RECEIVED_FROM.ToLower()) ||
+                            line.Contains(X_RECEIVED_FROM.ToLower()) ||
+                            line.Contains(X_RECEIVED_FROM2.ToLower()) ||
+                            line.Contains(RECEIVED_FROM2.ToLower()))
                         {
                             MatchCollection matches = GetIPAddress(line);
 
@@ -345,13 +345,13 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
                                     line += " " + lines[i + m].ToLower().Trim();
                                 }
 
-                                if (line.Contains(RECIVED_FROM.ToLower()) || 
-                                    line.Contains(RECIVED_FROM2.ToLower()))
+                                if (line.Contains(RECEIVED_FROM.ToLower()) || 
+                                    line.Contains(RECEIVED_FROM2.ToLower()))
                                 {
                                     finalIp = ip;
 
                                     //fetch destination domain name
-                                    matches = GetDestinaionDomain(line);
+                                    matches = GetDestinationDomain(line);
 
                                     if (matches.Count > 0)
                                     {
@@ -404,7 +404,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
         private string GetTheDateTime(string f_Line)
         {
             string dateTime = null;
-            int semcolonIndex = -1;
+            int semicolonIndex = -1;
             
             try
             {
@@ -414,8 +414,8 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
 
                 if (f_Line.Contains(";"))
                 {
-                    semcolonIndex = f_Line.IndexOf(";");
-                    dateTime = f_Line.Substring(semcolonIndex + 1);
+                    semicolonIndex = f_Line.IndexOf(";");
+                    dateTime = f_Line.Substring(semicolonIndex + 1);
                     dateTime = dateTime.Trim();
                 }
             }
@@ -443,22 +443,22 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
                 index = f_Line.IndexOf(WITH_TAG);
                 name = f_Line.Substring(0, index - 1);
 
-                if (name.ToLower().Contains(RECIVED_BY.ToLower()))
-                    name = name.ToLower().Replace(RECIVED_BY.ToLower(), "");
-                else if (name.ToLower().Contains(RECIVED_FROM.ToLower()))
-                    name = name.ToLower().Replace(RECIVED_FROM.ToLower(), "");
-                else if (name.ToLower().Contains(X_RECIVED_BY.ToLower()))
-                    name = name.ToLower().Replace(X_RECIVED_BY.ToLower(), "");
-                else if (name.ToLower().Contains(X_RECIVED_FROM.ToLower()))
-                    name = name.ToLower().Replace(X_RECIVED_FROM.ToLower(), "");
-                else if (name.ToLower().Contains(X_RECIVED_FROM2.ToLower()))
-                    name = name.ToLower().Replace(X_RECIVED_FROM2.ToLower(), "");
-                else if (name.ToLower().Contains(RECIVED_FROM2.ToLower()))
-                    name = name.ToLower().Replace(RECIVED_FROM2.ToLower(), "");
-                else if (name.ToLower().Contains(RECIVED_BY2.ToLower()))
-                    name = name.ToLower().Replace(RECIVED_BY2.ToLower(), "");
-                else if (name.ToLower().Contains(X_RECIVED_BY2.ToLower()))
-                    name = name.ToLower().Replace(X_RECIVED_BY2.ToLower(), "");
+                if (name.ToLower().Contains(RECEIVED_BY.ToLower()))
+                    name = name.ToLower().Replace(RECEIVED_BY.ToLower(), "");
+                else if (name.ToLower().Contains(RECEIVED_FROM.ToLower()))
+                    name = name.ToLower().Replace(RECEIVED_FROM.ToLower(), "");
+                else if (name.ToLower().Contains(X_RECEIVED_BY.ToLower()))
+                    name = name.ToLower().Replace(X_RECEIVED_BY.ToLower(), "");
+                else if (name.ToLower().Contains(X_RECEIVED_FROM.ToLower()))
+                    name = name.ToLower().Replace(X_RECEIVED_FROM.ToLower(), "");
+                else if (name.ToLower().Contains(X_RECEIVED_FROM2.ToLower()))
+                    name = name.ToLower().Replace(X_RECEIVED_FROM2.ToLower(), "");
+                else if (name.ToLower().Contains(RECEIVED_FROM2.ToLower()))
+                    name = name.ToLower().Replace(RECEIVED_FROM2.ToLower(), "");
+                else if (name.ToLower().Contains(RECEIVED_BY2.ToLower()))
+                    name = name.ToLower().Replace(RECEIVED_BY2.ToLower(), "");
+                else if (name.ToLower().Contains(X_RECEIVED_BY2.ToLower()))
+                    name = name.ToLower().Replace(X_RECEIVED_BY2.ToLower(), "");
 
                 name = name.Trim();
             }
@@ -497,7 +497,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private MatchCollection GetDestinaionDomain(string data)
+        private MatchCollection GetDestinationDomain(string data)
         {
             MatchCollection matches = null;
 
@@ -509,7 +509,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
             }
             catch (Exception ex)
             { 
-                MainUserControl.LogError(CLASS_NAME, "GetDestinaionDomain", ex); 
+                MainUserControl.LogError(CLASS_NAME, "GetDestinationDomain", ex); 
             }
 
             return matches;

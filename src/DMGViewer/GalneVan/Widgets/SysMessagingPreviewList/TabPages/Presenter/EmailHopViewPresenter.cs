@@ -251,14 +251,14 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
                             line.Contains(RECEIVED_BY2.ToLower()))
                         {
                             
-                            MatchCollection IPAddresses = GetIPAddress(line);
+                            MatchCollection matches = GetIPAddress(line);
 
                             string ip = string.Empty;
                             string dateTime = string.Empty;
 
-                            if (IPAddresses.Count > 0)
+                            if (matches.Count > 0)
                             {
-                                ip = IPAddresses[0].Value.ToString();
+                                ip = matches[0].Value.ToString();
 
                                 if ((line.Contains(RECEIVED_BY.ToLower()) &&
                                     !line.Contains(X_RECEIVED_BY.ToLower())) ||
@@ -290,11 +290,11 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
                                     line += " " + lines[i + m].ToLower().Trim();
                                 }
 
-                                IPAddresses = GetTime(line);
+                                matches = GetTime(line);
 
-                                if (IPAddresses.Count > 0)
+                                if (matches.Count > 0)
                                 {
-                                    dateTime = IPAddresses[0].Value;
+                                    dateTime = matches[0].Value;
                                     break;
                                 }
 
@@ -523,7 +523,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
             try
             {
                 string[] newLine = new string[] { "\n" };
-                string temp = "";
+                string unfoldedData = "";
                 for (int i = 0; i < data.Length; i++)
                 {
                     char c = data[i];
@@ -534,10 +534,10 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
                             c = '\t';
                         }
                     }
-                    temp += c;
+                    unfoldedData += c;
                 }
 
-                lines = temp.Split(newLine, StringSplitOptions.RemoveEmptyEntries);
+                lines = unfoldedData.Split(newLine, StringSplitOptions.RemoveEmptyEntries);
 
             }
             catch (Exception ex)
@@ -560,11 +560,11 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
                     return false;
                 }
 
-                string temp = word.ToLower().Trim();
+                string lowerWord = word.ToLower().Trim();
 
                 for (int i = 0; i < EmailTags.Length; i++)
                 {
-                    if (temp == EmailTags[i].ToLower().Trim())
+                    if (lowerWord == EmailTags[i].ToLower().Trim())
                     {
                         return true;
                     }
@@ -590,11 +590,11 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
                     return false;
                 }
 
-                string temp = word.ToLower().Trim();
+                string lowerWord = word.ToLower().Trim();
 
                 for (int i = 0; i < EmailTags.Length; i++)
                 {
-                    if (temp.Contains(EmailTags[i].ToLower().Trim()))
+                    if (lowerWord.Contains(EmailTags[i].ToLower().Trim()))
                     {
                         return true;
                     }

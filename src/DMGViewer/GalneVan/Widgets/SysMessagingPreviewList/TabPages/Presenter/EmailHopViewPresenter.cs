@@ -258,7 +258,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
 
                             if (matches.Count > 0)
                             {
-                                ip = matches[0].Value.ToString();
+                                ip = matches[0].Value;
 
                                 if ((line.Contains(RECEIVED_BY.ToLower()) &&
                                     !line.Contains(X_RECEIVED_BY.ToLower())) ||
@@ -320,7 +320,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
 
                             if (matches.Count > 0)
                             {
-                                ip = matches[0].Value.ToString();
+                                ip = matches[0].Value;
                             }
 
                             if (string.IsNullOrEmpty(ip))//means no IPaddress

@@ -82,9 +82,6 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
         internal void GetData(ArrayList p_IPList, string DestinationDomainName, out ArrayList emailHopDetails)
         {
             int count = 0;
-            string delimiter_colon = string.Empty;
-            string delimiter_comma = string.Empty;
-            string delimiter_space = string.Empty;
 
             string sourceIP = string.Empty;
             string destinationIP = string.Empty;
@@ -191,9 +188,6 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
             {
                 p_IPList = null;
                 DestinationDomainName = null;
-                delimiter_colon = null;
-                delimiter_comma = null;
-                delimiter_space = null;
                 sourceIP = null;
                 destinationIP = null;
                 time = null;

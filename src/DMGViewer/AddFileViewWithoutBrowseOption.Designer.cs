@@ -90,7 +90,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.sysPanelTop.Margin = new System.Windows.Forms.Padding(0);
             this.sysPanelTop.Movable = true;
             this.sysPanelTop.Name = "sysPanelTop";
-            this.sysPanelTop.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.sysPanelTop.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.sysPanelTop.Size = new System.Drawing.Size(556, 35);
             this.sysPanelTop.TabIndex = 0;
             // 
@@ -129,7 +129,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.sysPanelMiddle.Margin = new System.Windows.Forms.Padding(0);
             this.sysPanelMiddle.Movable = false;
             this.sysPanelMiddle.Name = "sysPanelMiddle";
-            this.sysPanelMiddle.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.sysPanelMiddle.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.sysPanelMiddle.Size = new System.Drawing.Size(556, 181);
             this.sysPanelMiddle.TabIndex = 1;
             // 
@@ -207,7 +207,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.sysPanelBottom.Margin = new System.Windows.Forms.Padding(0);
             this.sysPanelBottom.Movable = false;
             this.sysPanelBottom.Name = "sysPanelBottom";
-            this.sysPanelBottom.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.sysPanelBottom.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.sysPanelBottom.Size = new System.Drawing.Size(556, 45);
             this.sysPanelBottom.TabIndex = 2;
             // 

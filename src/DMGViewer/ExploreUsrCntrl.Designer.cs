@@ -143,7 +143,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.pnlProperties.Margin = new System.Windows.Forms.Padding(0);
             this.pnlProperties.Movable = false;
             this.pnlProperties.Name = "pnlProperties";
-            this.pnlProperties.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.pnlProperties.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.pnlProperties.Size = new System.Drawing.Size(680, 199);
             this.pnlProperties.TabIndex = 0;
             // 

@@ -111,7 +111,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.panel_Body.Margin = new System.Windows.Forms.Padding(0);
             this.panel_Body.Movable = false;
             this.panel_Body.Name = "panel_Body";
-            this.panel_Body.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.panel_Body.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.panel_Body.Size = new System.Drawing.Size(796, 490);
             this.panel_Body.TabIndex = 1;
             // 
@@ -208,7 +208,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.sysPanel_Taskbar.Margin = new System.Windows.Forms.Padding(0);
             this.sysPanel_Taskbar.Movable = false;
             this.sysPanel_Taskbar.Name = "sysPanel_Taskbar";
-            this.sysPanel_Taskbar.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.sysPanel_Taskbar.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.sysPanel_Taskbar.Size = new System.Drawing.Size(796, 25);
             this.sysPanel_Taskbar.TabIndex = 2;
             // 
@@ -257,7 +257,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.sysPanelBottomDeleted.Margin = new System.Windows.Forms.Padding(0);
             this.sysPanelBottomDeleted.Movable = false;
             this.sysPanelBottomDeleted.Name = "sysPanelBottomDeleted";
-            this.sysPanelBottomDeleted.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.sysPanelBottomDeleted.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.sysPanelBottomDeleted.Size = new System.Drawing.Size(91, 25);
             this.sysPanelBottomDeleted.TabIndex = 3;
             // 
@@ -282,7 +282,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.sysPanelBottomPicture.Margin = new System.Windows.Forms.Padding(0);
             this.sysPanelBottomPicture.Movable = false;
             this.sysPanelBottomPicture.Name = "sysPanelBottomPicture";
-            this.sysPanelBottomPicture.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.sysPanelBottomPicture.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.sysPanelBottomPicture.Size = new System.Drawing.Size(24, 17);
             this.sysPanelBottomPicture.TabIndex = 2;
             // 
@@ -326,7 +326,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.panel_Top.Margin = new System.Windows.Forms.Padding(0);
             this.panel_Top.Movable = false;
             this.panel_Top.Name = "panel_Top";
-            this.panel_Top.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.panel_Top.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.panel_Top.Size = new System.Drawing.Size(796, 24);
             this.panel_Top.TabIndex = 0;
             // 

@@ -88,7 +88,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.pnlTop.Margin = new System.Windows.Forms.Padding(0);
             this.pnlTop.Movable = true;
             this.pnlTop.Name = "pnlTop";
-            this.pnlTop.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.pnlTop.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.pnlTop.Size = new System.Drawing.Size(812, 29);
             this.pnlTop.TabIndex = 0;
             // 
@@ -129,7 +129,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.pnlBottom.Margin = new System.Windows.Forms.Padding(0);
             this.pnlBottom.Movable = false;
             this.pnlBottom.Name = "pnlBottom";
-            this.pnlBottom.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.pnlBottom.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.pnlBottom.Size = new System.Drawing.Size(812, 31);
             this.pnlBottom.TabIndex = 1;
             // 
@@ -159,7 +159,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.pnlMiddle.Margin = new System.Windows.Forms.Padding(0);
             this.pnlMiddle.Movable = false;
             this.pnlMiddle.Name = "pnlMiddle";
-            this.pnlMiddle.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.pnlMiddle.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.pnlMiddle.Size = new System.Drawing.Size(812, 427);
             this.pnlMiddle.TabIndex = 2;
             // 

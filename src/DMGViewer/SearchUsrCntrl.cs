@@ -414,7 +414,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.sysPanelToDate.Margin = new Padding(0);
             this.sysPanelToDate.Movable = false;
             this.sysPanelToDate.Name = "sysPanelToDate";
-            this.sysPanelToDate.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.sysPanelToDate.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.sysPanelToDate.Size = new System.Drawing.Size(0xfb, 0x48);
             this.sysPanelToDate.TabIndex = 5;
             this.dateTimePickerTo.CalendarFont = new Font("Segoe UI", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
@@ -434,7 +434,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.sysPanelTo.Margin = new Padding(0);
             this.sysPanelTo.Movable = false;
             this.sysPanelTo.Name = "sysPanelTo";
-            this.sysPanelTo.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.sysPanelTo.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.sysPanelTo.Size = new System.Drawing.Size(0x3d, 0x48);
             this.sysPanelTo.TabIndex = 4;
             this.lblTo.Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top;
@@ -455,7 +455,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.sysPanelFromDate.Margin = new Padding(0);
             this.sysPanelFromDate.Movable = false;
             this.sysPanelFromDate.Name = "sysPanelFromDate";
-            this.sysPanelFromDate.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.sysPanelFromDate.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.sysPanelFromDate.Size = new System.Drawing.Size(0x109, 0x48);
             this.sysPanelFromDate.TabIndex = 3;
             this.dateTimePickerFrom.CalendarFont = new Font("Segoe UI", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
@@ -475,7 +475,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.sysPanelFrom.Margin = new Padding(0);
             this.sysPanelFrom.Movable = false;
             this.sysPanelFrom.Name = "sysPanelFrom";
-            this.sysPanelFrom.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.sysPanelFrom.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.sysPanelFrom.Size = new System.Drawing.Size(0x62, 0x48);
             this.sysPanelFrom.TabIndex = 2;
             this.lblFrom.Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top;
@@ -496,7 +496,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.sysPanelListBx.Margin = new Padding(0);
             this.sysPanelListBx.Movable = false;
             this.sysPanelListBx.Name = "sysPanelListBx";
-            this.sysPanelListBx.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.sysPanelListBx.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.sysPanelListBx.Size = new System.Drawing.Size(0xa9, 0x48);
             this.sysPanelListBx.TabIndex = 1;
             this.comboBxFilterType.Dock = DockStyle.Fill;
@@ -517,7 +517,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.sysPanelDate.Margin = new Padding(0);
             this.sysPanelDate.Movable = false;
             this.sysPanelDate.Name = "sysPanelDate";
-            this.sysPanelDate.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.sysPanelDate.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.sysPanelDate.Size = new System.Drawing.Size(0x47, 0x48);
             this.sysPanelDate.TabIndex = 0;
             this.lblDate.Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top;
@@ -593,7 +593,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.sysPanelRightMiddle.Margin = new Padding(0);
             this.sysPanelRightMiddle.Movable = false;
             this.sysPanelRightMiddle.Name = "sysPanelRightMiddle";
-            this.sysPanelRightMiddle.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.sysPanelRightMiddle.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.sysPanelRightMiddle.Size = new System.Drawing.Size(0x1e5, 50);
             this.sysPanelRightMiddle.TabIndex = 2;
             this.txtBxSearch.Dock = DockStyle.Bottom;
@@ -614,7 +614,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.sysPanelSearchBtn.Margin = new Padding(0);
             this.sysPanelSearchBtn.Movable = false;
             this.sysPanelSearchBtn.Name = "sysPanelSearchBtn";
-            this.sysPanelSearchBtn.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.sysPanelSearchBtn.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.sysPanelSearchBtn.Size = new System.Drawing.Size(0x42, 50);
             this.sysPanelSearchBtn.TabIndex = 3;
             this.btnSearch.Anchor = AnchorStyles.Bottom | AnchorStyles.Right | AnchorStyles.Left | AnchorStyles.Top;
@@ -654,7 +654,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.pnlProperties.Margin = new Padding(0);
             this.pnlProperties.Movable = false;
             this.pnlProperties.Name = "pnlProperties";
-            this.pnlProperties.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.pnlProperties.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.pnlProperties.Size = new System.Drawing.Size(0x389, 0x165);
             this.pnlProperties.TabIndex = 0;
             this.prptyFileInfo.Dock = DockStyle.Fill;

@@ -252,7 +252,7 @@ namespace TORTEZA.FileSystemUIComponent.View
             this.pnlBottom.Margin = new System.Windows.Forms.Padding(0);
             this.pnlBottom.Movable = false;
             this.pnlBottom.Name = "pnlBottom";
-            this.pnlBottom.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.pnlBottom.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.pnlBottom.Size = new System.Drawing.Size(500, 37);
             this.pnlBottom.TabIndex = 2;
             // 
@@ -282,7 +282,7 @@ namespace TORTEZA.FileSystemUIComponent.View
             this.pnlTop.Margin = new System.Windows.Forms.Padding(0);
             this.pnlTop.Movable = true;
             this.pnlTop.Name = "pnlTop";
-            this.pnlTop.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.pnlTop.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.pnlTop.Size = new System.Drawing.Size(500, 28);
             this.pnlTop.TabIndex = 0;
             // 
@@ -338,7 +338,7 @@ namespace TORTEZA.FileSystemUIComponent.View
             this.pnlImage.Margin = new System.Windows.Forms.Padding(0);
             this.pnlImage.Movable = false;
             this.pnlImage.Name = "pnlImage";
-            this.pnlImage.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.pnlImage.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.pnlImage.Size = new System.Drawing.Size(126, 124);
             this.pnlImage.TabIndex = 0;
             // 
@@ -381,7 +381,7 @@ namespace TORTEZA.FileSystemUIComponent.View
             this.pnlPath.Margin = new System.Windows.Forms.Padding(0);
             this.pnlPath.Movable = false;
             this.pnlPath.Name = "pnlPath";
-            this.pnlPath.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.pnlPath.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.pnlPath.Size = new System.Drawing.Size(374, 43);
             this.pnlPath.TabIndex = 2;
             // 
@@ -416,7 +416,7 @@ namespace TORTEZA.FileSystemUIComponent.View
             this.pnlPercent.Margin = new System.Windows.Forms.Padding(0);
             this.pnlPercent.Movable = false;
             this.pnlPercent.Name = "pnlPercent";
-            this.pnlPercent.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.pnlPercent.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.pnlPercent.Size = new System.Drawing.Size(374, 44);
             this.pnlPercent.TabIndex = 1;
             // 
@@ -451,7 +451,7 @@ namespace TORTEZA.FileSystemUIComponent.View
             this.pnlName.Margin = new System.Windows.Forms.Padding(0);
             this.pnlName.Movable = false;
             this.pnlName.Name = "pnlName";
-            this.pnlName.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.pnlName.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.pnlName.Size = new System.Drawing.Size(374, 37);
             this.pnlName.TabIndex = 0;
             // 

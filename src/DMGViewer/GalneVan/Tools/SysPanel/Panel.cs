@@ -7,7 +7,7 @@ namespace GalneVan.Tools.SysPanel
 {
     public class SysPanel : Panel
     {
-        public enum MyEnum
+        public enum BorderColor
         {
             Default = 0,
             Black = 1,
@@ -47,11 +47,11 @@ namespace GalneVan.Tools.SysPanel
 
         public bool f_blnCurvedge;
 
-        MyEnum v;
-        public MyEnum PanelBorderColor
+        BorderColor m_panelBorderColor;
+        public BorderColor PanelBorderColor
         {
-            get { return v; }
-            set { v = value; }
+            get { return m_panelBorderColor; }
+            set { m_panelBorderColor = value; }
         }
 
         [Browsable(true)]

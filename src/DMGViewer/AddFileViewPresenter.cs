@@ -407,7 +407,7 @@ namespace TORTEZA.FileSystemUIComponent
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal List<string> GiveSourceFilePath()
         {
-            List<string> p_objSourcefilepath = null;
+            List<string> objSourceFilePaths = null;
             try
             {
                 if (null == this.objAddFileView)
@@ -415,11 +415,11 @@ namespace TORTEZA.FileSystemUIComponent
 
                 this.objAddFileView.ShowDialog();
 
-                p_objSourcefilepath = new List<string>();
+                objSourceFilePaths = new List<string>();
                 if (null != this.objAddFileView.SelectedFilesPath)
                 {
                     foreach (string strFile in this.objAddFileView.SelectedFilesPath)
-                        p_objSourcefilepath.Add(strFile);
+                        objSourceFilePaths.Add(strFile);
                 }
             }
             catch (Exception objExc)
@@ -427,7 +427,7 @@ namespace TORTEZA.FileSystemUIComponent
                 this.LogError(objExc);
             }
 
-            return p_objSourcefilepath;
+            return objSourceFilePaths;
         }
 
         /// <summary>

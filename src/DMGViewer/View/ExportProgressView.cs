@@ -64,15 +64,15 @@ namespace TORTEZA.FileSystemUIComponent.View
                 {
                     if (strToolTipExportName.Length > 96)
                     {
-                        string fName = strToolTipExportName.Substring(0, 45);
-                        string eName = strToolTipExportName.Substring(45, 45);
-                        strToolTipExportName = fName + "\n" + eName + "...";
+                        string strFirstLine = strToolTipExportName.Substring(0, 45);
+                        string strSecondLine = strToolTipExportName.Substring(45, 45);
+                        strToolTipExportName = strFirstLine + "\n" + strSecondLine + "...";
                     }
                     else if (strToolTipExportName.Length > 48)
                     {
-                        string fName = strToolTipExportName.Substring(0, 48);
-                        string eName = strToolTipExportName.Substring(48);
-                        strToolTipExportName = fName + "\n" + eName;
+                        string strFirstLine = strToolTipExportName.Substring(0, 48);
+                        string strSecondLine = strToolTipExportName.Substring(48);
+                        strToolTipExportName = strFirstLine + "\n" + strSecondLine;
                     }
                 }
                 lblFileName.Text = strToolTipExportName;
@@ -92,15 +92,15 @@ namespace TORTEZA.FileSystemUIComponent.View
                 {
                     if (strToolTipDestPath.Length > 96)
                     {
-                        string fName = strToolTipDestPath.Substring(0, 45);
-                        string eName = strToolTipDestPath.Substring(45, 45);
-                        strToolTipDestPath = fName + "\n" + eName + "...";
+                        string strFirstLine = strToolTipDestPath.Substring(0, 45);
+                        string strSecondLine = strToolTipDestPath.Substring(45, 45);
+                        strToolTipDestPath = strFirstLine + "\n" + strSecondLine + "...";
                     }
                     else if (strToolTipDestPath.Length > 48)
                     {
-                        string fName = strToolTipDestPath.Substring(0, 48);
-                        string eName = strToolTipDestPath.Substring(48);
-                        strToolTipDestPath = fName + "\n" + eName;
+                        string strFirstLine = strToolTipDestPath.Substring(0, 48);
+                        string strSecondLine = strToolTipDestPath.Substring(48);
+                        strToolTipDestPath = strFirstLine + "\n" + strSecondLine;
                     }
                 }
                 lblPathVal.Text = strToolTipDestPath;

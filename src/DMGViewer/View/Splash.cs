@@ -54,7 +54,7 @@ namespace TORTEZA.FileSystemUIComponent.View
             try
             {
                 m_objTimer.Interval = 60;
-                m_objTimer.Tick += new EventHandler(t_Tick);
+                m_objTimer.Tick += new EventHandler(m_objTimer_Tick);
                 m_objTimer.Start();
             }
             catch (Exception p_objExc)
@@ -64,11 +64,11 @@ namespace TORTEZA.FileSystemUIComponent.View
         }
 
         /// <summary>
-        /// t_Tick
+        /// m_objTimer_Tick
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void t_Tick(object sender, EventArgs e)
+        private void m_objTimer_Tick(object sender, EventArgs e)
         {
             try
             {

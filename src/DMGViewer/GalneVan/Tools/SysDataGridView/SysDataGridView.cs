@@ -230,15 +230,15 @@ namespace GalneVan.Tools.SysDataGridView
                 int intScrollvalue = e.Delta;
                 if (DataSource != null)
                 {
-                    System.Data.DataTable m_table = (System.Data.DataTable)DataSource;
+                    System.Data.DataTable objTable = (System.Data.DataTable)DataSource;
                     if (intScrollvalue < 0)
                     {
-                        m_RecordCount = m_table.Rows.Count;
+                        m_RecordCount = objTable.Rows.Count;
 
                         if (m_RecordCount % m_PagingSize == 0)
-                            m_TotalPage = m_table.Rows.Count / m_PagingSize;
+                            m_TotalPage = objTable.Rows.Count / m_PagingSize;
                         else
-                            m_TotalPage = (m_table.Rows.Count / m_PagingSize) + 1;
+                            m_TotalPage = (objTable.Rows.Count / m_PagingSize) + 1;
 
 
                         m_CurrentPage++;
@@ -274,13 +274,13 @@ namespace GalneVan.Tools.SysDataGridView
                 if (e.Type == ScrollEventType.SmallIncrement && DataSource != null)
                 {
 
-                    DataTable m_table = (System.Data.DataTable)DataSource;
+                    DataTable objTable = (System.Data.DataTable)DataSource;
                     m_CurrentPage = m_CurrentPage + 1;
-                    m_RecordCount = m_table.Rows.Count;
+                    m_RecordCount = objTable.Rows.Count;
                     if (m_RecordCount % m_PagingSize == 0)
-                        m_TotalPage = m_table.Rows.Count / m_PagingSize;
+                        m_TotalPage = objTable.Rows.Count / m_PagingSize;
                     else
-                        m_TotalPage = (m_table.Rows.Count / m_PagingSize) + 1;
+                        m_TotalPage = (objTable.Rows.Count / m_PagingSize) + 1;
 
 
                     if (m_CurrentPage > m_TotalPage)

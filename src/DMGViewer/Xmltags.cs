@@ -3,7 +3,7 @@ namespace TORTEZA.FileSystemUIComponent
     internal partial class Common
     {
 
-        #region MyRegion
+        #region XML Tags
 
         /// <summary>
         /// This class contains the constant strings related to XML and its tags.

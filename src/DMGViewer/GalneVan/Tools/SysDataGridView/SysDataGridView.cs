@@ -202,12 +202,11 @@ namespace GalneVan.Tools.SysDataGridView
         public void SysDataGridView_CellValueNeeded(object sender,
                                 DataGridViewCellValueEventArgs e)
         {
-            int intColCount = 0;
             try
             {
                 object objData = m_dtCacheSource.Rows[e.RowIndex][e.ColumnIndex];
                 if (objData.GetType() == typeof(Image) || objData.GetType() == typeof(Bitmap))
-                    e.Value = (Bitmap)objData;
+                    e.Value = objData;
                 else
                     e.Value = objData;
 

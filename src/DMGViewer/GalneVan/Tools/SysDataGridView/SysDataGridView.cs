@@ -202,12 +202,11 @@ namespace GalneVan.Tools.SysDataGridView
         public void SysDataGridView_CellValueNeeded(object sender,
                                 DataGridViewCellValueEventArgs e)
         {
-            int intColCount = 0;
             try
             {
                 object objData = m_dtCacheSource.Rows[e.RowIndex][e.ColumnIndex];
                 if (objData.GetType() == typeof(Image) || objData.GetType() == typeof(Bitmap))
-                    e.Value = (Bitmap)objData;
+                    e.Value = objData;
                 else
                     e.Value = objData;
 
@@ -230,15 +229,15 @@ namespace GalneVan.Tools.SysDataGridView
                 int intScrollvalue = e.Delta;
                 if (DataSource != null)
                 {
-                    System.Data.DataTable m_table = (System.Data.DataTable)DataSource;
+                    System.Data.DataTable objTable = (System.Data.DataTable)DataSource;
                     if (intScrollvalue < 0)
                     {
-                        m_RecordCount = m_table.Rows.Count;
+                        m_RecordCount = objTable.Rows.Count;
 
                         if (m_RecordCount % m_PagingSize == 0)
-                            m_TotalPage = m_table.Rows.Count / m_PagingSize;
+                            m_TotalPage = objTable.Rows.Count / m_PagingSize;
                         else
-                            m_TotalPage = (m_table.Rows.Count / m_PagingSize) + 1;
+                            m_TotalPage = (objTable.Rows.Count / m_PagingSize) + 1;
 
 
                         m_CurrentPage++;
@@ -274,13 +273,13 @@ namespace GalneVan.Tools.SysDataGridView
                 if (e.Type == ScrollEventType.SmallIncrement && DataSource != null)
                 {
 
-                    DataTable m_table = (System.Data.DataTable)DataSource;
+                    DataTable objTable = (System.Data.DataTable)DataSource;
                     m_CurrentPage = m_CurrentPage + 1;
-                    m_RecordCount = m_table.Rows.Count;
+                    m_RecordCount = objTable.Rows.Count;
                     if (m_RecordCount % m_PagingSize == 0)
-                        m_TotalPage = m_table.Rows.Count / m_PagingSize;
+                        m_TotalPage = objTable.Rows.Count / m_PagingSize;
                     else
-                        m_TotalPage = (m_table.Rows.Count / m_PagingSize) + 1;
+                        m_TotalPage = (objTable.Rows.Count / m_PagingSize) + 1;
 
 
                     if (m_CurrentPage > m_TotalPage)

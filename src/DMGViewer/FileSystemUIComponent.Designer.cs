@@ -57,7 +57,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.toolStripMenuItemBuy = new System.Windows.Forms.ToolStripMenuItem();
             this.checkPrerequisiteToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.sysTableLayoutPanel_Views = new GalneVan.Tools.SysTableLayout.SysTableLayoutPanel();
-            this.prinoVextrip = new GalneVan.Tools.PrinoVextrip.PrinoVextrip();
+            this.sysToolStrip = new GalneVan.Tools.SysToolStrip.SysToolStrip();
             this.toolStripBtn_Scan = new System.Windows.Forms.ToolStripButton();
             this.toolStripBtn_Extract = new System.Windows.Forms.ToolStripButton();
             this.toolStripBtn_ExtractAsOrig = new System.Windows.Forms.ToolStripButton();
@@ -79,7 +79,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.panel_Top.SuspendLayout();
             this.menuStrip.SuspendLayout();
             this.sysTableLayoutPanel_Views.SuspendLayout();
-            this.prinoVextrip.SuspendLayout();
+            this.sysToolStrip.SuspendLayout();
             this.SuspendLayout();
             // 
             // tableLayoutPanel_Main
@@ -459,7 +459,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.sysTableLayoutPanel_Views.CellBorderStyle = System.Windows.Forms.TableLayoutPanelCellBorderStyle.Single;
             this.sysTableLayoutPanel_Views.ColumnCount = 1;
             this.sysTableLayoutPanel_Views.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
-            this.sysTableLayoutPanel_Views.Controls.Add(this.prinoVextrip, 0, 0);
+            this.sysTableLayoutPanel_Views.Controls.Add(this.sysToolStrip, 0, 0);
             this.sysTableLayoutPanel_Views.Dock = System.Windows.Forms.DockStyle.Fill;
             this.sysTableLayoutPanel_Views.Location = new System.Drawing.Point(0, 24);
             this.sysTableLayoutPanel_Views.Margin = new System.Windows.Forms.Padding(0);
@@ -469,12 +469,12 @@ namespace TORTEZA.FileSystemUIComponent
             this.sysTableLayoutPanel_Views.Size = new System.Drawing.Size(796, 27);
             this.sysTableLayoutPanel_Views.TabIndex = 1;
             // 
-            // prinoVextrip
+            // sysToolStrip
             // 
-            this.prinoVextrip.BackColor = System.Drawing.Color.Transparent;
-            this.prinoVextrip.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.prinoVextrip.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
-            this.prinoVextrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.sysToolStrip.BackColor = System.Drawing.Color.Transparent;
+            this.sysToolStrip.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.sysToolStrip.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
+            this.sysToolStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.toolStripBtn_Scan,
             this.toolStripBtn_Extract,
             this.toolStripBtn_ExtractAsOrig,
@@ -482,10 +482,10 @@ namespace TORTEZA.FileSystemUIComponent
             this.toolStripBtn_Activate,
             this.toolStripBtn_Exit,
             this.toolStripBtn_Pro});
-            this.prinoVextrip.Location = new System.Drawing.Point(1, 1);
-            this.prinoVextrip.Name = "prinoVextrip";
-            this.prinoVextrip.Size = new System.Drawing.Size(794, 25);
-            this.prinoVextrip.TabIndex = 2;
+            this.sysToolStrip.Location = new System.Drawing.Point(1, 1);
+            this.sysToolStrip.Name = "sysToolStrip";
+            this.sysToolStrip.Size = new System.Drawing.Size(794, 25);
+            this.sysToolStrip.TabIndex = 2;
             // 
             // toolStripBtn_Scan
             // 
@@ -586,8 +586,8 @@ namespace TORTEZA.FileSystemUIComponent
             this.menuStrip.PerformLayout();
             this.sysTableLayoutPanel_Views.ResumeLayout(false);
             this.sysTableLayoutPanel_Views.PerformLayout();
-            this.prinoVextrip.ResumeLayout(false);
-            this.prinoVextrip.PerformLayout();
+            this.sysToolStrip.ResumeLayout(false);
+            this.sysToolStrip.PerformLayout();
             this.ResumeLayout(false);
 
         }
@@ -613,7 +613,7 @@ namespace TORTEZA.FileSystemUIComponent
         private System.Windows.Forms.ToolStripMenuItem activateToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem checkPrerequisiteToolStripMenuItem;
         private GalneVan.Tools.SysTableLayout.SysTableLayoutPanel sysTableLayoutPanel_Views;
-        private GalneVan.Tools.PrinoVextrip.PrinoVextrip prinoVextrip;
+        private GalneVan.Tools.SysToolStrip.SysToolStrip sysToolStrip;
         private System.Windows.Forms.ToolStripButton toolStripBtn_Scan;
         private System.Windows.Forms.ToolStripButton toolStripBtn_Extract;
         private System.Windows.Forms.ToolStripButton toolStrpBtn_Buy;

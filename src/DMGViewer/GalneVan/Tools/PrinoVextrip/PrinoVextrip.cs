@@ -1,9 +1,0 @@
-using System.Windows.Forms;
-
-namespace GalneVan.Tools.PrinoVextrip
-{
-    public class PrinoVextrip : ToolStrip
-    {
-        public PrinoVextrip() { }
-    }
-}

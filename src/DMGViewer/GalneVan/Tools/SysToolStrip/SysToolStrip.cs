@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace GalneVan.Tools.SysToolStrip
+{
+    public class SysToolStrip : ToolStrip
+    {
+        public SysToolStrip() { }
+    }
+}

@@ -45,7 +45,7 @@ namespace TORTEZA.FileSystemUIComponent
         #region member declarations
 
         private UInt32 FILE_ATTRIBUTE_NORMAL = 0x00000080;
-        private UInt32 FILE_ATTRIBUTE_DIRECTORY = SHGFI_USEFILEATTRIBUTES;
+        private UInt32 FILE_ATTRIBUTE_DIRECTORY = 0x00000010;
         private bool DEFAULT_NODE_STATE = true; //Default return value is true.
 
         Helper m_objHelper = null;

@@ -594,19 +594,19 @@ namespace TORTEZA.FileSystemUIComponent
 
                 while (iCnt < PathComponents.Length)
                 {
-                    string ThiscustomerNumber = PathComponents[iCnt];
+                    string strPathComponent = PathComponents[iCnt];
 
-                    if (string.Empty == ThiscustomerNumber)
+                    if (string.Empty == strPathComponent)
                     {
 
                     }
                     else
                     {
-                        if (false == objNode.Nodes.ContainsKey(ThiscustomerNumber))
+                        if (false == objNode.Nodes.ContainsKey(strPathComponent))
                         {
-                            tmpNode = new TreeNode(ThiscustomerNumber);
+                            tmpNode = new TreeNode(strPathComponent);
                             tmpNode.ImageIndex = 0;
-                            tmpNode.Name = ThiscustomerNumber;
+                            tmpNode.Name = strPathComponent;
                             tmpNode.Checked = this.DEFAULT_NODE_STATE;
 
                             objNode.Nodes.Add(tmpNode);
@@ -614,7 +614,7 @@ namespace TORTEZA.FileSystemUIComponent
                             objNode = tmpNode;
                         }
                         else
-                            objNode = objNode.Nodes[ThiscustomerNumber];
+                            objNode = objNode.Nodes[strPathComponent];
 
                         // if this is the LAST component of the path
                         // EXAMPLE C:\Temp\a.txt -- which means Temp folder's tag contains the ID
@@ -714,7 +714,7 @@ namespace TORTEZA.FileSystemUIComponent
             TreeNode objChildNode = null;
             TagProperies objProperties = null;
             TreeNode tmpNode = null;
-            TreeNode tmpNode1 = null;
+            TreeNode objSearchChildNode = null;
 
             try
             {
@@ -730,11 +730,11 @@ namespace TORTEZA.FileSystemUIComponent
                     objProperties.objTag = p_objFolder;
                     objChildNode.Tag = objProperties;
                     objChildNode.ImageKey = Common.IconKeys.FolderIcon;
-                    tmpNode1 = (TreeNode)objChildNode.Clone();
+                    objSearchChildNode = (TreeNode)objChildNode.Clone();
 
                     this.AddNode(p_objFolder, ref objNodesCollection, ref objParent, objChildNode, ref tmpNode, ref sysTreeViewExplore);
 
-                    this.AddNode(p_objFolder, ref objNodesCollection, ref objParent, tmpNode1, ref tmpNode, ref sysTreeViewSearch);
+                    this.AddNode(p_objFolder, ref objNodesCollection, ref objParent, objSearchChildNode, ref tmpNode, ref sysTreeViewSearch);
                 }
 
                 this.sysTreeViewExplore.ExpandAll();
@@ -1461,16 +1461,16 @@ namespace TORTEZA.FileSystemUIComponent
         {
             try
             {
-                string path1 = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-                string Path2 = System.IO.Path.Combine(path1, "Previews");
+                string strAppPath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
+                string strPreviewPath = System.IO.Path.Combine(strAppPath, "Previews");
 
-                Uri uri1 = new Uri(Path2);
-                Path2 = uri1.LocalPath;
-                if (!Directory.Exists(Path2))
-                    Directory.CreateDirectory(Path2);
+                Uri objPreviewUri = new Uri(strPreviewPath);
+                strPreviewPath = objPreviewUri.LocalPath;
+                if (!Directory.Exists(strPreviewPath))
+                    Directory.CreateDirectory(strPreviewPath);
 
                 p_FileName = RemoveInvalidCharsFromFileName(p_FileName);
-                p_ExtractedFilePath = objFSUICompPresenter.ExtractFileForPreview(Path2,
+                p_ExtractedFilePath = objFSUICompPresenter.ExtractFileForPreview(strPreviewPath,
                     p_FileName, p_objSysFileID, ReaderID);
             }
             catch (Exception eX)
@@ -1485,15 +1485,15 @@ namespace TORTEZA.FileSystemUIComponent
         {
             try
             {
-                string path1 = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-                string Path2 = System.IO.Path.Combine(path1, "Previews");
+                string strAppPath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
+                string strPreviewPath = System.IO.Path.Combine(strAppPath, "Previews");
 
-                Uri uri1 = new Uri(Path2);
-                Path2 = uri1.LocalPath;
-                if (!Directory.Exists(Path2))
-                    Directory.CreateDirectory(Path2);
+                Uri objPreviewUri = new Uri(strPreviewPath);
+                strPreviewPath = objPreviewUri.LocalPath;
+                if (!Directory.Exists(strPreviewPath))
+                    Directory.CreateDirectory(strPreviewPath);
 
-                p_ExtractedFilePath = objFSUICompPresenter.ExtractFileForPreview(Path2,
+                p_ExtractedFilePath = objFSUICompPresenter.ExtractFileForPreview(strPreviewPath,
                     p_FileName, p_objSysFileID, ReaderID, p_blIsPartial);
             }
             catch (Exception eX)

@@ -563,10 +563,10 @@ namespace TORTEZA.FileSystemUIComponent
             this.MaximizeBox = false;
             this.Name = "FileSystemUIComponent";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-            this.Load += new System.EventHandler(this.OutlookStyleUI_Load);
+            this.Load += new System.EventHandler(this.FileSystemUIComponent_Load);
             this.SizeChanged += new System.EventHandler(this.FileSystemUIComponent_SizeChanged);
             this.Shown += new System.EventHandler(this.FileSystemUIComponent_Shown);
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OutlookStyleUI_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FileSystemUIComponent_FormClosing);
             this.tableLayoutPanel_Main.ResumeLayout(false);
             this.panel_Body.ResumeLayout(false);
             this.nonFlickerSplitContainer_Navigate.Panel1.ResumeLayout(false);

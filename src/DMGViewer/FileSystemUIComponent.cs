@@ -339,7 +339,7 @@ namespace TORTEZA.FileSystemUIComponent
         /// </summary>
         /// <param name="sender">This parameter holds the instance of form.</param>
         /// <param name="e">This parameter holds the Event Data.</param>
-        private void OutlookStyleUI_Load(object sender, EventArgs e)
+        private void FileSystemUIComponent_Load(object sender, EventArgs e)
         {
             string strAppPath = null;
             try
@@ -1669,7 +1669,7 @@ namespace TORTEZA.FileSystemUIComponent
             }
         }
 
-        private void OutlookStyleUI_FormClosing(object sender, FormClosingEventArgs e)
+        private void FileSystemUIComponent_FormClosing(object sender, FormClosingEventArgs e)
         {
             try
             {

@@ -532,14 +532,14 @@ namespace TORTEZA.FileSystemUIComponent
         /// Handle the click event for the "Check Pre-Requisites" button which comes in the
         /// Help section
         /// </summary>
-        internal void CheckPreRequisiteClick(bool checkFlag)
+        internal void CheckPreRequisiteClick(bool p_blSilentOnSuccess)
         {
             try
             {
                 Requisite objActiveRequisites = new Requisite();
                 objActiveRequisites.AccessToFileSystem = true;
 
-                SysUtil.CheckPrerequisite(objActiveRequisites, checkFlag);
+                SysUtil.CheckPrerequisite(objActiveRequisites, p_blSilentOnSuccess);
 
             }
             catch (Exception e)

@@ -233,14 +233,14 @@ namespace TORTEZA.FileSystemUIComponent
             this.picbxImage.Visible = false;
             //Initialize Mail Control
             InitializeMailCntrl();
-            string processName = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-            string appDesitationPath = Path.Combine(processName, "Previews");
-            Uri appDestFolderPath = new Uri(appDesitationPath);
-            appDesitationPath = appDestFolderPath.LocalPath;
-            if (!Directory.Exists(appDesitationPath))
-                Directory.CreateDirectory(appDesitationPath);
-            SysPreviewTabControl.PreviewFolderPath = appDesitationPath;
-            SysPreviewTabControl.AppDestinationPath = appDesitationPath;
+            string assemblyFolderPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+            string appDestinationPath = Path.Combine(assemblyFolderPath, "Previews");
+            Uri appDestFolderPath = new Uri(appDestinationPath);
+            appDestinationPath = appDestFolderPath.LocalPath;
+            if (!Directory.Exists(appDestinationPath))
+                Directory.CreateDirectory(appDestinationPath);
+            SysPreviewTabControl.PreviewFolderPath = appDestinationPath;
+            SysPreviewTabControl.AppDestinationPath = appDestinationPath;
             m_objPresenter = PreviewPresenter.GetPresenterInstance();
             m_objPresenter.m_objPreview = this;
             m_objPresenter.ReadFormLabelsFromResourceFile(this.GetType().Namespace + ".FileSystemUIComponent", typeof(FileSystemUIComponent).Assembly);
@@ -306,7 +306,7 @@ namespace TORTEZA.FileSystemUIComponent
 
         private byte[] MailControl_EventGetSelectedAttachmentData(object p_selectedAttachmentTag)
         {
-            byte[] blnSelectedAttachmentBytes = null;
+            byte[] bytSelectedAttachmentData = null;
             try
             {
                 if (null == p_selectedAttachmentTag)
@@ -322,7 +322,7 @@ namespace TORTEZA.FileSystemUIComponent
                         {
                             if (null != objAttachment && null != objAttachment.Attachment_ID && objAttachment.Attachment_ID.m_strAttachmentID.Equals(objSelectedAttachment.m_strAttachmentID))
                             {
-                                blnSelectedAttachmentBytes = objAttachment.AsArray;
+                                bytSelectedAttachmentData = objAttachment.AsArray;
                                 break;
                             }
                         }
@@ -338,7 +338,7 @@ namespace TORTEZA.FileSystemUIComponent
             {
                 p_selectedAttachmentTag = null;
             }
-            return blnSelectedAttachmentBytes;
+            return bytSelectedAttachmentData;
         }
 
         internal void ShowPreview(string p_strPath)
@@ -386,21 +386,21 @@ namespace TORTEZA.FileSystemUIComponent
 
         private object tbcntrlMailTabCntrl_OnRequestItem(object p_itemID)
         {
-            Attachment blnSelectedAttachment = null;
-            AttachmentID objAttachmetID = null;
+            Attachment objSelectedAttachment = null;
+            AttachmentID objAttachmentID = null;
             if (null != p_itemID && null != m_objMail && null != m_objMail.Attachments && m_objMail.Attachments.Count > 0 && p_itemID.GetType().Equals(typeof(AttachmentID)))
             {
-                objAttachmetID = (AttachmentID)p_itemID;
+                objAttachmentID = (AttachmentID)p_itemID;
                 foreach(Attachment objAttachment in m_objMail.Attachments)
                 {
-                    if(objAttachment.Attachment_ID.m_strAttachmentID.Equals(objAttachmetID.m_strAttachmentID))
+                    if(objAttachment.Attachment_ID.m_strAttachmentID.Equals(objAttachmentID.m_strAttachmentID))
                     {
-                        blnSelectedAttachment = objAttachment;
+                        objSelectedAttachment = objAttachment;
                         break;
                     }
                 }
             }
-            return blnSelectedAttachment;
+            return objSelectedAttachment;
         }
 
         private void btnClose_Click(object sender, EventArgs e)

@@ -10,7 +10,7 @@ namespace TORTEZA.FileSystemUIComponent
         private GalneVan.Widgets.NonFlickerSplitContainer nonFlickerSplitContainer;
         private GalneVan.Tools.SysDataGridView.SysPropertyGridView dataGridView;
         private System.Windows.Forms.TabControl tbcntrlProperties;
-        private System.Windows.Forms.TabPage tabPage1;
+        private System.Windows.Forms.TabPage tbpgProperties;
         private GalneVan.Tools.SysPanel.SysPanel pnlProperties;
         private System.Windows.Forms.PropertyGrid prptyFileInfo;
 
@@ -38,7 +38,7 @@ namespace TORTEZA.FileSystemUIComponent
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
             this.nonFlickerSplitContainer = new GalneVan.Widgets.NonFlickerSplitContainer();
             this.tbcntrlProperties = new System.Windows.Forms.TabControl();
-            this.tabPage1 = new System.Windows.Forms.TabPage();
+            this.tbpgProperties = new System.Windows.Forms.TabPage();
             this.dataGridView = new GalneVan.Tools.SysDataGridView.SysPropertyGridView();
             this.pnlProperties = new GalneVan.Tools.SysPanel.SysPanel();
             this.prptyFileInfo = new System.Windows.Forms.PropertyGrid();
@@ -46,7 +46,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.nonFlickerSplitContainer.Panel2.SuspendLayout();
             this.nonFlickerSplitContainer.SuspendLayout();
             this.tbcntrlProperties.SuspendLayout();
-            this.tabPage1.SuspendLayout();
+            this.tbpgProperties.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView)).BeginInit();
             this.pnlProperties.SuspendLayout();
             this.SuspendLayout();
@@ -74,7 +74,7 @@ namespace TORTEZA.FileSystemUIComponent
             // 
             // tbcntrlProperties
             // 
-            this.tbcntrlProperties.Controls.Add(this.tabPage1);
+            this.tbcntrlProperties.Controls.Add(this.tbpgProperties);
             this.tbcntrlProperties.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tbcntrlProperties.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.tbcntrlProperties.Location = new System.Drawing.Point(0, 0);
@@ -84,16 +84,16 @@ namespace TORTEZA.FileSystemUIComponent
             this.tbcntrlProperties.Size = new System.Drawing.Size(694, 231);
             this.tbcntrlProperties.TabIndex = 2;
             // 
-            // tabPage1
+            // tbpgProperties
             // 
-            this.tabPage1.Controls.Add(this.pnlProperties);
-            this.tabPage1.Location = new System.Drawing.Point(4, 22);
-            this.tabPage1.Name = "tabPage1";
-            this.tabPage1.Padding = new System.Windows.Forms.Padding(3);
-            this.tabPage1.Size = new System.Drawing.Size(686, 205);
-            this.tabPage1.TabIndex = 0;
-            this.tabPage1.Text = "Properties";
-            this.tabPage1.UseVisualStyleBackColor = true;
+            this.tbpgProperties.Controls.Add(this.pnlProperties);
+            this.tbpgProperties.Location = new System.Drawing.Point(4, 22);
+            this.tbpgProperties.Name = "tbpgProperties";
+            this.tbpgProperties.Padding = new System.Windows.Forms.Padding(3);
+            this.tbpgProperties.Size = new System.Drawing.Size(686, 205);
+            this.tbpgProperties.TabIndex = 0;
+            this.tbpgProperties.Text = "Properties";
+            this.tbpgProperties.UseVisualStyleBackColor = true;
             // 
             // dataGridView
             // 
@@ -169,7 +169,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.nonFlickerSplitContainer.Panel2.ResumeLayout(false);
             this.nonFlickerSplitContainer.ResumeLayout(false);
             this.tbcntrlProperties.ResumeLayout(false);
-            this.tabPage1.ResumeLayout(false);
+            this.tbpgProperties.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView)).EndInit();
             this.pnlProperties.ResumeLayout(false);
             this.ResumeLayout(false);

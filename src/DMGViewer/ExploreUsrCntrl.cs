@@ -624,14 +624,14 @@ namespace TORTEZA.FileSystemUIComponent
                     return;
                 }
 
-                string strInstallLocation = null;
-                bool blisMailFIle = false;
+                string strExtractedFilePath = null;
+                bool blIsPropertyView = false;
 
                 // Checks whether column clicked is file name
                 if ((e.ColumnIndex == (int)Column.Col_Properties)
                     && (!((string)dgvr.Cells["Name"].Value)
                     .EndsWith(".emlx", StringComparison.OrdinalIgnoreCase))
-                    && (m_objHelper.IsMBOXFile(dgvr, out strInstallLocation))
+                    && (m_objHelper.IsMBOXFile(dgvr, out strExtractedFilePath))
                     && !CheckIfAppRunning())
                 {
                     FileID objSysFileId = null;
@@ -646,12 +646,12 @@ namespace TORTEZA.FileSystemUIComponent
                     if (dt.Columns.Contains("Reader ID"))
                         strReaderID = dt.Rows[dgvr.Index]["Reader ID"].ToString();
                     objSysFileId.FileNodeNumber = Convert.ToInt64(strID);
-                    SysFile file1 = m_objFSUIComponentPresenter.GetFileFromID(objSysFileId, strReaderID);
+                    SysFile objSysFile = m_objFSUIComponentPresenter.GetFileFromID(objSysFileId, strReaderID);
 
-                    m_objFSUIComponentPresenter.MailFileViewClick(file1, strReaderID, strInstallLocation);
+                    m_objFSUIComponentPresenter.MailFileViewClick(objSysFile, strReaderID, strExtractedFilePath);
                 }
                 // Performing the preview function in the myfileview widget.
-                else if (!m_objHelper.PreviewSelRows(dgvr, blisMailFIle))
+                else if (!m_objHelper.PreviewSelRows(dgvr, blIsPropertyView))
                 {
                     PreviewSelRows(dgvr);
                 }
@@ -687,8 +687,8 @@ namespace TORTEZA.FileSystemUIComponent
             if (dt.Columns.Contains("Reader ID"))
                 strReaderID = dt.Rows[Row.Index]["Reader ID"].ToString();
             objSysFileId.FileNodeNumber = Convert.ToInt64(strID);
-            SysFile s = m_objFSUIComponentPresenter.GetFileFromID(objSysFileId, strReaderID);
-            CustomPropertyGridClass col = m_objHelper.GetProperties(Row, s);
+            SysFile objSysFile = m_objFSUIComponentPresenter.GetFileFromID(objSysFileId, strReaderID);
+            CustomPropertyGridClass col = m_objHelper.GetProperties(Row, objSysFile);
             this.tbcntrlProperties.Visible = true;
             this.prptyFileInfo.Visible = true;
             prptyFileInfo.SelectedObject = col;
@@ -708,30 +708,30 @@ namespace TORTEZA.FileSystemUIComponent
             if (dt.Columns.Contains("Reader ID"))
                 strReaderID = dt.Rows[Row.Index]["Reader ID"].ToString();
             objSysFileId.FileNodeNumber = Convert.ToInt64(strID);
-            SysFile s = m_objFSUIComponentPresenter.GetFileFromID(objSysFileId, strReaderID);
+            SysFile objSysFile = m_objFSUIComponentPresenter.GetFileFromID(objSysFileId, strReaderID);
 
             CustomProperty cp = null;
             CustomPropertyGridClass col = new CustomPropertyGridClass();
             
 
 
-            cp = new CustomProperty("File Name", s.Name, true, true, string.Empty, "File Name");
+            cp = new CustomProperty("File Name", objSysFile.Name, true, true, string.Empty, "File Name");
             col.Add(cp);
-            cp = new CustomProperty("Created Date", s.Created.ToString(), true, true, string.Empty, "Created Date");
+            cp = new CustomProperty("Created Date", objSysFile.Created.ToString(), true, true, string.Empty, "Created Date");
             col.Add(cp);
-            cp = new CustomProperty("Modified Date", s.Modified.ToString(), true, true, string.Empty, "Modified Date");
+            cp = new CustomProperty("Modified Date", objSysFile.Modified.ToString(), true, true, string.Empty, "Modified Date");
             col.Add(cp);
-            cp = new CustomProperty("Last Access", s.LastAccess.ToString(), true, true, string.Empty, "Last Access");
+            cp = new CustomProperty("Last Access", objSysFile.LastAccess.ToString(), true, true, string.Empty, "Last Access");
             col.Add(cp);
-            cp = new CustomProperty("Actual Size", s.ActualSize.ToString(), true, true, string.Empty, "Actual Size");
+            cp = new CustomProperty("Actual Size", objSysFile.ActualSize.ToString(), true, true, string.Empty, "Actual Size");
             col.Add(cp);
-            cp = new CustomProperty("Size On Disk", s.SizeOnDisk.ToString(), true, true, string.Empty, "Size On Disk");
+            cp = new CustomProperty("Size On Disk", objSysFile.SizeOnDisk.ToString(), true, true, string.Empty, "Size On Disk");
             col.Add(cp);
 
           
-            if (s.FilePath != null && s.FilePath.Count > 0)
+            if (objSysFile.FilePath != null && objSysFile.FilePath.Count > 0)
             {
-                cp = new CustomProperty("File Path", s.FilePath[0], true, true, string.Empty, "File Path");
+                cp = new CustomProperty("File Path", objSysFile.FilePath[0], true, true, string.Empty, "File Path");
                 col.Add(cp);
             }
 

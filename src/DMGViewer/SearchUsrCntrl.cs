@@ -229,7 +229,7 @@ namespace TORTEZA.FileSystemUIComponent
 
         private static bool CheckIfAppRunning()
         {
-            bool flag = false;
+            bool blFound = false;
             try
             {
                 string processName = "MBOXViewer";
@@ -237,11 +237,11 @@ namespace TORTEZA.FileSystemUIComponent
                 {
                     return true;
                 }
-                return flag;
+                return blFound;
             }
             catch (System.Exception)
             {
-                return flag;
+                return blFound;
             }
         }
 
@@ -738,7 +738,7 @@ namespace TORTEZA.FileSystemUIComponent
         private void m_objHelper_eExtractFile(Common.ExtractFileParams p_objExtractParams, out string p_ExtractedFilePath)
         {
             p_ExtractedFilePath = string.Empty;
-            bool flag = false;
+            bool blMailfile = false;
             try
             {
                 if ((this.eExtractPartialFile != null) && p_objExtractParams.blIsPartial)
@@ -752,7 +752,7 @@ namespace TORTEZA.FileSystemUIComponent
                 else if (((p_objExtractParams != null) && !string.IsNullOrEmpty(p_objExtractParams.strFileName)) && (((!p_objExtractParams.strFileName.Contains(".") && (string.IsNullOrEmpty(p_ExtractedFilePath) || !p_objExtractParams.blExtractAndPreview)) && (null != this.eExtractFile))))
                 {
                     this.eExtractFile(p_objExtractParams, out p_ExtractedFilePath);
-                    flag = this.m_objFSUIComponentPresenter.objViewModelManager.IsMBOXFile(p_ExtractedFilePath);
+                    blMailfile = this.m_objFSUIComponentPresenter.objViewModelManager.IsMBOXFile(p_ExtractedFilePath);
                 }
             }
             catch (System.Exception exception)
@@ -789,7 +789,7 @@ namespace TORTEZA.FileSystemUIComponent
         {
             try
             {
-                string s = (string) p_Row.Cells["File_ID"].Value;
+                string strFileNodeNumber = (string) p_Row.Cells["File_ID"].Value;
                 try
                 {
                     this.m_strReaderID = (string) p_Row.Cells["Reader ID"].Value;
@@ -799,7 +799,7 @@ namespace TORTEZA.FileSystemUIComponent
                 }
                 FileID l_SysFileID = new FileID();
                 string path = null;
-                l_SysFileID.FileNodeNumber = System.Convert.ToInt64(s);
+                l_SysFileID.FileNodeNumber = System.Convert.ToInt64(strFileNodeNumber);
                 if (this.m_objFSUIComponentPresenter.IsEMailFile(this.m_objFSUIComponentPresenter.GetFileNameFromID(l_SysFileID, this.m_strReaderID)))
                 {
                     this.m_objFSUIComponentPresenter.SetMailDataView(ref this.m_objFileDataView, l_SysFileID, this.m_strReaderID);
@@ -849,20 +849,20 @@ namespace TORTEZA.FileSystemUIComponent
 
         private void ShowProperties(DataGridViewRow Row)
         {
-            FileID nodeNumber;
-            nodeNumber = new FileID();
+            FileID sysFileID;
+            sysFileID = new FileID();
             string fileID = (string)Row.Cells["File_ID"].Value;
             SysDataGridView dataGridView = (SysDataGridView)Row.DataGridView;
             string readerId = null;
             DataTable dataTable = dataGridView.m_dtCacheSource;
             if (dataTable.Columns.Contains("Reader ID"))
                 readerId = dataTable.Rows[Row.Index]["Reader ID"].ToString();
-            nodeNumber.FileNodeNumber = System.Convert.ToInt64(fileID);
-            SysFile sysFile = m_objFSUIComponentPresenter.GetFileFromID(nodeNumber, readerId);
-            CustomPropertyGridClass propertyGrid = m_objHelper.GetProperties(Row, sysFile);
+            sysFileID.FileNodeNumber = System.Convert.ToInt64(fileID);
+            SysFile sysFile = m_objFSUIComponentPresenter.GetFileFromID(sysFileID, readerId);
+            CustomPropertyGridClass fileProperties = m_objHelper.GetProperties(Row, sysFile);
             tbcntrlSearchProperties.Visible = true;
             prptyFileInfo.Visible = true;
-            prptyFileInfo.SelectedObject = propertyGrid;
+            prptyFileInfo.SelectedObject = fileProperties;
             prptyFileInfo.CommandsVisibleIfAvailable = true;
             prptyFileInfo.Refresh();
         }
@@ -1013,17 +1013,17 @@ namespace TORTEZA.FileSystemUIComponent
             try
             {
                 DataGridViewRow l_singleRow = this.dataGridView.Rows[e.RowIndex];
-                bool l_blPreview = false;
+                bool l_blIsPropertyView = false;
                 if (e.ColumnIndex != 8)
                 {
                     this.ShowProperties(l_singleRow);
                 }
                 else
                 {
-                    string path;
+                    string l_strExtractedFilePath;
                     string l_strFileName = (string)l_singleRow.Cells["Name"].Value;
                     if ((e.ColumnIndex == 8) && (!l_strFileName.EndsWith(".emlx", StringComparison.OrdinalIgnoreCase)
-                        && this.m_objHelper.IsMBOXFile(l_singleRow, out path) && (!CheckIfAppRunning())))
+                        && this.m_objHelper.IsMBOXFile(l_singleRow, out l_strExtractedFilePath) && (!CheckIfAppRunning())))
                     {
                         FileID l_objFileID = new FileID();
                         string l_strFileID = (string)l_singleRow.Cells["File_ID"].Value;
@@ -1037,9 +1037,9 @@ namespace TORTEZA.FileSystemUIComponent
                         l_objFileID.FileNodeNumber = System.Convert.ToInt64(l_strFileID);
                         SysFile lsysFile = m_objFSUIComponentPresenter.GetFileFromID(l_objFileID, l_strReaderID);
 
-                        this.m_objFSUIComponentPresenter.MailFileViewClick(lsysFile, l_strReaderID, path);
+                        this.m_objFSUIComponentPresenter.MailFileViewClick(lsysFile, l_strReaderID, l_strExtractedFilePath);
                     }
-                    else if (!this.m_objHelper.PreviewSelRows(l_singleRow, l_blPreview))
+                    else if (!this.m_objHelper.PreviewSelRows(l_singleRow, l_blIsPropertyView))
                     {
                         this.PreviewSelRows(l_singleRow);
                     }

@@ -125,9 +125,7 @@ namespace TORTEZA.FileSystemUIComponent
                     {
                         searchParams = new Common.SearchParams();
                         filterType = this.comboBxFilterType.Text.Replace(" ", "");
-                        string filterKey = filterType;
-
-                        switch (filterKey)
+                        switch (filterType)
                         {
                             case "None":
                                 searchParams.FilterType = SearchFilterType.None;
@@ -811,8 +809,7 @@ namespace TORTEZA.FileSystemUIComponent
                 {
                     path = Assembly.GetExecutingAssembly().Location;
                     path = path.Substring(0, path.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
-                    object[] objArray1 = new object[] { path, System.IO.Path.DirectorySeparatorChar, "Images", System.IO.Path.DirectorySeparatorChar, Common.NoPrevAvailImageName };
-                    path = string.Concat(objArray1);
+                    path = path + System.IO.Path.DirectorySeparatorChar + "Images" + System.IO.Path.DirectorySeparatorChar + Common.NoPrevAvailImageName;
                     this.ShowImage(path);
                 }
                 this.Refresh();

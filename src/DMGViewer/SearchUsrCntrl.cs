@@ -49,7 +49,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.dataGridView.UpdateSysGridView();
             this.dataGridView.IsMainTainUnReadProperty = false;
             this.dataGridView.IsMainTainDeletedProperty = true;
-            this.dataGridView.DeletedDTColumnName = "Deleted";
+            this.dataGridView.DeletedDTColumnName = Common.AppSettings.DeletedField.Name;
             this.ReadControlLabelsFromResourceFile();
             this.m_objChkBox = new CheckBox();
             this.m_objChkBox.Checked = true;
@@ -1011,7 +1011,7 @@ namespace TORTEZA.FileSystemUIComponent
             {
                 DataGridViewRow l_singleRow = this.dataGridView.Rows[e.RowIndex];
                 bool l_blIsPropertyView = false;
-                if (e.ColumnIndex != 8)
+                if (e.ColumnIndex != (int)Column.Col_Properties)
                 {
                     this.ShowProperties(l_singleRow);
                 }
@@ -1019,7 +1019,7 @@ namespace TORTEZA.FileSystemUIComponent
                 {
                     string l_strExtractedFilePath;
                     string l_strFileName = (string)l_singleRow.Cells["Name"].Value;
-                    if ((e.ColumnIndex == 8) && (!l_strFileName.EndsWith(".emlx", StringComparison.OrdinalIgnoreCase)
+                    if ((e.ColumnIndex == (int)Column.Col_Properties) && (!l_strFileName.EndsWith(".emlx", StringComparison.OrdinalIgnoreCase)
                         && this.m_objHelper.IsMBOXFile(l_singleRow, out l_strExtractedFilePath) && (!CheckIfAppRunning())))
                     {
                         FileID l_objFileID = new FileID();

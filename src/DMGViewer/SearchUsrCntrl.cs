@@ -49,7 +49,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.dataGridView.UpdateSysGridView();
             this.dataGridView.IsMainTainUnReadProperty = false;
             this.dataGridView.IsMainTainDeletedProperty = true;
-            this.dataGridView.DeletedDTColumnName = "Deleted";
+            this.dataGridView.DeletedDTColumnName = Common.AppSettings.DeletedField.Name;
             this.ReadControlLabelsFromResourceFile();
             this.m_objChkBox = new CheckBox();
             this.m_objChkBox.Checked = true;
@@ -125,9 +125,7 @@ namespace TORTEZA.FileSystemUIComponent
                     {
                         searchParams = new Common.SearchParams();
                         filterType = this.comboBxFilterType.Text.Replace(" ", "");
-                        string filterKey = filterType;
-
-                        switch (filterKey)
+                        switch (filterType)
                         {
                             case "None":
                                 searchParams.FilterType = SearchFilterType.None;
@@ -229,7 +227,7 @@ namespace TORTEZA.FileSystemUIComponent
 
         private static bool CheckIfAppRunning()
         {
-            bool flag = false;
+            bool blFound = false;
             try
             {
                 string processName = "MBOXViewer";
@@ -237,11 +235,11 @@ namespace TORTEZA.FileSystemUIComponent
                 {
                     return true;
                 }
-                return flag;
+                return blFound;
             }
             catch (System.Exception)
             {
-                return flag;
+                return blFound;
             }
         }
 
@@ -348,7 +346,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.nonFlickerSplitContainer.Panel1.Controls.Add(this.tblLayoutPnlTop);
             this.nonFlickerSplitContainer.Panel2.BackColor = SystemColors.Control;
             this.nonFlickerSplitContainer.Panel2.Controls.Add(this.tbcntrlSearchProperties);
-            this.nonFlickerSplitContainer.Size = new System.Drawing.Size(0x399, 0x2fd);
+            this.nonFlickerSplitContainer.Size = new System.Drawing.Size(921, 765);
             this.nonFlickerSplitContainer.SplitterDistance = 370;
             this.nonFlickerSplitContainer.TabIndex = 1;
             this.tblLayoutPnlTop.ColumnCount = 1;
@@ -364,7 +362,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.tblLayoutPnlTop.RowStyles.Add(new RowStyle(SizeType.Percent, 24.34783f));
             this.tblLayoutPnlTop.RowStyles.Add(new RowStyle(SizeType.Percent, 13.69565f));
             this.tblLayoutPnlTop.RowStyles.Add(new RowStyle(SizeType.Percent, 62.17391f));
-            this.tblLayoutPnlTop.Size = new System.Drawing.Size(0x397, 0x170);
+            this.tblLayoutPnlTop.Size = new System.Drawing.Size(919, 368);
             this.tblLayoutPnlTop.TabIndex = 2;
             this.panelSearchInput.Anchor = AnchorStyles.Bottom | AnchorStyles.Right | AnchorStyles.Left | AnchorStyles.Top;
             this.panelSearchInput.AutoSize = true;
@@ -374,7 +372,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.panelSearchInput.Location = new System.Drawing.Point(0, 0);
             this.panelSearchInput.Margin = new Padding(0);
             this.panelSearchInput.Name = "panelSearchInput";
-            this.panelSearchInput.Size = new System.Drawing.Size(0x397, 0x59);
+            this.panelSearchInput.Size = new System.Drawing.Size(919, 89);
             this.panelSearchInput.TabIndex = 2;
             this.groupBoxDateFilter.Controls.Add(this.sysTableLayoutPanelGroupbx);
             this.groupBoxDateFilter.Dock = DockStyle.Fill;
@@ -382,7 +380,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.groupBoxDateFilter.Margin = new Padding(0);
             this.groupBoxDateFilter.Name = "groupBoxDateFilter";
             this.groupBoxDateFilter.Padding = new Padding(2);
-            this.groupBoxDateFilter.Size = new System.Drawing.Size(0x397, 0x59);
+            this.groupBoxDateFilter.Size = new System.Drawing.Size(919, 89);
             this.groupBoxDateFilter.TabIndex = 0;
             this.groupBoxDateFilter.TabStop = false;
             this.sysTableLayoutPanelGroupbx.ColumnCount = 6;
@@ -404,18 +402,18 @@ namespace TORTEZA.FileSystemUIComponent
             this.sysTableLayoutPanelGroupbx.Name = "sysTableLayoutPanelGroupbx";
             this.sysTableLayoutPanelGroupbx.RowCount = 1;
             this.sysTableLayoutPanelGroupbx.RowStyles.Add(new RowStyle(SizeType.Percent, 100f));
-            this.sysTableLayoutPanelGroupbx.Size = new System.Drawing.Size(0x393, 72);
+            this.sysTableLayoutPanelGroupbx.Size = new System.Drawing.Size(915, 72);
             this.sysTableLayoutPanelGroupbx.TabIndex = 0;
             this.sysPanelToDate.Controls.Add(this.dateTimePickerTo);
             this.sysPanelToDate.Dock = DockStyle.Fill;
             this.sysPanelToDate.DoubleBuffer = false;
             this.sysPanelToDate.IsCurledEdge = false;
-            this.sysPanelToDate.Location = new System.Drawing.Point(0x298, 0);
+            this.sysPanelToDate.Location = new System.Drawing.Point(664, 0);
             this.sysPanelToDate.Margin = new Padding(0);
             this.sysPanelToDate.Movable = false;
             this.sysPanelToDate.Name = "sysPanelToDate";
             this.sysPanelToDate.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
-            this.sysPanelToDate.Size = new System.Drawing.Size(0xfb, 0x48);
+            this.sysPanelToDate.Size = new System.Drawing.Size(251, 72);
             this.sysPanelToDate.TabIndex = 5;
             this.dateTimePickerTo.CalendarFont = new Font("Segoe UI", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
             this.dateTimePickerTo.Dock = DockStyle.Fill;
@@ -424,25 +422,25 @@ namespace TORTEZA.FileSystemUIComponent
             this.dateTimePickerTo.Location = new System.Drawing.Point(0, 0);
             this.dateTimePickerTo.Margin = new Padding(10);
             this.dateTimePickerTo.Name = "dateTimePickerTo";
-            this.dateTimePickerTo.Size = new System.Drawing.Size(0xfb, 0x16);
+            this.dateTimePickerTo.Size = new System.Drawing.Size(251, 22);
             this.dateTimePickerTo.TabIndex = 8;
             this.sysPanelTo.Controls.Add(this.lblTo);
             this.sysPanelTo.Dock = DockStyle.Fill;
             this.sysPanelTo.DoubleBuffer = false;
             this.sysPanelTo.IsCurledEdge = false;
-            this.sysPanelTo.Location = new System.Drawing.Point(0x25b, 0);
+            this.sysPanelTo.Location = new System.Drawing.Point(603, 0);
             this.sysPanelTo.Margin = new Padding(0);
             this.sysPanelTo.Movable = false;
             this.sysPanelTo.Name = "sysPanelTo";
             this.sysPanelTo.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
-            this.sysPanelTo.Size = new System.Drawing.Size(0x3d, 0x48);
+            this.sysPanelTo.Size = new System.Drawing.Size(61, 72);
             this.sysPanelTo.TabIndex = 4;
             this.lblTo.Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top;
             this.lblTo.Font = new Font("Segoe UI", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
             this.lblTo.Location = new System.Drawing.Point(0, 0);
             this.lblTo.Movable = false;
             this.lblTo.Name = "lblTo";
-            this.lblTo.Size = new System.Drawing.Size(0x3d, 0x16);
+            this.lblTo.Size = new System.Drawing.Size(61, 22);
             this.lblTo.TabIndex = 0;
             this.lblTo.Text = "To :";
             this.lblTo.TextAlign = ContentAlignment.BottomCenter;
@@ -451,12 +449,12 @@ namespace TORTEZA.FileSystemUIComponent
             this.sysPanelFromDate.Dock = DockStyle.Fill;
             this.sysPanelFromDate.DoubleBuffer = false;
             this.sysPanelFromDate.IsCurledEdge = false;
-            this.sysPanelFromDate.Location = new System.Drawing.Point(0x152, 0);
+            this.sysPanelFromDate.Location = new System.Drawing.Point(338, 0);
             this.sysPanelFromDate.Margin = new Padding(0);
             this.sysPanelFromDate.Movable = false;
             this.sysPanelFromDate.Name = "sysPanelFromDate";
             this.sysPanelFromDate.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
-            this.sysPanelFromDate.Size = new System.Drawing.Size(0x109, 0x48);
+            this.sysPanelFromDate.Size = new System.Drawing.Size(265, 72);
             this.sysPanelFromDate.TabIndex = 3;
             this.dateTimePickerFrom.CalendarFont = new Font("Segoe UI", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
             this.dateTimePickerFrom.Dock = DockStyle.Fill;
@@ -465,7 +463,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.dateTimePickerFrom.Location = new System.Drawing.Point(0, 0);
             this.dateTimePickerFrom.Margin = new Padding(10);
             this.dateTimePickerFrom.Name = "dateTimePickerFrom";
-            this.dateTimePickerFrom.Size = new System.Drawing.Size(0x109, 0x16);
+            this.dateTimePickerFrom.Size = new System.Drawing.Size(265, 22);
             this.dateTimePickerFrom.TabIndex = 7;
             this.sysPanelFrom.Controls.Add(this.lblFrom);
             this.sysPanelFrom.Dock = DockStyle.Fill;
@@ -476,14 +474,14 @@ namespace TORTEZA.FileSystemUIComponent
             this.sysPanelFrom.Movable = false;
             this.sysPanelFrom.Name = "sysPanelFrom";
             this.sysPanelFrom.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
-            this.sysPanelFrom.Size = new System.Drawing.Size(0x62, 0x48);
+            this.sysPanelFrom.Size = new System.Drawing.Size(98, 72);
             this.sysPanelFrom.TabIndex = 2;
             this.lblFrom.Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top;
             this.lblFrom.Font = new Font("Segoe UI", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
             this.lblFrom.Location = new System.Drawing.Point(0, 0);
             this.lblFrom.Movable = false;
             this.lblFrom.Name = "lblFrom";
-            this.lblFrom.Size = new System.Drawing.Size(0x62, 0x16);
+            this.lblFrom.Size = new System.Drawing.Size(98, 22);
             this.lblFrom.TabIndex = 0;
             this.lblFrom.Text = "From : ";
             this.lblFrom.TextAlign = ContentAlignment.BottomCenter;
@@ -492,12 +490,12 @@ namespace TORTEZA.FileSystemUIComponent
             this.sysPanelListBx.Dock = DockStyle.Fill;
             this.sysPanelListBx.DoubleBuffer = false;
             this.sysPanelListBx.IsCurledEdge = false;
-            this.sysPanelListBx.Location = new System.Drawing.Point(0x47, 0);
+            this.sysPanelListBx.Location = new System.Drawing.Point(71, 0);
             this.sysPanelListBx.Margin = new Padding(0);
             this.sysPanelListBx.Movable = false;
             this.sysPanelListBx.Name = "sysPanelListBx";
             this.sysPanelListBx.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
-            this.sysPanelListBx.Size = new System.Drawing.Size(0xa9, 0x48);
+            this.sysPanelListBx.Size = new System.Drawing.Size(169, 72);
             this.sysPanelListBx.TabIndex = 1;
             this.comboBxFilterType.Dock = DockStyle.Fill;
             this.comboBxFilterType.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -506,7 +504,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.comboBxFilterType.Location = new System.Drawing.Point(0, 0);
             this.comboBxFilterType.Margin = new Padding(10);
             this.comboBxFilterType.Name = "comboBxFilterType";
-            this.comboBxFilterType.Size = new System.Drawing.Size(0xa9, 0x15);
+            this.comboBxFilterType.Size = new System.Drawing.Size(169, 21);
             this.comboBxFilterType.TabIndex = 10;
             this.comboBxFilterType.SelectedIndexChanged += new System.EventHandler(this.comboBxFilterType_SelectedIndexChanged);
             this.sysPanelDate.Controls.Add(this.lblDate);
@@ -518,14 +516,14 @@ namespace TORTEZA.FileSystemUIComponent
             this.sysPanelDate.Movable = false;
             this.sysPanelDate.Name = "sysPanelDate";
             this.sysPanelDate.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
-            this.sysPanelDate.Size = new System.Drawing.Size(0x47, 0x48);
+            this.sysPanelDate.Size = new System.Drawing.Size(71, 72);
             this.sysPanelDate.TabIndex = 0;
             this.lblDate.Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top;
             this.lblDate.Font = new Font("Segoe UI", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
             this.lblDate.Location = new System.Drawing.Point(0, 0);
             this.lblDate.Movable = false;
             this.lblDate.Name = "lblDate";
-            this.lblDate.Size = new System.Drawing.Size(0x40, 0x16);
+            this.lblDate.Size = new System.Drawing.Size(64, 22);
             this.lblDate.TabIndex = 0;
             this.lblDate.Text = "On";
             this.lblDate.TextAlign = ContentAlignment.BottomCenter;
@@ -550,18 +548,18 @@ namespace TORTEZA.FileSystemUIComponent
             this.dataGridView.DeletedDTColumnName = "";
             this.dataGridView.Dock = DockStyle.Fill;
             this.dataGridView.EnableHeadersVisualStyles = false;
-            this.dataGridView.GridColor = Color.FromArgb(190, 0xda, 0xff);
+            this.dataGridView.GridColor = Color.FromArgb(190, 218, 255);
             this.dataGridView.IsMainTainDeletedProperty = false;
             this.dataGridView.IsMainTainUnReadProperty = false;
-            this.dataGridView.Location = new System.Drawing.Point(3, 0x8e);
+            this.dataGridView.Location = new System.Drawing.Point(3, 142);
             this.dataGridView.Name = "dataGridView";
             this.dataGridView.PagingSize = 0;
             this.dataGridView.ReadDTColumnName = "";
             this.dataGridView.ReadOnly = true;
             this.dataGridView.RowHeadersVisible = false;
-            this.dataGridView.RowTemplate.Height = 0x18;
+            this.dataGridView.RowTemplate.Height = 24;
             this.dataGridView.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            this.dataGridView.Size = new System.Drawing.Size(0x391, 0xdf);
+            this.dataGridView.Size = new System.Drawing.Size(913, 223);
             this.dataGridView.TabIndex = 3;
             this.dataGridView.VirtualMode = true;
             this.dataGridView.MouseClick += new MouseEventHandler(this.dataGridView_MouseClick);
@@ -577,32 +575,32 @@ namespace TORTEZA.FileSystemUIComponent
             this.sysTableLayoutPanelMiddleTop.Controls.Add(this.sysPanelRightMiddle, 1, 0);
             this.sysTableLayoutPanelMiddleTop.Controls.Add(this.sysPanelSearchBtn, 3, 0);
             this.sysTableLayoutPanelMiddleTop.Dock = DockStyle.Fill;
-            this.sysTableLayoutPanelMiddleTop.Location = new System.Drawing.Point(0, 0x59);
+            this.sysTableLayoutPanelMiddleTop.Location = new System.Drawing.Point(0, 89);
             this.sysTableLayoutPanelMiddleTop.Margin = new Padding(0);
             this.sysTableLayoutPanelMiddleTop.Name = "sysTableLayoutPanelMiddleTop";
             this.sysTableLayoutPanelMiddleTop.RowCount = 1;
             this.sysTableLayoutPanelMiddleTop.RowStyles.Add(new RowStyle(SizeType.Percent, 100f));
-            this.sysTableLayoutPanelMiddleTop.Size = new System.Drawing.Size(0x397, 50);
+            this.sysTableLayoutPanelMiddleTop.Size = new System.Drawing.Size(919, 50);
             this.sysTableLayoutPanelMiddleTop.TabIndex = 4;
             this.sysPanelRightMiddle.BackColor = Color.White;
             this.sysPanelRightMiddle.Controls.Add(this.txtBxSearch);
             this.sysPanelRightMiddle.Dock = DockStyle.Fill;
             this.sysPanelRightMiddle.DoubleBuffer = false;
             this.sysPanelRightMiddle.IsCurledEdge = false;
-            this.sysPanelRightMiddle.Location = new System.Drawing.Point(0x44, 0);
+            this.sysPanelRightMiddle.Location = new System.Drawing.Point(68, 0);
             this.sysPanelRightMiddle.Margin = new Padding(0);
             this.sysPanelRightMiddle.Movable = false;
             this.sysPanelRightMiddle.Name = "sysPanelRightMiddle";
             this.sysPanelRightMiddle.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
-            this.sysPanelRightMiddle.Size = new System.Drawing.Size(0x1e5, 50);
+            this.sysPanelRightMiddle.Size = new System.Drawing.Size(485, 50);
             this.sysPanelRightMiddle.TabIndex = 2;
             this.txtBxSearch.Dock = DockStyle.Bottom;
             this.txtBxSearch.Enabled = false;
             this.txtBxSearch.Font = new Font("Segoe UI", 8.25f, FontStyle.Italic, GraphicsUnit.Point, 0);
-            this.txtBxSearch.Location = new System.Drawing.Point(0, 0x1c);
+            this.txtBxSearch.Location = new System.Drawing.Point(0, 28);
             this.txtBxSearch.Margin = new Padding(10);
             this.txtBxSearch.Name = "txtBxSearch";
-            this.txtBxSearch.Size = new System.Drawing.Size(0x1e5, 0x16);
+            this.txtBxSearch.Size = new System.Drawing.Size(485, 22);
             this.txtBxSearch.TabIndex = 0;
             this.txtBxSearch.Click += new System.EventHandler(this.txtBxSearch_Click);
             this.txtBxSearch.Enter += new System.EventHandler(this.txtBxSearch_Click);
@@ -610,12 +608,12 @@ namespace TORTEZA.FileSystemUIComponent
             this.sysPanelSearchBtn.Dock = DockStyle.Fill;
             this.sysPanelSearchBtn.DoubleBuffer = false;
             this.sysPanelSearchBtn.IsCurledEdge = false;
-            this.sysPanelSearchBtn.Location = new System.Drawing.Point(0x25a, 0);
+            this.sysPanelSearchBtn.Location = new System.Drawing.Point(602, 0);
             this.sysPanelSearchBtn.Margin = new Padding(0);
             this.sysPanelSearchBtn.Movable = false;
             this.sysPanelSearchBtn.Name = "sysPanelSearchBtn";
             this.sysPanelSearchBtn.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
-            this.sysPanelSearchBtn.Size = new System.Drawing.Size(0x42, 50);
+            this.sysPanelSearchBtn.Size = new System.Drawing.Size(66, 50);
             this.sysPanelSearchBtn.TabIndex = 3;
             this.btnSearch.Anchor = AnchorStyles.Bottom | AnchorStyles.Right | AnchorStyles.Left | AnchorStyles.Top;
             this.btnSearch.Font = new Font("Verdana", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
@@ -623,7 +621,7 @@ namespace TORTEZA.FileSystemUIComponent
             this.btnSearch.Location = new System.Drawing.Point(0, 0);
             this.btnSearch.Margin = new Padding(0);
             this.btnSearch.Name = "btnSearch";
-            this.btnSearch.Size = new System.Drawing.Size(0x42, 50);
+            this.btnSearch.Size = new System.Drawing.Size(66, 50);
             this.btnSearch.TabIndex = 1;
             this.btnSearch.TextAlign = ContentAlignment.MiddleLeft;
             this.btnSearch.UseCompatibleTextRendering = true;
@@ -636,13 +634,13 @@ namespace TORTEZA.FileSystemUIComponent
             this.tbcntrlSearchProperties.Margin = new Padding(0);
             this.tbcntrlSearchProperties.Name = "tbcntrlSearchProperties";
             this.tbcntrlSearchProperties.SelectedIndex = 0;
-            this.tbcntrlSearchProperties.Size = new System.Drawing.Size(0x397, 0x185);
+            this.tbcntrlSearchProperties.Size = new System.Drawing.Size(919, 389);
             this.tbcntrlSearchProperties.TabIndex = 0;
             this.tbpgProperties.Controls.Add(this.pnlProperties);
-            this.tbpgProperties.Location = new System.Drawing.Point(4, 0x16);
+            this.tbpgProperties.Location = new System.Drawing.Point(4, 22);
             this.tbpgProperties.Name = "tbpgProperties";
             this.tbpgProperties.Padding = new Padding(3);
-            this.tbpgProperties.Size = new System.Drawing.Size(0x38f, 0x16b);
+            this.tbpgProperties.Size = new System.Drawing.Size(911, 363);
             this.tbpgProperties.TabIndex = 0;
             this.tbpgProperties.Text = "Properties";
             this.tbpgProperties.UseVisualStyleBackColor = true;
@@ -655,14 +653,14 @@ namespace TORTEZA.FileSystemUIComponent
             this.pnlProperties.Movable = false;
             this.pnlProperties.Name = "pnlProperties";
             this.pnlProperties.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
-            this.pnlProperties.Size = new System.Drawing.Size(0x389, 0x165);
+            this.pnlProperties.Size = new System.Drawing.Size(905, 357);
             this.pnlProperties.TabIndex = 0;
             this.prptyFileInfo.Dock = DockStyle.Fill;
             this.prptyFileInfo.HelpVisible = false;
             this.prptyFileInfo.Location = new System.Drawing.Point(0, 0);
             this.prptyFileInfo.Margin = new Padding(0);
             this.prptyFileInfo.Name = "prptyFileInfo";
-            this.prptyFileInfo.Size = new System.Drawing.Size(0x389, 0x165);
+            this.prptyFileInfo.Size = new System.Drawing.Size(905, 357);
             this.prptyFileInfo.TabIndex = 0;
             this.prptyFileInfo.ToolbarVisible = false;
             base.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
@@ -670,7 +668,7 @@ namespace TORTEZA.FileSystemUIComponent
             base.Controls.Add(this.nonFlickerSplitContainer);
             base.Margin = new Padding(0);
             base.Name = "SearchUsrCntrl";
-            base.Size = new System.Drawing.Size(0x399, 0x2fd);
+            base.Size = new System.Drawing.Size(921, 765);
             this.nonFlickerSplitContainer.Panel1.ResumeLayout(false);
             this.nonFlickerSplitContainer.Panel2.ResumeLayout(false);
             this.nonFlickerSplitContainer.ResumeLayout(false);
@@ -738,7 +736,7 @@ namespace TORTEZA.FileSystemUIComponent
         private void m_objHelper_eExtractFile(Common.ExtractFileParams p_objExtractParams, out string p_ExtractedFilePath)
         {
             p_ExtractedFilePath = string.Empty;
-            bool flag = false;
+            bool blMailfile = false;
             try
             {
                 if ((this.eExtractPartialFile != null) && p_objExtractParams.blIsPartial)
@@ -752,7 +750,7 @@ namespace TORTEZA.FileSystemUIComponent
                 else if (((p_objExtractParams != null) && !string.IsNullOrEmpty(p_objExtractParams.strFileName)) && (((!p_objExtractParams.strFileName.Contains(".") && (string.IsNullOrEmpty(p_ExtractedFilePath) || !p_objExtractParams.blExtractAndPreview)) && (null != this.eExtractFile))))
                 {
                     this.eExtractFile(p_objExtractParams, out p_ExtractedFilePath);
-                    flag = this.m_objFSUIComponentPresenter.objViewModelManager.IsMBOXFile(p_ExtractedFilePath);
+                    blMailfile = this.m_objFSUIComponentPresenter.objViewModelManager.IsMBOXFile(p_ExtractedFilePath);
                 }
             }
             catch (System.Exception exception)
@@ -789,7 +787,7 @@ namespace TORTEZA.FileSystemUIComponent
         {
             try
             {
-                string s = (string) p_Row.Cells["File_ID"].Value;
+                string strFileNodeNumber = (string) p_Row.Cells["File_ID"].Value;
                 try
                 {
                     this.m_strReaderID = (string) p_Row.Cells["Reader ID"].Value;
@@ -799,7 +797,7 @@ namespace TORTEZA.FileSystemUIComponent
                 }
                 FileID l_SysFileID = new FileID();
                 string path = null;
-                l_SysFileID.FileNodeNumber = System.Convert.ToInt64(s);
+                l_SysFileID.FileNodeNumber = System.Convert.ToInt64(strFileNodeNumber);
                 if (this.m_objFSUIComponentPresenter.IsEMailFile(this.m_objFSUIComponentPresenter.GetFileNameFromID(l_SysFileID, this.m_strReaderID)))
                 {
                     this.m_objFSUIComponentPresenter.SetMailDataView(ref this.m_objFileDataView, l_SysFileID, this.m_strReaderID);
@@ -811,8 +809,7 @@ namespace TORTEZA.FileSystemUIComponent
                 {
                     path = Assembly.GetExecutingAssembly().Location;
                     path = path.Substring(0, path.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
-                    object[] objArray1 = new object[] { path, System.IO.Path.DirectorySeparatorChar, "Images", System.IO.Path.DirectorySeparatorChar, Common.NoPrevAvailImageName };
-                    path = string.Concat(objArray1);
+                    path = path + System.IO.Path.DirectorySeparatorChar + "Images" + System.IO.Path.DirectorySeparatorChar + Common.NoPrevAvailImageName;
                     this.ShowImage(path);
                 }
                 this.Refresh();
@@ -849,20 +846,20 @@ namespace TORTEZA.FileSystemUIComponent
 
         private void ShowProperties(DataGridViewRow Row)
         {
-            FileID nodeNumber;
-            nodeNumber = new FileID();
+            FileID sysFileID;
+            sysFileID = new FileID();
             string fileID = (string)Row.Cells["File_ID"].Value;
             SysDataGridView dataGridView = (SysDataGridView)Row.DataGridView;
             string readerId = null;
             DataTable dataTable = dataGridView.m_dtCacheSource;
             if (dataTable.Columns.Contains("Reader ID"))
                 readerId = dataTable.Rows[Row.Index]["Reader ID"].ToString();
-            nodeNumber.FileNodeNumber = System.Convert.ToInt64(fileID);
-            SysFile sysFile = m_objFSUIComponentPresenter.GetFileFromID(nodeNumber, readerId);
-            CustomPropertyGridClass propertyGrid = m_objHelper.GetProperties(Row, sysFile);
+            sysFileID.FileNodeNumber = System.Convert.ToInt64(fileID);
+            SysFile sysFile = m_objFSUIComponentPresenter.GetFileFromID(sysFileID, readerId);
+            CustomPropertyGridClass fileProperties = m_objHelper.GetProperties(Row, sysFile);
             tbcntrlSearchProperties.Visible = true;
             prptyFileInfo.Visible = true;
-            prptyFileInfo.SelectedObject = propertyGrid;
+            prptyFileInfo.SelectedObject = fileProperties;
             prptyFileInfo.CommandsVisibleIfAvailable = true;
             prptyFileInfo.Refresh();
         }
@@ -1013,17 +1010,17 @@ namespace TORTEZA.FileSystemUIComponent
             try
             {
                 DataGridViewRow l_singleRow = this.dataGridView.Rows[e.RowIndex];
-                bool l_blPreview = false;
-                if (e.ColumnIndex != 8)
+                bool l_blIsPropertyView = false;
+                if (e.ColumnIndex != (int)Column.Col_Properties)
                 {
                     this.ShowProperties(l_singleRow);
                 }
                 else
                 {
-                    string path;
+                    string l_strExtractedFilePath;
                     string l_strFileName = (string)l_singleRow.Cells["Name"].Value;
-                    if ((e.ColumnIndex == 8) && (!l_strFileName.EndsWith(".emlx", StringComparison.OrdinalIgnoreCase)
-                        && this.m_objHelper.IsMBOXFile(l_singleRow, out path) && (!CheckIfAppRunning())))
+                    if ((e.ColumnIndex == (int)Column.Col_Properties) && (!l_strFileName.EndsWith(".emlx", StringComparison.OrdinalIgnoreCase)
+                        && this.m_objHelper.IsMBOXFile(l_singleRow, out l_strExtractedFilePath) && (!CheckIfAppRunning())))
                     {
                         FileID l_objFileID = new FileID();
                         string l_strFileID = (string)l_singleRow.Cells["File_ID"].Value;
@@ -1037,9 +1034,9 @@ namespace TORTEZA.FileSystemUIComponent
                         l_objFileID.FileNodeNumber = System.Convert.ToInt64(l_strFileID);
                         SysFile lsysFile = m_objFSUIComponentPresenter.GetFileFromID(l_objFileID, l_strReaderID);
 
-                        this.m_objFSUIComponentPresenter.MailFileViewClick(lsysFile, l_strReaderID, path);
+                        this.m_objFSUIComponentPresenter.MailFileViewClick(lsysFile, l_strReaderID, l_strExtractedFilePath);
                     }
-                    else if (!this.m_objHelper.PreviewSelRows(l_singleRow, l_blPreview))
+                    else if (!this.m_objHelper.PreviewSelRows(l_singleRow, l_blIsPropertyView))
                     {
                         this.PreviewSelRows(l_singleRow);
                     }

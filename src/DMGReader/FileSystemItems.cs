@@ -211,7 +211,7 @@ namespace TORTEZA.FileSystemItems
     /// <summary>
     /// Object held in a tree node's Tag.
     /// </summary>
-    public class TagProperies
+    public class TagProperties
     {
         /// <summary>The node's object: a SysFolder, a reader id or a PartitionInfo.</summary>
         public object objTag;

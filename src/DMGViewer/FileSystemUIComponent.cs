@@ -712,7 +712,7 @@ namespace TORTEZA.FileSystemUIComponent
             TreeNode[] objNodesCollection = null;
             TreeNode objParent = null;
             TreeNode objChildNode = null;
-            TagProperies objProperties = null;
+            TagProperties objProperties = null;
             TreeNode tmpNode = null;
             TreeNode objSearchChildNode = null;
 
@@ -726,7 +726,7 @@ namespace TORTEZA.FileSystemUIComponent
                     objChildNode = new TreeNode(p_objFolder.Name);
                     objChildNode.Name = p_objFolder.FolderID.FolderNodeNumber.ToString();
 
-                    objProperties = new TagProperies();
+                    objProperties = new TagProperties();
                     objProperties.objTag = p_objFolder;
                     objChildNode.Tag = objProperties;
                     objChildNode.ImageKey = Common.IconKeys.FolderIcon;
@@ -794,7 +794,7 @@ namespace TORTEZA.FileSystemUIComponent
         internal void AddFileNodeToTreeView(string p_strPath , string p_objReaderID)
         {
             TreeNode objFileNode = new TreeNode(p_strPath);
-            TagProperies objInternalProp = new TagProperies();
+            TagProperties objInternalProp = new TagProperties();
 
             TreeNode objSearchTreeViewFileNode = null;
             try
@@ -840,7 +840,7 @@ namespace TORTEZA.FileSystemUIComponent
             TreeNode objRoot = p_objTreeView.Nodes[this.sysTreeViewExplore.Nodes.Count - 1];
 
             TreeNode objChildNode = null;
-            TagProperies objProperties = null;
+            TagProperties objProperties = null;
 
             try
             {
@@ -850,7 +850,7 @@ namespace TORTEZA.FileSystemUIComponent
                     {
                         objChildNode = new TreeNode(objInfo.PartitionLabel);
                         objChildNode.Name = objInfo.PartitionLabel;
-                        objProperties = new TagProperies();
+                        objProperties = new TagProperties();
                         objProperties.objTag = objInfo;
                         objChildNode.Tag = objProperties;
                         objChildNode.ImageKey = Common.IconKeys.PartitionIcon;
@@ -1862,15 +1862,15 @@ namespace TORTEZA.FileSystemUIComponent
 
                     TreeNode objSelectedNode = this.sysTreeViewExplore.GetNodeAt(e.X, e.Y);
 
-                    TagProperies objTagData = null;
+                    TagProperties objTagData = null;
 
                     SysFolder objFolder = null;
                     TreeNode objRootNode = null;
                     string strReaderID = null;
-                    TagProperies objReaderTag=null;
+                    TagProperties objReaderTag=null;
 
                     objRootNode = objFSUICompPresenter.GetRoot(objSelectedNode);
-                    objReaderTag = (TagProperies)objRootNode.Tag;
+                    objReaderTag = (TagProperties)objRootNode.Tag;
                     strReaderID = (string)objReaderTag.objTag;
                     this.m_objExploreUsrCntrl.m_strReaderID = strReaderID;
                     ReaderID = strReaderID.ToString();
@@ -1879,7 +1879,7 @@ namespace TORTEZA.FileSystemUIComponent
                     m_uiFileCount = 0;
                     if (null != objSelectedNode.Tag)
                     {
-                        objTagData = (TagProperies)objSelectedNode.Tag;
+                        objTagData = (TagProperties)objSelectedNode.Tag;
                         if (null != objTagData && objTagData.objTag.GetType().ToString().ToLower().Equals(typeof(PartitionInfo).ToString().ToLower()))
                         {
                             //Finally show the folder items
@@ -1909,8 +1909,8 @@ namespace TORTEZA.FileSystemUIComponent
         {
             TreeNode objExplorerNode = null;
             TreeNode objSearchNode = null;
-            TagProperies objNodeProperties = null;
-            TagProperies objSearchNodeProperties = null;
+            TagProperties objNodeProperties = null;
+            TagProperties objSearchNodeProperties = null;
             if ((null != this.exNavigationBar) && (null != this.exNavigationBar.SelectedPanel))
             {
                 switch (this.exNavigationBar.SelectedPanel.Name)
@@ -1927,10 +1927,10 @@ namespace TORTEZA.FileSystemUIComponent
 
                 if (null != objExplorerNode)
                 {
-                    objNodeProperties = (TagProperies)objExplorerNode.Tag;
+                    objNodeProperties = (TagProperties)objExplorerNode.Tag;
                     foreach (TreeNode node in sysTreeViewSearch.Nodes)
                     {
-                        objSearchNodeProperties = (TagProperies)node.Tag;
+                        objSearchNodeProperties = (TagProperties)node.Tag;
 
                         if (objNodeProperties.objTag.ToString().Equals(objSearchNodeProperties.objTag.ToString()))
                         {
@@ -1941,11 +1941,11 @@ namespace TORTEZA.FileSystemUIComponent
                 }
                 else if (null != objSearchNode)
                 {
-                    objSearchNodeProperties = (TagProperies)objSearchNode.Tag;
+                    objSearchNodeProperties = (TagProperties)objSearchNode.Tag;
 
                     foreach (TreeNode node in this.sysTreeViewExplore.Nodes)
                     {
-                        objNodeProperties = (TagProperies)node.Tag;
+                        objNodeProperties = (TagProperties)node.Tag;
 
                         if (objSearchNodeProperties.objTag.ToString().Equals(objNodeProperties.objTag.ToString()))
                         {

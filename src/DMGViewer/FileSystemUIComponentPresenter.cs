@@ -569,8 +569,8 @@ namespace TORTEZA.FileSystemUIComponent
         internal void NodeChecked(TreeNode p_objCheckedNode)
         {            
             TreeNode root = null;
-            TagProperies tag = null;
-            TagProperies nodeTag = null;
+            TagProperties tag = null;
+            TagProperties nodeTag = null;
             string strReaderID = null;
 
             if (null == p_objCheckedNode)
@@ -580,10 +580,10 @@ namespace TORTEZA.FileSystemUIComponent
             {
                 List<object> list = null;
                 root = GetRoot(p_objCheckedNode);
-                tag = (TagProperies)root.Tag;
+                tag = (TagProperties)root.Tag;
                 strReaderID = (string)tag.objTag;
 
-                nodeTag = (TagProperies)p_objCheckedNode.Tag;
+                nodeTag = (TagProperties)p_objCheckedNode.Tag;
                 if (p_objCheckedNode.Checked)
                 {
                     if (!(ReaderIDToSelectedFoldersMap.ContainsKey(strReaderID.ToString())))

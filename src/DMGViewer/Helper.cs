@@ -1401,7 +1401,7 @@ namespace TORTEZA.FileSystemUIComponent
         /// <param name="arrSelFolderIds"></param>
         private void findSelectedNodesRecursively( System.Windows.Forms.TreeNodeCollection SubNodeColl , ref System.Collections.ArrayList arrSelFolderIds)
         {
-            TagProperies tagProp = null;
+            TagProperties tagProp = null;
             try
             {
                 foreach (TreeNode objTree in SubNodeColl)
@@ -1410,7 +1410,7 @@ namespace TORTEZA.FileSystemUIComponent
                     {
                         if (objTree.Checked && objTree.Level >= 1)
                         {
-                            tagProp = (TagProperies)(objTree.Tag);
+                            tagProp = (TagProperties)(objTree.Tag);
                             if (null != tagProp)
                             {
                                 if (objTree.Level >= 2)

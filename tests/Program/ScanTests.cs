@@ -171,12 +171,12 @@ namespace Tests.Program
         internal static string ReaderID(TreeNode p_objNode)
         {
             while (null != p_objNode.Parent) p_objNode = p_objNode.Parent;
-            return (string)((TagProperies)p_objNode.Tag).objTag;
+            return (string)((TagProperties)p_objNode.Tag).objTag;
         }
 
         internal static global::FolderID FolderOf(TreeNode p_objNode)
         {
-            return ((SysFolder)((TagProperies)p_objNode.Tag).objTag).FolderID;
+            return ((SysFolder)((TagProperties)p_objNode.Tag).objTag).FolderID;
         }
     }
 

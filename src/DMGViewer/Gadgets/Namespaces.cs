@@ -1,5 +1,4 @@
 // Namespaces that the first commit's files name in using directives, and that hold no type of their own.
-namespace Common { }
 namespace UIGadgets { }
 namespace UIFramework { }
 namespace SysMVPCommon { }

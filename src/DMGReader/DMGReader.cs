@@ -1553,7 +1553,7 @@ namespace DMGReader
             EDBFile objEdbFile = null;
             try
             {
-                if (null == p_objSearchParams || null == (List<object>)p_objSearchParams.FoldersToSearch)
+                if (null == p_objSearchParams || null == p_objSearchParams.FoldersToSearch)
                 {
                     return;
                 }

@@ -13,7 +13,7 @@ namespace DMGReader
 {
     public class DMGReader : IStorageReader
     {
-        #region Private Membets
+        #region Private Members
 
         private string m_strFilePath;
         private string m_strHFSFilePath;

@@ -1672,15 +1672,15 @@ namespace DMGReader
             bool lblStatus = false;
             FileStream objStream = null;
             BinaryReader objReader = null;
-            int lintOffset = 0;
+            int lintSignature = 0;
             try
             {
                 m_objScanParams = p_objScanParams;
                 objStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
                 objReader = new BinaryReader(objStream);
                 //Read basic info to identify the source
-                lintOffset = ReadUInt16(objReader);
-                if (0x4552 == lintOffset)
+                lintSignature = ReadUInt16(objReader);
+                if (0x4552 == lintSignature)
                 {
                     RawRead = true;
                     ReadRWDmg(objReader);

@@ -511,7 +511,7 @@ namespace DMGReader
             short lintNoOfPart = 0;
             int lintCheck = 0;
             int lintBlkSize = 4096;
-            long p_lngPos = 0;
+            long lngPos = 0;
             long lngBlkSizeCntr = 0;
             DMGCommonStructure.HFSStruct objHFSStruct;
             DMGCommonStructure.PartitionMapInfo objPartInfo = null;
@@ -519,10 +519,10 @@ namespace DMGReader
             try
             {
                 p_objReader.BaseStream.Seek(512, SeekOrigin.Begin);
-                p_lngPos = p_objReader.BaseStream.Position;
+                lngPos = p_objReader.BaseStream.Position;
                 do
                 {
-                    objHFSStruct = ProcessHeader(p_objReader, ref lintNoOfPart, ref p_lngPos, ref objPartInfo, ref objPrevPartInfo);
+                    objHFSStruct = ProcessHeader(p_objReader, ref lintNoOfPart, ref lngPos, ref objPartInfo, ref objPrevPartInfo);
 
                     if (objPartInfo.m_dtName.Equals("disk image") && objPartInfo.m_dtType.Equals("Apple_HFS"))
                         break;
@@ -534,7 +534,7 @@ namespace DMGReader
                 p_objReader.BaseStream.Seek((objHFSStruct.
                                                     m_BlkDataInfo[2].m_DataBlks[0].m_intStartBlk * 4096L) + 45008, SeekOrigin.Begin);
                 p_objReader.BaseStream.Position += 64;
-                lngBlkSizeCntr = p_objReader.BaseStream.Position = p_lngPos = p_objReader.BaseStream.Position;
+                lngBlkSizeCntr = p_objReader.BaseStream.Position = lngPos = p_objReader.BaseStream.Position;
 
                 #region Read the Blk Size
                 while (0 == lintCheck)
@@ -544,15 +544,15 @@ namespace DMGReader
                     {
                         p_objReader.BaseStream.Position -= 4;
                         lngBlkSizeCntr = p_objReader.BaseStream.Position = p_objReader.BaseStream.Position - 4096;
-                        p_lngPos = p_objReader.BaseStream.Position = lngBlkSizeCntr;
+                        lngPos = p_objReader.BaseStream.Position = lngBlkSizeCntr;
                         lintBlkSize += 4096;
                     }
                 }
                 p_objReader.BaseStream.Position = p_objReader.BaseStream.Position - 4;
-                p_lngPos = p_objReader.BaseStream.Position = p_objReader.BaseStream.Position;
+                lngPos = p_objReader.BaseStream.Position = p_objReader.BaseStream.Position;
                 lngBlkSizeCntr = p_objReader.BaseStream.Position;
                 #endregion
-                ProcessBlks(p_objReader, ref p_lngPos, lintBlkSize);
+                ProcessBlks(p_objReader, ref lngPos, lintBlkSize);
 
                 if (null != eUpdatePercent)
                     eUpdatePercent(80);

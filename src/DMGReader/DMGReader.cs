@@ -174,11 +174,11 @@ namespace DMGReader
                 if (RawRead)
                 {
                     objListFiles = new List<SysFile>();
-                    foreach (FileID obj in p_objFileIDs)
+                    foreach (FileID objFileID in p_objFileIDs)
                     {
-                        if (null != obj && IDToObjMap.ContainsKey(obj.FileNodeNumber))
+                        if (null != objFileID && IDToObjMap.ContainsKey(objFileID.FileNodeNumber))
                         {
-                            objListFiles.Add((SysFile)IDToObjMap[obj.FileNodeNumber]);
+                            objListFiles.Add((SysFile)IDToObjMap[objFileID.FileNodeNumber]);
                         }
                     }
                     lFiles = objListFiles.ToArray();
@@ -219,20 +219,20 @@ namespace DMGReader
                 ExtrctFile = new Queue<string>();
                 arrStream = new FileStream[p_objFileIDs.Length];
                 lstFiles = new List<SysFile>();
-                foreach (FileID obj in p_objFileIDs)
+                foreach (FileID objFileID in p_objFileIDs)
                 {
 
-                    if (null == obj)
+                    if (null == objFileID)
                         continue;
 
-                    objFile = (SysFile)IDToObjMap[obj.FileNodeNumber];
+                    objFile = (SysFile)IDToObjMap[objFileID.FileNodeNumber];
                     arrStream[intCount] = new FileStream(tmpPath +
                         Path.DirectorySeparatorChar + objFile.Name, FileMode.Create, FileAccess.Write, FileShare.Write);
 
                     if (null != objFile.FilePath && objFile.FilePath.Count > 0)
                         ExtrctFile.Enqueue(objFile.FilePath[0]);
 
-                    f_objExtract.ExtractFile((int)obj.FileNodeNumber, arrStream[intCount]);
+                    f_objExtract.ExtractFile((int)objFileID.FileNodeNumber, arrStream[intCount]);
                     objFile.ReaderStream = arrStream[intCount];
                     lstFiles.Add(objFile);
                     intCount++;
@@ -315,13 +315,13 @@ namespace DMGReader
         public PartitionInfo[] GetPartitions()
         {
             PartitionInfo[] lPartInfo = null;
-            PartitionInfo obj = null;
+            PartitionInfo objPartInfo = null;
 
             lPartInfo = new PartitionInfo[1];
-            obj = new PartitionInfo();
+            objPartInfo = new PartitionInfo();
 
-            obj.PartitionLabel = Path.GetFileNameWithoutExtension(FilePath);
-            lPartInfo[0] = obj;
+            objPartInfo.PartitionLabel = Path.GetFileNameWithoutExtension(FilePath);
+            lPartInfo[0] = objPartInfo;
 
             return lPartInfo;
         }

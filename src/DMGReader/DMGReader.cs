@@ -372,9 +372,9 @@ namespace DMGReader
             FileStream fsRead = null;
             p_btBuffer = null;
 
-            long lngTmp = 0;
+            long lngExtentStart = 0;
             int intBRead = 0;
-            int intRead1 = 0;
+            int intExtentRead = 0;
             long lngActOff = 0;
             byte[] tmpBuf = null;
             try
@@ -394,40 +394,40 @@ namespace DMGReader
                         }
                         else
                         {
-                            //lngTmp: where extent i starts in the file; p_lngOffset + intBRead: the next byte to read
+                            //lngExtentStart: where extent i starts in the file; p_lngOffset + intBRead: the next byte to read
                             for (int i = 0; i < objFile.Offsets.Count; i++)
                             {
-                                if (p_lngOffset + intBRead < lngTmp + objFile.Sizes[i])
+                                if (p_lngOffset + intBRead < lngExtentStart + objFile.Sizes[i])
                                 {
-                                    if (0 == lngTmp)
+                                    if (0 == lngExtentStart)
                                         lngActOff = objFile.Offsets[i] + p_lngOffset;
                                     else
-                                        lngActOff = objFile.Offsets[i] + (p_lngOffset + intBRead - lngTmp);
-                                    if (p_lngOffset + p_intSize <= lngTmp + objFile.Sizes[i] && null == tmpBuf)
+                                        lngActOff = objFile.Offsets[i] + (p_lngOffset + intBRead - lngExtentStart);
+                                    if (p_lngOffset + p_intSize <= lngExtentStart + objFile.Sizes[i] && null == tmpBuf)
                                     {
                                         fsRead.Seek(lngActOff, SeekOrigin.Begin);
-                                        intRead1 = fsRead.Read(p_btBuffer, 0, p_intSize);
+                                        intExtentRead = fsRead.Read(p_btBuffer, 0, p_intSize);
                                     }
                                     else
                                     {
-                                        if (p_lngOffset + p_intSize >= lngTmp + objFile.Sizes[i])
+                                        if (p_lngOffset + p_intSize >= lngExtentStart + objFile.Sizes[i])
                                         {
-                                            tmpBuf = new byte[(int)(lngTmp + objFile.Sizes[i] - p_lngOffset - intBRead)];
+                                            tmpBuf = new byte[(int)(lngExtentStart + objFile.Sizes[i] - p_lngOffset - intBRead)];
                                             fsRead.Seek(lngActOff, SeekOrigin.Begin);
-                                            intRead1 = fsRead.Read(tmpBuf, 0, tmpBuf.Length);
+                                            intExtentRead = fsRead.Read(tmpBuf, 0, tmpBuf.Length);
                                         }
                                         else
                                         {
 
                                             tmpBuf = new byte[p_intSize - intBRead];
                                             fsRead.Seek(lngActOff, SeekOrigin.Begin);
-                                            intRead1 = fsRead.Read(tmpBuf, 0, p_intSize - intBRead);
+                                            intExtentRead = fsRead.Read(tmpBuf, 0, p_intSize - intBRead);
                                         }
                                         Array.Copy(tmpBuf, 0, p_btBuffer, intBRead, tmpBuf.Length);
                                     }
                                 }
-                                lngTmp += objFile.Sizes[i];
-                                intBRead += intRead1;
+                                lngExtentStart += objFile.Sizes[i];
+                                intBRead += intExtentRead;
                                 intRead = intBRead;
                                 if (intBRead == p_intSize)
                                     break;

@@ -949,8 +949,8 @@ namespace DMGReader
         private SysFile ReadFile(BinaryReader p_objReader, short f_intNameLen)
         {
             SysFile objFile = null;
-            long lngDataCount = 0;
-            long lngResCount = 0;
+            long lngExtentOffset = 0;
+            long lngExtentSize = 0;
             string lstrTmp = string.Empty;
             FolderID objParent = null;
             long lngPos = 0;
@@ -996,17 +996,17 @@ namespace DMGReader
                 objFile.Sizes = new List<long>();
                 while (true)
                 {
-                    lngDataCount = ReadUInt32(p_objReader);
+                    lngExtentOffset = ReadUInt32(p_objReader);
                     if (0 == objFile.Offsets.Count)
                         lngPos = p_objReader.BaseStream.Position;
-                    if (0 == lngDataCount)
+                    if (0 == lngExtentOffset)
                         break;
-                    lngDataCount *= 4096L;
-                    lngDataCount += 32768L;
-                    objFile.Offsets.Add(lngDataCount);
-                    lngResCount = ReadUInt32(p_objReader);
-                    lngResCount *= 4096;
-                    objFile.Sizes.Add(lngResCount);
+                    lngExtentOffset *= 4096L;
+                    lngExtentOffset += 32768L;
+                    objFile.Offsets.Add(lngExtentOffset);
+                    lngExtentSize = ReadUInt32(p_objReader);
+                    lngExtentSize *= 4096;
+                    objFile.Sizes.Add(lngExtentSize);
                 }
 
                 ApplyFilter(objFile);

@@ -951,7 +951,7 @@ namespace DMGReader
             SysFile objFile = null;
             long lngExtentOffset = 0;
             long lngExtentSize = 0;
-            string lstrTmp = string.Empty;
+            string lstrPath = string.Empty;
             FolderID objParent = null;
             long lngPos = 0;
             try
@@ -983,14 +983,14 @@ namespace DMGReader
                 objFile.Sizes.Add(objFile.SizeOnDisk);
                 objFile.ParentFolderIDs.Add(objParent);
                 objFile.FilePath = new List<string>();
-                lstrTmp = objFile.Name;
-                if (false == GetParentName((int)objFile.ParentFolderIDs[0].FolderNodeNumber, ref lstrTmp))
+                lstrPath = objFile.Name;
+                if (false == GetParentName((int)objFile.ParentFolderIDs[0].FolderNodeNumber, ref lstrPath))
                 {
                     if (null == PendingFiles)
                         PendingFiles = new Queue<SysFile>();
                     PendingFiles.Enqueue(objFile);
                 }
-                objFile.FilePath.Add(lstrTmp);
+                objFile.FilePath.Add(lstrPath);
                 p_objReader.BaseStream.Position -= 1;
                 objFile.Offsets = new List<long>();
                 objFile.Sizes = new List<long>();
@@ -1431,7 +1431,7 @@ namespace DMGReader
         private void RaiseFileFound(ref ArchiveFileInfo p_objFileInfo)
         {
             SysFile objFile = new SysFile();
-            string lstrTmp = null;
+            string lstrParentPath = null;
             int intProgressValue = 0;
             try
             {
@@ -1453,14 +1453,14 @@ namespace DMGReader
                     objFile.Name = p_objFileInfo.FileName;
                 objFile.Name = RemoveInvalidCharsFromFileName(objFile.Name);
                 if (!string.IsNullOrEmpty(p_objFileInfo.FileName) && p_objFileInfo.FileName.Contains(Path.DirectorySeparatorChar))
-                    lstrTmp = p_objFileInfo.FileName.Substring(0, p_objFileInfo.FileName.LastIndexOf(Path.DirectorySeparatorChar));
+                    lstrParentPath = p_objFileInfo.FileName.Substring(0, p_objFileInfo.FileName.LastIndexOf(Path.DirectorySeparatorChar));
                 else
-                    lstrTmp = p_objFileInfo.FileName;
-                if (PathToIndexMap.ContainsKey(lstrTmp))
+                    lstrParentPath = p_objFileInfo.FileName;
+                if (PathToIndexMap.ContainsKey(lstrParentPath))
                 {
                     objFile.ParentFolderIDs = new List<FolderID>();
                     FolderID objFID = new FolderID();
-                    objFID.FolderNodeNumber = PathToIndexMap[lstrTmp];
+                    objFID.FolderNodeNumber = PathToIndexMap[lstrParentPath];
                     objFID.ReaderID = ReaderID;
                     objFile.ParentFolderIDs.Add(objFID);
                     objFile.FileID.ParentFolderID = objFID;
@@ -1486,7 +1486,7 @@ namespace DMGReader
         private void RaiseFolderFound(ref ArchiveFileInfo p_objFileInfo)
         {
             SysFolder objFolder = new SysFolder();
-            string lstrTmp = null;
+            string lstrParentPath = null;
             try
             {
 
@@ -1498,17 +1498,17 @@ namespace DMGReader
                 objFolder.LastAccess = p_objFileInfo.LastAccessTime;
                 objFolder.Modified = p_objFileInfo.LastWriteTime;
                 if (p_objFileInfo.FileName.Contains(Path.DirectorySeparatorChar))
-                    lstrTmp = p_objFileInfo.FileName.Substring(0, p_objFileInfo.FileName.LastIndexOf(Path.DirectorySeparatorChar));
+                    lstrParentPath = p_objFileInfo.FileName.Substring(0, p_objFileInfo.FileName.LastIndexOf(Path.DirectorySeparatorChar));
                 else
-                    lstrTmp = p_objFileInfo.FileName;
+                    lstrParentPath = p_objFileInfo.FileName;
                 if (p_objFileInfo.FileName.Contains(Path.DirectorySeparatorChar))
                     objFolder.Name = p_objFileInfo.FileName.Substring(
                                                  p_objFileInfo.FileName.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 else
                     objFolder.Name = p_objFileInfo.FileName;
                 objFolder.Name = RemoveInvalidCharsFromFileName(objFolder.Name);
-                if (PathToIndexMap.ContainsKey(lstrTmp))
-                    objFolder.ParentFolderID = PathToIndexMap[lstrTmp];
+                if (PathToIndexMap.ContainsKey(lstrParentPath))
+                    objFolder.ParentFolderID = PathToIndexMap[lstrParentPath];
                 else
                     //treated as a root folder
                     objFolder.ParentFolderID = p_objFileInfo.Index;

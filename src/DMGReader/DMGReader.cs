@@ -970,10 +970,10 @@ namespace DMGReader
                 p_objReader.BaseStream.Position += 7;
                 objFile.FileID.FileNodeNumber = ReadUInt32(p_objReader);
                 objFile.FileID.ParentFolderID = objParent;
-                objFile.Created = this.FromUnixTime(ReadUInt32(p_objReader));
-                objFile.Modified = this.FromUnixTime(ReadUInt32(p_objReader));
+                objFile.Created = this.FromHFSTime(ReadUInt32(p_objReader));
+                objFile.Modified = this.FromHFSTime(ReadUInt32(p_objReader));
                 p_objReader.BaseStream.Position += 4;
-                objFile.LastAccess = this.FromUnixTime(ReadUInt32(p_objReader));
+                objFile.LastAccess = this.FromHFSTime(ReadUInt32(p_objReader));
                 p_objReader.BaseStream.Position += 64;
                 objFile.ActualSize = ReadUInt32(p_objReader);
                 p_objReader.BaseStream.Position += 5;
@@ -1137,10 +1137,10 @@ namespace DMGReader
                 lstrFPath = objFolder.ShortName = objFolder.Name;
                 p_objReader.BaseStream.Position += 7;
                 objFolder.FolderID.FolderNodeNumber = ReadUInt32(p_objReader);
-                objFolder.Created = this.FromUnixTime(ReadUInt32(p_objReader));
-                objFolder.Modified = this.FromUnixTime(ReadUInt32(p_objReader));
+                objFolder.Created = this.FromHFSTime(ReadUInt32(p_objReader));
+                objFolder.Modified = this.FromHFSTime(ReadUInt32(p_objReader));
                 p_objReader.BaseStream.Position += 4;
-                objFolder.LastAccess = this.FromUnixTime(ReadUInt32(p_objReader));
+                objFolder.LastAccess = this.FromHFSTime(ReadUInt32(p_objReader));
                 p_objReader.BaseStream.Position -= 4;
                 GetParentName((int)objFolder.ParentFolderID, ref lstrFPath);
                 objFolder.FolderPath = lstrFPath;
@@ -1195,7 +1195,7 @@ namespace DMGReader
         /// </summary>
         /// <param name="hexNumber"></param>
         /// <returns></returns>
-        public static long ParseHexString_toticks(string hexNumber)
+        public static long ParseHexStringToUnixTime(string hexNumber)
         {
             hexNumber = hexNumber.Replace("x", string.Empty);
             long value = 0;
@@ -1204,16 +1204,16 @@ namespace DMGReader
             return value;
         }
 
-        internal DateTime FromUnixTime(long unixTime)
+        internal DateTime FromHFSTime(long hfsTime)
         {
             DateTime epochTime = DateTime.MinValue;
 
             try
             {
-                string strHexVal = unixTime.ToString("x");
-                long ticks = ParseHexString_toticks(strHexVal);
+                string strHexVal = hfsTime.ToString("x");
+                long unixTime = ParseHexStringToUnixTime(strHexVal);
                 DateTime unixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-                epochTime = unixEpoch.AddSeconds(ticks);
+                epochTime = unixEpoch.AddSeconds(unixTime);
             }
             catch (Exception ex)
             {
@@ -1235,10 +1235,10 @@ namespace DMGReader
                 objHFSStruct.m_intLastMountedVer = ReadUInt32(p_objReader);
                 objHFSStruct.m_intJournalInfoBlk = ReadUInt32(p_objReader);
 
-                objHFSStruct.m_dtCreated = this.FromUnixTime(ReadUInt32(p_objReader));
-                objHFSStruct.m_dtModified = this.FromUnixTime(ReadUInt32(p_objReader));
-                objHFSStruct.m_dtBackup = this.FromUnixTime(ReadUInt32(p_objReader));
-                objHFSStruct.m_dtChecked = this.FromUnixTime(ReadUInt32(p_objReader));
+                objHFSStruct.m_dtCreated = this.FromHFSTime(ReadUInt32(p_objReader));
+                objHFSStruct.m_dtModified = this.FromHFSTime(ReadUInt32(p_objReader));
+                objHFSStruct.m_dtBackup = this.FromHFSTime(ReadUInt32(p_objReader));
+                objHFSStruct.m_dtChecked = this.FromHFSTime(ReadUInt32(p_objReader));
 
                 objHFSStruct.m_intFileCnt = ReadUInt32(p_objReader);
                 objHFSStruct.m_intFoldrCnt = ReadUInt32(p_objReader);

@@ -69,8 +69,8 @@ namespace DMGReader
             public uint m_intNoOfPart;
             public uint m_intStartSect;
             public uint m_intSizeOfPart;
-            public string m_dtName;
-            public string m_dtType;
+            public string m_strName;
+            public string m_strType;
         }
 
         #endregion

@@ -524,7 +524,7 @@ namespace DMGReader
                 {
                     objHFSStruct = ProcessHeader(p_objReader, ref lintNoOfPart, ref lngPos, ref objPartInfo, ref objPrevPartInfo);
 
-                    if (objPartInfo.m_dtName.Equals("disk image") && objPartInfo.m_dtType.Equals("Apple_HFS"))
+                    if (objPartInfo.m_strName.Equals("disk image") && objPartInfo.m_strType.Equals("Apple_HFS"))
                         break;
                 }
                 while (lintNoOfPart - 1 > 0);
@@ -1295,8 +1295,8 @@ namespace DMGReader
                 objPartInfo.m_intNoOfPart = ReadUInt32(p_objReader);
                 objPartInfo.m_intStartSect = ReadUInt32(p_objReader);
                 objPartInfo.m_intSizeOfPart = ReadUInt32(p_objReader);
-                objPartInfo.m_dtName = Encoding.UTF8.GetString(p_objReader.ReadBytes(32)).TrimEnd(new char[] { '\0' });
-                objPartInfo.m_dtType = Encoding.UTF8.GetString(p_objReader.ReadBytes(32)).TrimEnd(new char[] { '\0' });
+                objPartInfo.m_strName = Encoding.UTF8.GetString(p_objReader.ReadBytes(32)).TrimEnd(new char[] { '\0' });
+                objPartInfo.m_strType = Encoding.UTF8.GetString(p_objReader.ReadBytes(32)).TrimEnd(new char[] { '\0' });
             }
             catch (Exception ex)
             {

@@ -196,7 +196,7 @@ namespace DMGReader
             return lFiles;
         }
 
-        private SysFile[] ExtrctFrmArch(FileID[] p_objFileIDs, SysFile[] f_objFiles)
+        private SysFile[] ExtrctFrmArch(FileID[] p_objFileIDs, SysFile[] p_objFiles)
         {
             List<SysFile> lstFiles = null;
             SevenZipExtractor f_objExtract = null;
@@ -210,7 +210,7 @@ namespace DMGReader
                     f_objExtract = new SevenZipExtractor(HFSFilePath);
                 else
                     f_objExtract = new SevenZipExtractor(FilePath);
-                f_objFiles = new SysFile[p_objFileIDs.Length];
+                p_objFiles = new SysFile[p_objFileIDs.Length];
                 tmpPath = Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location) +
                         Path.DirectorySeparatorChar + "Previews";
                 if (!Directory.Exists(tmpPath))
@@ -240,7 +240,7 @@ namespace DMGReader
                 }
                 while (ExtrctFile.Count > 0) ;
 
-                f_objFiles = lstFiles.ToArray();
+                p_objFiles = lstFiles.ToArray();
 
             }
             catch (Exception ex)
@@ -257,7 +257,7 @@ namespace DMGReader
                             stream.Close();
                     }
             }
-            return f_objFiles;
+            return p_objFiles;
         }
 
         void f_objExtract_FileExtractionFinished(object sender, FileInfoEventArgs e)
@@ -946,7 +946,7 @@ namespace DMGReader
             return lblStatus;
         }
 
-        private SysFile ReadFile(BinaryReader p_objReader, short f_intNameLen)
+        private SysFile ReadFile(BinaryReader p_objReader, short p_intNameLen)
         {
             SysFile objFile = null;
             long lngExtentOffset = 0;
@@ -964,7 +964,7 @@ namespace DMGReader
                 objParent.FolderNodeNumber = ReadUInt32(p_objReader);
                 objParent.ReaderID = ReaderID;
                 p_objReader.BaseStream.Position += 3;
-                objFile.Name = Encoding.Unicode.GetString(p_objReader.ReadBytes(f_intNameLen)).Trim(new char[] { '\0' });
+                objFile.Name = Encoding.Unicode.GetString(p_objReader.ReadBytes(p_intNameLen)).Trim(new char[] { '\0' });
                 objFile.Name = RemoveInvalidCharsFromFileName(objFile.Name);
                 objFile.ShortName = objFile.Name;
                 p_objReader.BaseStream.Position += 7;
@@ -1121,7 +1121,7 @@ namespace DMGReader
             }
         }
 
-        private SysFolder ReadFolder(BinaryReader p_objReader, short f_intNameLen)
+        private SysFolder ReadFolder(BinaryReader p_objReader, short p_intNameLen)
         {
             SysFolder objFolder = null;
             string lstrFPath = string.Empty;
@@ -1132,7 +1132,7 @@ namespace DMGReader
                 objFolder.FolderID.ReaderID = ReaderID;
                 objFolder.ParentFolderID = ReadUInt32(p_objReader);
                 p_objReader.BaseStream.Position += 3;
-                objFolder.Name = Encoding.Unicode.GetString(p_objReader.ReadBytes(f_intNameLen)).Trim(new char[] { '\0' }); ;
+                objFolder.Name = Encoding.Unicode.GetString(p_objReader.ReadBytes(p_intNameLen)).Trim(new char[] { '\0' }); ;
                 objFolder.Name = RemoveInvalidCharsFromFileName(objFolder.Name);
                 lstrFPath = objFolder.ShortName = objFolder.Name;
                 p_objReader.BaseStream.Position += 7;

@@ -199,7 +199,7 @@ namespace DMGReader
         private SysFile[] ExtrctFrmArch(FileID[] p_objFileIDs, SysFile[] p_objFiles)
         {
             List<SysFile> lstFiles = null;
-            SevenZipExtractor f_objExtract = null;
+            SevenZipExtractor objExtractor = null;
             string tmpPath = null;
             FileStream[] arrStream = null;
             SysFile objFile = null;
@@ -207,15 +207,15 @@ namespace DMGReader
             try
             {
                 if (!string.IsNullOrEmpty(HFSFilePath))
-                    f_objExtract = new SevenZipExtractor(HFSFilePath);
+                    objExtractor = new SevenZipExtractor(HFSFilePath);
                 else
-                    f_objExtract = new SevenZipExtractor(FilePath);
+                    objExtractor = new SevenZipExtractor(FilePath);
                 p_objFiles = new SysFile[p_objFileIDs.Length];
                 tmpPath = Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location) +
                         Path.DirectorySeparatorChar + "Previews";
                 if (!Directory.Exists(tmpPath))
                     Directory.CreateDirectory(tmpPath);
-                f_objExtract.FileExtractionFinished += new EventHandler<FileInfoEventArgs>(f_objExtract_FileExtractionFinished);
+                objExtractor.FileExtractionFinished += new EventHandler<FileInfoEventArgs>(objExtractor_FileExtractionFinished);
                 ExtrctFile = new Queue<string>();
                 arrStream = new FileStream[p_objFileIDs.Length];
                 lstFiles = new List<SysFile>();
@@ -232,7 +232,7 @@ namespace DMGReader
                     if (null != objFile.FilePath && objFile.FilePath.Count > 0)
                         ExtrctFile.Enqueue(objFile.FilePath[0]);
 
-                    f_objExtract.ExtractFile((int)objFileID.FileNodeNumber, arrStream[intCount]);
+                    objExtractor.ExtractFile((int)objFileID.FileNodeNumber, arrStream[intCount]);
                     objFile.ReaderStream = arrStream[intCount];
                     lstFiles.Add(objFile);
                     intCount++;
@@ -260,7 +260,7 @@ namespace DMGReader
             return p_objFiles;
         }
 
-        void f_objExtract_FileExtractionFinished(object sender, FileInfoEventArgs e)
+        void objExtractor_FileExtractionFinished(object sender, FileInfoEventArgs e)
         {
             if (null != ExtrctFile && null != e.FileInfo && ExtrctFile.Contains(e.FileInfo.FileName))
                 ExtrctFile.Dequeue();
@@ -1309,12 +1309,12 @@ namespace DMGReader
         private void ExtractFrmDmg()
         {
             string outPutFolderPath = null;
-            SevenZipExtractor f_objExtract = null;
-            SevenZipExtractor fFileToExtrct = null;
+            SevenZipExtractor objExtractor = null;
+            SevenZipExtractor objFileToExtrct = null;
 
             try
             {
-                f_objExtract = new SevenZipExtractor(FilePath);
+                objExtractor = new SevenZipExtractor(FilePath);
                 string tmpPath = Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location)
                       + Path.DirectorySeparatorChar + "Tmp";
                 if (!Directory.Exists(tmpPath))
@@ -1324,17 +1324,17 @@ namespace DMGReader
                 if (!Directory.Exists(outPutFolderPath))
                     Directory.CreateDirectory(outPutFolderPath);
 
-                if (f_objExtract.Format == InArchiveFormat.Iso)
-                    ExtractFiles(ref outPutFolderPath, ref f_objExtract);
+                if (objExtractor.Format == InArchiveFormat.Iso)
+                    ExtractFiles(ref outPutFolderPath, ref objExtractor);
                 else
                 {
                     List<string> lstToExtrct = new List<string>();
-                    foreach (string lstrEntry in f_objExtract.ArchiveFileNames)
+                    foreach (string lstrEntry in objExtractor.ArchiveFileNames)
                     {
                         if (IsInsideFolder(outPutFolderPath, lstrEntry))
                             lstToExtrct.Add(lstrEntry);
                     }
-                    f_objExtract.ExtractFiles(outPutFolderPath, lstToExtrct.ToArray());
+                    objExtractor.ExtractFiles(outPutFolderPath, lstToExtrct.ToArray());
 
                     foreach (string path in Directory.GetFiles(outPutFolderPath))
                     {
@@ -1344,8 +1344,8 @@ namespace DMGReader
                             break;
                         }
                     }
-                    fFileToExtrct = new SevenZipExtractor(HFSFilePath);
-                    ExtractFiles(ref outPutFolderPath, ref fFileToExtrct);
+                    objFileToExtrct = new SevenZipExtractor(HFSFilePath);
+                    ExtractFiles(ref outPutFolderPath, ref objFileToExtrct);
                 }
                 if (null != eUpdatePercent)
                     eUpdatePercent(100);

@@ -668,7 +668,7 @@ namespace DMGReader
         private void ProcessBlks(BinaryReader p_objReader, ref long p_lngPos)
         {
             byte[] btBlock = null;
-            bool lblMultFlag = false;
+            bool lblReadBackward = false;
             long lngTmpPos = p_lngPos;
             int lintCount = 0;
             MemoryStream stream = null;
@@ -686,9 +686,9 @@ namespace DMGReader
                     int intSig = reader.ReadInt32();
                     if (0 == intSig)
                     {
-                        if (!lblMultFlag)
+                        if (!lblReadBackward)
                         {
-                            lblMultFlag = true;
+                            lblReadBackward = true;
                             p_objReader.BaseStream.Position = (lngTmpPos - 4096);
                             p_lngPos = p_objReader.BaseStream.Position;
                             if (null != eUpdatePercent)
@@ -708,7 +708,7 @@ namespace DMGReader
 
                     ReadRecord(ref reader);
 
-                    if (!lblMultFlag)
+                    if (!lblReadBackward)
                         p_lngPos = p_lngPos + 4096;
                     else
                         p_lngPos = p_lngPos - 4096;
@@ -732,7 +732,7 @@ namespace DMGReader
         private void ProcessBlks(BinaryReader p_objReader, ref long p_lngPos, int p_intBlkSize)
         {
             byte[] btBlock = null;
-            bool lblMultFlag = false;
+            bool lblReadBackward = false;
             long lngTmpPos = p_lngPos;
             int lintCount = 0;
             MemoryStream stream = null;
@@ -750,9 +750,9 @@ namespace DMGReader
                     int intSig = reader.ReadInt32();
                     if (0 == intSig)
                     {
-                        if (!lblMultFlag)
+                        if (!lblReadBackward)
                         {
-                            lblMultFlag = true;
+                            lblReadBackward = true;
                             p_objReader.BaseStream.Position = lngTmpPos - p_intBlkSize;
                             p_lngPos = p_objReader.BaseStream.Position;
                             if (null != eUpdatePercent)
@@ -773,7 +773,7 @@ namespace DMGReader
                     ReadRecord(ref reader, p_intBlkSize);
 
 
-                    if (!lblMultFlag)
+                    if (!lblReadBackward)
                         p_lngPos = p_lngPos + p_intBlkSize;
                     else
                         p_lngPos = p_lngPos - p_intBlkSize;

@@ -669,7 +669,7 @@ namespace DMGReader
         {
             byte[] btBlock = null;
             bool lblReadBackward = false;
-            long lngTmpPos = p_lngPos;
+            long lngStartPos = p_lngPos;
             int lintCount = 0;
             MemoryStream stream = null;
             BinaryReader reader = null;
@@ -689,7 +689,7 @@ namespace DMGReader
                         if (!lblReadBackward)
                         {
                             lblReadBackward = true;
-                            p_objReader.BaseStream.Position = (lngTmpPos - 4096);
+                            p_objReader.BaseStream.Position = (lngStartPos - 4096);
                             p_lngPos = p_objReader.BaseStream.Position;
                             if (null != eUpdatePercent)
                                 eUpdatePercent(50);
@@ -733,7 +733,7 @@ namespace DMGReader
         {
             byte[] btBlock = null;
             bool lblReadBackward = false;
-            long lngTmpPos = p_lngPos;
+            long lngStartPos = p_lngPos;
             int lintCount = 0;
             MemoryStream stream = null;
             BinaryReader reader = null;
@@ -753,7 +753,7 @@ namespace DMGReader
                         if (!lblReadBackward)
                         {
                             lblReadBackward = true;
-                            p_objReader.BaseStream.Position = lngTmpPos - p_intBlkSize;
+                            p_objReader.BaseStream.Position = lngStartPos - p_intBlkSize;
                             p_lngPos = p_objReader.BaseStream.Position;
                             if (null != eUpdatePercent)
                                 eUpdatePercent(50);

@@ -604,7 +604,7 @@ namespace DMGReader
         {
             string lstrName = null;
             SysFolder objFolder = null;
-            long lngFileNodeNumber = 0;
+            long lngFolderNodeNumber = 0;
             try
             {
 
@@ -613,19 +613,19 @@ namespace DMGReader
                 {
                     while (true)
                     {
-                        lngFileNodeNumber = PendingFolders.Dequeue();
-                        if (IDToObjMap.ContainsKey(lngFileNodeNumber))
+                        lngFolderNodeNumber = PendingFolders.Dequeue();
+                        if (IDToObjMap.ContainsKey(lngFolderNodeNumber))
                         {
-                            objFolder = (SysFolder)IDToObjMap[lngFileNodeNumber];
+                            objFolder = (SysFolder)IDToObjMap[lngFolderNodeNumber];
                             if (PendingFolders.Contains(objFolder.ParentFolderID))
                             {
-                                PendingFolders.Enqueue(lngFileNodeNumber);
+                                PendingFolders.Enqueue(lngFolderNodeNumber);
                                 continue;
                             }
                             lstrName = objFolder.Name;
                             GetParentName((int)objFolder.ParentFolderID, ref lstrName);
                             objFolder.FolderPath = lstrName;
-                            IDToObjMap[lngFileNodeNumber] = objFolder;
+                            IDToObjMap[lngFolderNodeNumber] = objFolder;
                             if (null != eFolderFound)
                                 eFolderFound(objFolder);
 

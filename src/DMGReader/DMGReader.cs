@@ -13,7 +13,7 @@ namespace DMGReader
 {
     public class DMGReader : IStorageReader
     {
-        #region Private Membets
+        #region Private Members
 
         private string m_strFilePath;
         private string m_strHFSFilePath;
@@ -174,11 +174,11 @@ namespace DMGReader
                 if (RawRead)
                 {
                     objListFiles = new List<SysFile>();
-                    foreach (FileID obj in p_objFileIDs)
+                    foreach (FileID objFileID in p_objFileIDs)
                     {
-                        if (null != obj && IDToObjMap.ContainsKey(obj.FileNodeNumber))
+                        if (null != objFileID && IDToObjMap.ContainsKey(objFileID.FileNodeNumber))
                         {
-                            objListFiles.Add((SysFile)IDToObjMap[obj.FileNodeNumber]);
+                            objListFiles.Add((SysFile)IDToObjMap[objFileID.FileNodeNumber]);
                         }
                     }
                     lFiles = objListFiles.ToArray();
@@ -196,10 +196,10 @@ namespace DMGReader
             return lFiles;
         }
 
-        private SysFile[] ExtrctFrmArch(FileID[] p_objFileIDs, SysFile[] f_objFiles)
+        private SysFile[] ExtrctFrmArch(FileID[] p_objFileIDs, SysFile[] p_objFiles)
         {
             List<SysFile> lstFiles = null;
-            SevenZipExtractor f_objExtract = null;
+            SevenZipExtractor objExtractor = null;
             string tmpPath = null;
             FileStream[] arrStream = null;
             SysFile objFile = null;
@@ -207,32 +207,32 @@ namespace DMGReader
             try
             {
                 if (!string.IsNullOrEmpty(HFSFilePath))
-                    f_objExtract = new SevenZipExtractor(HFSFilePath);
+                    objExtractor = new SevenZipExtractor(HFSFilePath);
                 else
-                    f_objExtract = new SevenZipExtractor(FilePath);
-                f_objFiles = new SysFile[p_objFileIDs.Length];
+                    objExtractor = new SevenZipExtractor(FilePath);
+                p_objFiles = new SysFile[p_objFileIDs.Length];
                 tmpPath = Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location) +
                         Path.DirectorySeparatorChar + "Previews";
                 if (!Directory.Exists(tmpPath))
                     Directory.CreateDirectory(tmpPath);
-                f_objExtract.FileExtractionFinished += new EventHandler<FileInfoEventArgs>(f_objExtract_FileExtractionFinished);
+                objExtractor.FileExtractionFinished += new EventHandler<FileInfoEventArgs>(objExtractor_FileExtractionFinished);
                 ExtrctFile = new Queue<string>();
                 arrStream = new FileStream[p_objFileIDs.Length];
                 lstFiles = new List<SysFile>();
-                foreach (FileID obj in p_objFileIDs)
+                foreach (FileID objFileID in p_objFileIDs)
                 {
 
-                    if (null == obj)
+                    if (null == objFileID)
                         continue;
 
-                    objFile = (SysFile)IDToObjMap[obj.FileNodeNumber];
+                    objFile = (SysFile)IDToObjMap[objFileID.FileNodeNumber];
                     arrStream[intCount] = new FileStream(tmpPath +
                         Path.DirectorySeparatorChar + objFile.Name, FileMode.Create, FileAccess.Write, FileShare.Write);
 
                     if (null != objFile.FilePath && objFile.FilePath.Count > 0)
                         ExtrctFile.Enqueue(objFile.FilePath[0]);
 
-                    f_objExtract.ExtractFile((int)obj.FileNodeNumber, arrStream[intCount]);
+                    objExtractor.ExtractFile((int)objFileID.FileNodeNumber, arrStream[intCount]);
                     objFile.ReaderStream = arrStream[intCount];
                     lstFiles.Add(objFile);
                     intCount++;
@@ -240,7 +240,7 @@ namespace DMGReader
                 }
                 while (ExtrctFile.Count > 0) ;
 
-                f_objFiles = lstFiles.ToArray();
+                p_objFiles = lstFiles.ToArray();
 
             }
             catch (Exception ex)
@@ -257,10 +257,10 @@ namespace DMGReader
                             stream.Close();
                     }
             }
-            return f_objFiles;
+            return p_objFiles;
         }
 
-        void f_objExtract_FileExtractionFinished(object sender, FileInfoEventArgs e)
+        void objExtractor_FileExtractionFinished(object sender, FileInfoEventArgs e)
         {
             if (null != ExtrctFile && null != e.FileInfo && ExtrctFile.Contains(e.FileInfo.FileName))
                 ExtrctFile.Dequeue();
@@ -315,13 +315,13 @@ namespace DMGReader
         public PartitionInfo[] GetPartitions()
         {
             PartitionInfo[] lPartInfo = null;
-            PartitionInfo obj = null;
+            PartitionInfo objPartInfo = null;
 
             lPartInfo = new PartitionInfo[1];
-            obj = new PartitionInfo();
+            objPartInfo = new PartitionInfo();
 
-            obj.PartitionLabel = Path.GetFileNameWithoutExtension(FilePath);
-            lPartInfo[0] = obj;
+            objPartInfo.PartitionLabel = Path.GetFileNameWithoutExtension(FilePath);
+            lPartInfo[0] = objPartInfo;
 
             return lPartInfo;
         }
@@ -372,9 +372,9 @@ namespace DMGReader
             FileStream fsRead = null;
             p_btBuffer = null;
 
-            long lngTmp = 0;
+            long lngExtentStart = 0;
             int intBRead = 0;
-            int intRead1 = 0;
+            int intExtentRead = 0;
             long lngActOff = 0;
             byte[] tmpBuf = null;
             try
@@ -394,40 +394,40 @@ namespace DMGReader
                         }
                         else
                         {
-                            //lngTmp: where extent i starts in the file; p_lngOffset + intBRead: the next byte to read
+                            //lngExtentStart: where extent i starts in the file; p_lngOffset + intBRead: the next byte to read
                             for (int i = 0; i < objFile.Offsets.Count; i++)
                             {
-                                if (p_lngOffset + intBRead < lngTmp + objFile.Sizes[i])
+                                if (p_lngOffset + intBRead < lngExtentStart + objFile.Sizes[i])
                                 {
-                                    if (0 == lngTmp)
+                                    if (0 == lngExtentStart)
                                         lngActOff = objFile.Offsets[i] + p_lngOffset;
                                     else
-                                        lngActOff = objFile.Offsets[i] + (p_lngOffset + intBRead - lngTmp);
-                                    if (p_lngOffset + p_intSize <= lngTmp + objFile.Sizes[i] && null == tmpBuf)
+                                        lngActOff = objFile.Offsets[i] + (p_lngOffset + intBRead - lngExtentStart);
+                                    if (p_lngOffset + p_intSize <= lngExtentStart + objFile.Sizes[i] && null == tmpBuf)
                                     {
                                         fsRead.Seek(lngActOff, SeekOrigin.Begin);
-                                        intRead1 = fsRead.Read(p_btBuffer, 0, p_intSize);
+                                        intExtentRead = fsRead.Read(p_btBuffer, 0, p_intSize);
                                     }
                                     else
                                     {
-                                        if (p_lngOffset + p_intSize >= lngTmp + objFile.Sizes[i])
+                                        if (p_lngOffset + p_intSize >= lngExtentStart + objFile.Sizes[i])
                                         {
-                                            tmpBuf = new byte[(int)(lngTmp + objFile.Sizes[i] - p_lngOffset - intBRead)];
+                                            tmpBuf = new byte[(int)(lngExtentStart + objFile.Sizes[i] - p_lngOffset - intBRead)];
                                             fsRead.Seek(lngActOff, SeekOrigin.Begin);
-                                            intRead1 = fsRead.Read(tmpBuf, 0, tmpBuf.Length);
+                                            intExtentRead = fsRead.Read(tmpBuf, 0, tmpBuf.Length);
                                         }
                                         else
                                         {
 
                                             tmpBuf = new byte[p_intSize - intBRead];
                                             fsRead.Seek(lngActOff, SeekOrigin.Begin);
-                                            intRead1 = fsRead.Read(tmpBuf, 0, p_intSize - intBRead);
+                                            intExtentRead = fsRead.Read(tmpBuf, 0, p_intSize - intBRead);
                                         }
                                         Array.Copy(tmpBuf, 0, p_btBuffer, intBRead, tmpBuf.Length);
                                     }
                                 }
-                                lngTmp += objFile.Sizes[i];
-                                intBRead += intRead1;
+                                lngExtentStart += objFile.Sizes[i];
+                                intBRead += intExtentRead;
                                 intRead = intBRead;
                                 if (intBRead == p_intSize)
                                     break;
@@ -511,7 +511,7 @@ namespace DMGReader
             short lintNoOfPart = 0;
             int lintCheck = 0;
             int lintBlkSize = 4096;
-            long p_lngPos = 0;
+            long lngPos = 0;
             long lngBlkSizeCntr = 0;
             DMGCommonStructure.HFSStruct objHFSStruct;
             DMGCommonStructure.PartitionMapInfo objPartInfo = null;
@@ -519,12 +519,12 @@ namespace DMGReader
             try
             {
                 p_objReader.BaseStream.Seek(512, SeekOrigin.Begin);
-                p_lngPos = p_objReader.BaseStream.Position;
+                lngPos = p_objReader.BaseStream.Position;
                 do
                 {
-                    objHFSStruct = ProcessHeader(p_objReader, ref lintNoOfPart, ref p_lngPos, ref objPartInfo, ref objPrevPartInfo);
+                    objHFSStruct = ProcessHeader(p_objReader, ref lintNoOfPart, ref lngPos, ref objPartInfo, ref objPrevPartInfo);
 
-                    if (objPartInfo.m_dtName.Equals("disk image") && objPartInfo.m_dtType.Equals("Apple_HFS"))
+                    if (objPartInfo.m_strName.Equals("disk image") && objPartInfo.m_strType.Equals("Apple_HFS"))
                         break;
                 }
                 while (lintNoOfPart - 1 > 0);
@@ -534,7 +534,7 @@ namespace DMGReader
                 p_objReader.BaseStream.Seek((objHFSStruct.
                                                     m_BlkDataInfo[2].m_DataBlks[0].m_intStartBlk * 4096L) + 45008, SeekOrigin.Begin);
                 p_objReader.BaseStream.Position += 64;
-                lngBlkSizeCntr = p_objReader.BaseStream.Position = p_lngPos = p_objReader.BaseStream.Position;
+                lngBlkSizeCntr = p_objReader.BaseStream.Position = lngPos = p_objReader.BaseStream.Position;
 
                 #region Read the Blk Size
                 while (0 == lintCheck)
@@ -544,15 +544,15 @@ namespace DMGReader
                     {
                         p_objReader.BaseStream.Position -= 4;
                         lngBlkSizeCntr = p_objReader.BaseStream.Position = p_objReader.BaseStream.Position - 4096;
-                        p_lngPos = p_objReader.BaseStream.Position = lngBlkSizeCntr;
+                        lngPos = p_objReader.BaseStream.Position = lngBlkSizeCntr;
                         lintBlkSize += 4096;
                     }
                 }
                 p_objReader.BaseStream.Position = p_objReader.BaseStream.Position - 4;
-                p_lngPos = p_objReader.BaseStream.Position = p_objReader.BaseStream.Position;
+                lngPos = p_objReader.BaseStream.Position = p_objReader.BaseStream.Position;
                 lngBlkSizeCntr = p_objReader.BaseStream.Position;
                 #endregion
-                ProcessBlks(p_objReader, ref p_lngPos, lintBlkSize);
+                ProcessBlks(p_objReader, ref lngPos, lintBlkSize);
 
                 if (null != eUpdatePercent)
                     eUpdatePercent(80);
@@ -604,7 +604,7 @@ namespace DMGReader
         {
             string lstrName = null;
             SysFolder objFolder = null;
-            long lngFileNodeNumber = 0;
+            long lngFolderNodeNumber = 0;
             try
             {
 
@@ -613,19 +613,19 @@ namespace DMGReader
                 {
                     while (true)
                     {
-                        lngFileNodeNumber = PendingFolders.Dequeue();
-                        if (IDToObjMap.ContainsKey(lngFileNodeNumber))
+                        lngFolderNodeNumber = PendingFolders.Dequeue();
+                        if (IDToObjMap.ContainsKey(lngFolderNodeNumber))
                         {
-                            objFolder = (SysFolder)IDToObjMap[lngFileNodeNumber];
+                            objFolder = (SysFolder)IDToObjMap[lngFolderNodeNumber];
                             if (PendingFolders.Contains(objFolder.ParentFolderID))
                             {
-                                PendingFolders.Enqueue(lngFileNodeNumber);
+                                PendingFolders.Enqueue(lngFolderNodeNumber);
                                 continue;
                             }
                             lstrName = objFolder.Name;
                             GetParentName((int)objFolder.ParentFolderID, ref lstrName);
                             objFolder.FolderPath = lstrName;
-                            IDToObjMap[lngFileNodeNumber] = objFolder;
+                            IDToObjMap[lngFolderNodeNumber] = objFolder;
                             if (null != eFolderFound)
                                 eFolderFound(objFolder);
 
@@ -668,8 +668,8 @@ namespace DMGReader
         private void ProcessBlks(BinaryReader p_objReader, ref long p_lngPos)
         {
             byte[] btBlock = null;
-            bool lblMultFlag = false;
-            long lngTmpPos = p_lngPos;
+            bool lblReadBackward = false;
+            long lngStartPos = p_lngPos;
             int lintCount = 0;
             MemoryStream stream = null;
             BinaryReader reader = null;
@@ -686,10 +686,10 @@ namespace DMGReader
                     int intSig = reader.ReadInt32();
                     if (0 == intSig)
                     {
-                        if (!lblMultFlag)
+                        if (!lblReadBackward)
                         {
-                            lblMultFlag = true;
-                            p_objReader.BaseStream.Position = (lngTmpPos - 4096);
+                            lblReadBackward = true;
+                            p_objReader.BaseStream.Position = (lngStartPos - 4096);
                             p_lngPos = p_objReader.BaseStream.Position;
                             if (null != eUpdatePercent)
                                 eUpdatePercent(50);
@@ -708,7 +708,7 @@ namespace DMGReader
 
                     ReadRecord(ref reader);
 
-                    if (!lblMultFlag)
+                    if (!lblReadBackward)
                         p_lngPos = p_lngPos + 4096;
                     else
                         p_lngPos = p_lngPos - 4096;
@@ -732,8 +732,8 @@ namespace DMGReader
         private void ProcessBlks(BinaryReader p_objReader, ref long p_lngPos, int p_intBlkSize)
         {
             byte[] btBlock = null;
-            bool lblMultFlag = false;
-            long lngTmpPos = p_lngPos;
+            bool lblReadBackward = false;
+            long lngStartPos = p_lngPos;
             int lintCount = 0;
             MemoryStream stream = null;
             BinaryReader reader = null;
@@ -750,10 +750,10 @@ namespace DMGReader
                     int intSig = reader.ReadInt32();
                     if (0 == intSig)
                     {
-                        if (!lblMultFlag)
+                        if (!lblReadBackward)
                         {
-                            lblMultFlag = true;
-                            p_objReader.BaseStream.Position = lngTmpPos - p_intBlkSize;
+                            lblReadBackward = true;
+                            p_objReader.BaseStream.Position = lngStartPos - p_intBlkSize;
                             p_lngPos = p_objReader.BaseStream.Position;
                             if (null != eUpdatePercent)
                                 eUpdatePercent(50);
@@ -773,7 +773,7 @@ namespace DMGReader
                     ReadRecord(ref reader, p_intBlkSize);
 
 
-                    if (!lblMultFlag)
+                    if (!lblReadBackward)
                         p_lngPos = p_lngPos + p_intBlkSize;
                     else
                         p_lngPos = p_lngPos - p_intBlkSize;
@@ -946,12 +946,12 @@ namespace DMGReader
             return lblStatus;
         }
 
-        private SysFile ReadFile(BinaryReader p_objReader, short f_intNameLen)
+        private SysFile ReadFile(BinaryReader p_objReader, short p_intNameLen)
         {
             SysFile objFile = null;
-            long lngDataCount = 0;
-            long lngResCount = 0;
-            string lstrTmp = string.Empty;
+            long lngExtentOffset = 0;
+            long lngExtentSize = 0;
+            string lstrPath = string.Empty;
             FolderID objParent = null;
             long lngPos = 0;
             try
@@ -964,16 +964,16 @@ namespace DMGReader
                 objParent.FolderNodeNumber = ReadUInt32(p_objReader);
                 objParent.ReaderID = ReaderID;
                 p_objReader.BaseStream.Position += 3;
-                objFile.Name = Encoding.Unicode.GetString(p_objReader.ReadBytes(f_intNameLen)).Trim(new char[] { '\0' });
+                objFile.Name = Encoding.Unicode.GetString(p_objReader.ReadBytes(p_intNameLen)).Trim(new char[] { '\0' });
                 objFile.Name = RemoveInvalidCharsFromFileName(objFile.Name);
                 objFile.ShortName = objFile.Name;
                 p_objReader.BaseStream.Position += 7;
                 objFile.FileID.FileNodeNumber = ReadUInt32(p_objReader);
                 objFile.FileID.ParentFolderID = objParent;
-                objFile.Created = this.FromUnixTime(ReadUInt32(p_objReader));
-                objFile.Modified = this.FromUnixTime(ReadUInt32(p_objReader));
+                objFile.Created = this.FromHFSTime(ReadUInt32(p_objReader));
+                objFile.Modified = this.FromHFSTime(ReadUInt32(p_objReader));
                 p_objReader.BaseStream.Position += 4;
-                objFile.LastAccess = this.FromUnixTime(ReadUInt32(p_objReader));
+                objFile.LastAccess = this.FromHFSTime(ReadUInt32(p_objReader));
                 p_objReader.BaseStream.Position += 64;
                 objFile.ActualSize = ReadUInt32(p_objReader);
                 p_objReader.BaseStream.Position += 5;
@@ -983,30 +983,30 @@ namespace DMGReader
                 objFile.Sizes.Add(objFile.SizeOnDisk);
                 objFile.ParentFolderIDs.Add(objParent);
                 objFile.FilePath = new List<string>();
-                lstrTmp = objFile.Name;
-                if (false == GetParentName((int)objFile.ParentFolderIDs[0].FolderNodeNumber, ref lstrTmp))
+                lstrPath = objFile.Name;
+                if (false == GetParentName((int)objFile.ParentFolderIDs[0].FolderNodeNumber, ref lstrPath))
                 {
                     if (null == PendingFiles)
                         PendingFiles = new Queue<SysFile>();
                     PendingFiles.Enqueue(objFile);
                 }
-                objFile.FilePath.Add(lstrTmp);
+                objFile.FilePath.Add(lstrPath);
                 p_objReader.BaseStream.Position -= 1;
                 objFile.Offsets = new List<long>();
                 objFile.Sizes = new List<long>();
                 while (true)
                 {
-                    lngDataCount = ReadUInt32(p_objReader);
+                    lngExtentOffset = ReadUInt32(p_objReader);
                     if (0 == objFile.Offsets.Count)
                         lngPos = p_objReader.BaseStream.Position;
-                    if (0 == lngDataCount)
+                    if (0 == lngExtentOffset)
                         break;
-                    lngDataCount *= 4096L;
-                    lngDataCount += 32768L;
-                    objFile.Offsets.Add(lngDataCount);
-                    lngResCount = ReadUInt32(p_objReader);
-                    lngResCount *= 4096;
-                    objFile.Sizes.Add(lngResCount);
+                    lngExtentOffset *= 4096L;
+                    lngExtentOffset += 32768L;
+                    objFile.Offsets.Add(lngExtentOffset);
+                    lngExtentSize = ReadUInt32(p_objReader);
+                    lngExtentSize *= 4096;
+                    objFile.Sizes.Add(lngExtentSize);
                 }
 
                 ApplyFilter(objFile);
@@ -1121,7 +1121,7 @@ namespace DMGReader
             }
         }
 
-        private SysFolder ReadFolder(BinaryReader p_objReader, short f_intNameLen)
+        private SysFolder ReadFolder(BinaryReader p_objReader, short p_intNameLen)
         {
             SysFolder objFolder = null;
             string lstrFPath = string.Empty;
@@ -1132,15 +1132,15 @@ namespace DMGReader
                 objFolder.FolderID.ReaderID = ReaderID;
                 objFolder.ParentFolderID = ReadUInt32(p_objReader);
                 p_objReader.BaseStream.Position += 3;
-                objFolder.Name = Encoding.Unicode.GetString(p_objReader.ReadBytes(f_intNameLen)).Trim(new char[] { '\0' }); ;
+                objFolder.Name = Encoding.Unicode.GetString(p_objReader.ReadBytes(p_intNameLen)).Trim(new char[] { '\0' }); ;
                 objFolder.Name = RemoveInvalidCharsFromFileName(objFolder.Name);
                 lstrFPath = objFolder.ShortName = objFolder.Name;
                 p_objReader.BaseStream.Position += 7;
                 objFolder.FolderID.FolderNodeNumber = ReadUInt32(p_objReader);
-                objFolder.Created = this.FromUnixTime(ReadUInt32(p_objReader));
-                objFolder.Modified = this.FromUnixTime(ReadUInt32(p_objReader));
+                objFolder.Created = this.FromHFSTime(ReadUInt32(p_objReader));
+                objFolder.Modified = this.FromHFSTime(ReadUInt32(p_objReader));
                 p_objReader.BaseStream.Position += 4;
-                objFolder.LastAccess = this.FromUnixTime(ReadUInt32(p_objReader));
+                objFolder.LastAccess = this.FromHFSTime(ReadUInt32(p_objReader));
                 p_objReader.BaseStream.Position -= 4;
                 GetParentName((int)objFolder.ParentFolderID, ref lstrFPath);
                 objFolder.FolderPath = lstrFPath;
@@ -1195,7 +1195,7 @@ namespace DMGReader
         /// </summary>
         /// <param name="hexNumber"></param>
         /// <returns></returns>
-        public static long ParseHexString_toticks(string hexNumber)
+        public static long ParseHexStringToUnixTime(string hexNumber)
         {
             hexNumber = hexNumber.Replace("x", string.Empty);
             long value = 0;
@@ -1204,16 +1204,16 @@ namespace DMGReader
             return value;
         }
 
-        internal DateTime FromUnixTime(long unixTime)
+        internal DateTime FromHFSTime(long hfsTime)
         {
             DateTime epochTime = DateTime.MinValue;
 
             try
             {
-                string strHexVal = unixTime.ToString("x");
-                long ticks = ParseHexString_toticks(strHexVal);
+                string strHexVal = hfsTime.ToString("x");
+                long unixTime = ParseHexStringToUnixTime(strHexVal);
                 DateTime unixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-                epochTime = unixEpoch.AddSeconds(ticks);
+                epochTime = unixEpoch.AddSeconds(unixTime);
             }
             catch (Exception ex)
             {
@@ -1235,10 +1235,10 @@ namespace DMGReader
                 objHFSStruct.m_intLastMountedVer = ReadUInt32(p_objReader);
                 objHFSStruct.m_intJournalInfoBlk = ReadUInt32(p_objReader);
 
-                objHFSStruct.m_dtCreated = this.FromUnixTime(ReadUInt32(p_objReader));
-                objHFSStruct.m_dtModified = this.FromUnixTime(ReadUInt32(p_objReader));
-                objHFSStruct.m_dtBackup = this.FromUnixTime(ReadUInt32(p_objReader));
-                objHFSStruct.m_dtChecked = this.FromUnixTime(ReadUInt32(p_objReader));
+                objHFSStruct.m_dtCreated = this.FromHFSTime(ReadUInt32(p_objReader));
+                objHFSStruct.m_dtModified = this.FromHFSTime(ReadUInt32(p_objReader));
+                objHFSStruct.m_dtBackup = this.FromHFSTime(ReadUInt32(p_objReader));
+                objHFSStruct.m_dtChecked = this.FromHFSTime(ReadUInt32(p_objReader));
 
                 objHFSStruct.m_intFileCnt = ReadUInt32(p_objReader);
                 objHFSStruct.m_intFoldrCnt = ReadUInt32(p_objReader);
@@ -1295,8 +1295,8 @@ namespace DMGReader
                 objPartInfo.m_intNoOfPart = ReadUInt32(p_objReader);
                 objPartInfo.m_intStartSect = ReadUInt32(p_objReader);
                 objPartInfo.m_intSizeOfPart = ReadUInt32(p_objReader);
-                objPartInfo.m_dtName = Encoding.UTF8.GetString(p_objReader.ReadBytes(32)).TrimEnd(new char[] { '\0' });
-                objPartInfo.m_dtType = Encoding.UTF8.GetString(p_objReader.ReadBytes(32)).TrimEnd(new char[] { '\0' });
+                objPartInfo.m_strName = Encoding.UTF8.GetString(p_objReader.ReadBytes(32)).TrimEnd(new char[] { '\0' });
+                objPartInfo.m_strType = Encoding.UTF8.GetString(p_objReader.ReadBytes(32)).TrimEnd(new char[] { '\0' });
             }
             catch (Exception ex)
             {
@@ -1309,12 +1309,12 @@ namespace DMGReader
         private void ExtractFrmDmg()
         {
             string outPutFolderPath = null;
-            SevenZipExtractor f_objExtract = null;
-            SevenZipExtractor fFileToExtrct = null;
+            SevenZipExtractor objExtractor = null;
+            SevenZipExtractor objFileToExtrct = null;
 
             try
             {
-                f_objExtract = new SevenZipExtractor(FilePath);
+                objExtractor = new SevenZipExtractor(FilePath);
                 string tmpPath = Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location)
                       + Path.DirectorySeparatorChar + "Tmp";
                 if (!Directory.Exists(tmpPath))
@@ -1324,17 +1324,17 @@ namespace DMGReader
                 if (!Directory.Exists(outPutFolderPath))
                     Directory.CreateDirectory(outPutFolderPath);
 
-                if (f_objExtract.Format == InArchiveFormat.Iso)
-                    ExtractFiles(ref outPutFolderPath, ref f_objExtract);
+                if (objExtractor.Format == InArchiveFormat.Iso)
+                    ExtractFiles(ref outPutFolderPath, ref objExtractor);
                 else
                 {
                     List<string> lstToExtrct = new List<string>();
-                    foreach (string lstrEntry in f_objExtract.ArchiveFileNames)
+                    foreach (string lstrEntry in objExtractor.ArchiveFileNames)
                     {
                         if (IsInsideFolder(outPutFolderPath, lstrEntry))
                             lstToExtrct.Add(lstrEntry);
                     }
-                    f_objExtract.ExtractFiles(outPutFolderPath, lstToExtrct.ToArray());
+                    objExtractor.ExtractFiles(outPutFolderPath, lstToExtrct.ToArray());
 
                     foreach (string path in Directory.GetFiles(outPutFolderPath))
                     {
@@ -1344,8 +1344,8 @@ namespace DMGReader
                             break;
                         }
                     }
-                    fFileToExtrct = new SevenZipExtractor(HFSFilePath);
-                    ExtractFiles(ref outPutFolderPath, ref fFileToExtrct);
+                    objFileToExtrct = new SevenZipExtractor(HFSFilePath);
+                    ExtractFiles(ref outPutFolderPath, ref objFileToExtrct);
                 }
                 if (null != eUpdatePercent)
                     eUpdatePercent(100);
@@ -1431,7 +1431,7 @@ namespace DMGReader
         private void RaiseFileFound(ref ArchiveFileInfo p_objFileInfo)
         {
             SysFile objFile = new SysFile();
-            string lstrTmp = null;
+            string lstrParentPath = null;
             int intProgressValue = 0;
             try
             {
@@ -1453,14 +1453,14 @@ namespace DMGReader
                     objFile.Name = p_objFileInfo.FileName;
                 objFile.Name = RemoveInvalidCharsFromFileName(objFile.Name);
                 if (!string.IsNullOrEmpty(p_objFileInfo.FileName) && p_objFileInfo.FileName.Contains(Path.DirectorySeparatorChar))
-                    lstrTmp = p_objFileInfo.FileName.Substring(0, p_objFileInfo.FileName.LastIndexOf(Path.DirectorySeparatorChar));
+                    lstrParentPath = p_objFileInfo.FileName.Substring(0, p_objFileInfo.FileName.LastIndexOf(Path.DirectorySeparatorChar));
                 else
-                    lstrTmp = p_objFileInfo.FileName;
-                if (PathToIndexMap.ContainsKey(lstrTmp))
+                    lstrParentPath = p_objFileInfo.FileName;
+                if (PathToIndexMap.ContainsKey(lstrParentPath))
                 {
                     objFile.ParentFolderIDs = new List<FolderID>();
                     FolderID objFID = new FolderID();
-                    objFID.FolderNodeNumber = PathToIndexMap[lstrTmp];
+                    objFID.FolderNodeNumber = PathToIndexMap[lstrParentPath];
                     objFID.ReaderID = ReaderID;
                     objFile.ParentFolderIDs.Add(objFID);
                     objFile.FileID.ParentFolderID = objFID;
@@ -1486,7 +1486,7 @@ namespace DMGReader
         private void RaiseFolderFound(ref ArchiveFileInfo p_objFileInfo)
         {
             SysFolder objFolder = new SysFolder();
-            string lstrTmp = null;
+            string lstrParentPath = null;
             try
             {
 
@@ -1498,17 +1498,17 @@ namespace DMGReader
                 objFolder.LastAccess = p_objFileInfo.LastAccessTime;
                 objFolder.Modified = p_objFileInfo.LastWriteTime;
                 if (p_objFileInfo.FileName.Contains(Path.DirectorySeparatorChar))
-                    lstrTmp = p_objFileInfo.FileName.Substring(0, p_objFileInfo.FileName.LastIndexOf(Path.DirectorySeparatorChar));
+                    lstrParentPath = p_objFileInfo.FileName.Substring(0, p_objFileInfo.FileName.LastIndexOf(Path.DirectorySeparatorChar));
                 else
-                    lstrTmp = p_objFileInfo.FileName;
+                    lstrParentPath = p_objFileInfo.FileName;
                 if (p_objFileInfo.FileName.Contains(Path.DirectorySeparatorChar))
                     objFolder.Name = p_objFileInfo.FileName.Substring(
                                                  p_objFileInfo.FileName.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 else
                     objFolder.Name = p_objFileInfo.FileName;
                 objFolder.Name = RemoveInvalidCharsFromFileName(objFolder.Name);
-                if (PathToIndexMap.ContainsKey(lstrTmp))
-                    objFolder.ParentFolderID = PathToIndexMap[lstrTmp];
+                if (PathToIndexMap.ContainsKey(lstrParentPath))
+                    objFolder.ParentFolderID = PathToIndexMap[lstrParentPath];
                 else
                     //treated as a root folder
                     objFolder.ParentFolderID = p_objFileInfo.Index;
@@ -1553,7 +1553,7 @@ namespace DMGReader
             EDBFile objEdbFile = null;
             try
             {
-                if (null == p_objSearchParams || null == (List<object>)p_objSearchParams.FoldersToSearch)
+                if (null == p_objSearchParams || null == p_objSearchParams.FoldersToSearch)
                 {
                     return;
                 }
@@ -1672,15 +1672,15 @@ namespace DMGReader
             bool lblStatus = false;
             FileStream objStream = null;
             BinaryReader objReader = null;
-            int lintOffset = 0;
+            int lintSignature = 0;
             try
             {
                 m_objScanParams = p_objScanParams;
                 objStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
                 objReader = new BinaryReader(objStream);
                 //Read basic info to identify the source
-                lintOffset = ReadUInt16(objReader);
-                if (0x4552 == lintOffset)
+                lintSignature = ReadUInt16(objReader);
+                if (0x4552 == lintSignature)
                 {
                     RawRead = true;
                     ReadRWDmg(objReader);

@@ -21,7 +21,7 @@ namespace TORTEZA.FileSystemUIComponent
     /// </summary>
     internal class AddFileViewPresenter
     {
-        #region Declerations
+        #region Declarations
 
         /// <summary>
         /// Instance of AddFileView.

@@ -18,7 +18,7 @@ namespace TORTEZA.FileSystemUIComponent
     /// </summary>
     internal class AddFileViewWithoutBrowseOptionPresenter
     {
-        #region Declerations
+        #region Declarations
 
         /// <summary>
         /// Instance of Loaded AddFileWithoutBrowse.
